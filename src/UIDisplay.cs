@@ -1,9 +1,7 @@
 using UnityEngine;
 using Assets.scripts.com.sellelio.pk.service;
 using Assets.scripts.com.sellelio.pk.manager;
-using Assets.scripts.com.sellelio.pk.network;
 using Assets.scripts.com.sellelio.pk.core;
-using Assets.scripts.com.sellelio.pk.network.message;
 using Assets.scripts.com.sellelio.pk.cache;
 using Assets.scripts.com.sellelio.pk.thread;
 

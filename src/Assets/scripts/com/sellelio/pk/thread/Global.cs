@@ -3,11 +3,8 @@ using Assets.scripts.com.sellelio.pk.manager;
 using Assets.scripts.com.sellelio.pk.core;
 using Assets.scripts.com.sellelio.pk.service;
 using UnityEngine;
-using Assets.scripts.com.sellelio.pk.ui;
-using Assets.scripts.com.sellelio.pk.data;
 using Assets.scripts.com.sellelio.pk.constant;
 using Assets.scripts.com.sellelio.pk.util;
-using Assets.scripts.com.sellelio.pk.events;
 
 namespace Assets.scripts.com.sellelio.pk.thread
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Assets.scripts.com.sellelio.pk.cache;
 using Assets.scripts.com.sellelio.pk.core;
-using Assets.scripts.com.sellelio.pk.data;
 using Assets.scripts.com.sellelio.pk.manager;
 using Assets.scripts.com.sellelio.pk.service;
 using Assets.scripts.com.sellelio.pk.util;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using Assets.scripts.com.sellelio.pk.cache;
 using Assets.scripts.com.sellelio.pk.core;
-using Assets.scripts.com.sellelio.pk.data;
 using Assets.scripts.com.sellelio.pk.manager;
 using Assets.scripts.com.sellelio.pk.service;
 using UnityEngine;

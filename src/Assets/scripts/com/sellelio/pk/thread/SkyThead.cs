@@ -6,7 +6,6 @@ using Assets.scripts.com.sellelio.pk.manager;
 using Assets.scripts.com.sellelio.pk.cache;
 using Assets.scripts.com.sellelio.pk.core;
 using Assets.scripts.com.sellelio.pk.service;
-using Assets.scripts.com.sellelio.pk.po.enmu;
 
 
 namespace Assets.scripts.com.sellelio.pk.thread
