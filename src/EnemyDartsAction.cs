@@ -44,6 +44,9 @@ public class EnemyDartsAction : MonoBehaviour {
 	}
 
 	void callAlertPoint(){
+		GameObject alertPoint = Instantiate(Resources.Load(Constant.PREFAB_ALERT_POINT_PATH)) as GameObject;
+		alertPoint.transform.parent = ResourceCache.getInstance().PanelObject.transform.FindChild(Constant.OBJECT_ALERT_ANCHOR_NAME);
+		alertPoint.GetComponent<AlertPointAction>().AttachEnemy((Assets.scripts.com.sellelio.pk.core.Enemy)ResourceCache.getInstance().ItemMap[enemyDartsParent.name]);
 	}
 	
 }

@@ -123,6 +123,10 @@ public class SkillButtonManager : MonoBehaviour {
 		}
 	}
 
+	void OnClick() {
+		OnSkillButtonPressed();
+	}
+
 	public void OnSkillButtonPressed() {
 
 		// Presses do nothing while the icon shows the unusable state, or before SkillPower has run

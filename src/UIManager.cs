@@ -102,6 +102,9 @@ public class UIManager : MonoBehaviour {
 		case UI_BeginDongHua:
 				if(mBeginDongHua == null) {
 					mBeginDongHua = getGameObj("PreFab/Scene/BeginDongHua",gameObject);
+					SpriteAnimationController donghua = mBeginDongHua.GetComponent<SpriteAnimationController>();
+					donghua.AnimationOver = delegate { showUI(UI_START); DestroyUI(UI_BeginDongHua); };
+					donghua.StartAnimation();
 				}
 				break;
 		default:

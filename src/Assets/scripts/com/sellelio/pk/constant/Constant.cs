@@ -52,6 +52,31 @@ namespace Assets.scripts.com.sellelio.pk.constant
         public const string PREFAB_SKILL_BUTTON_PATH = "PreFab/UI/SkillNode";
         public const string PREFAB_EFFECT_SKILL_JTC = "PreFab/Effect/RoleSkills/EffectSkillJTC";
         public const string PREFAB_EFFECT_SKILL_JZZ = "PreFab/Effect/RoleSkills/EffectSkillJZZ";
+        public const string PREFAB_PLAYER_PATH = "PreFab/Player/Player";
+        public const string PREFAB_ROAD_PATH = "PreFab/road/Road"; //+场景序号(1~3)
+        public const string PREFAB_SKY_ROAD_PATH = "PreFab/road/SkyRoad";
+        public const string PREFAB_MIDBG_PATH = "PreFab/MidBg/MidBg"; //+序号(0~3)
+        public const string PREFAB_SCENE2_MIDBG_PATH = "PreFab/MidBg/Scene2MidBg";
+        public const string PREFAB_SCENE3_MIDBG_PATH = "PreFab/MidBg/Scene3MidBg";
+        public const string PREFAB_ENEMY_PATH = "PreFab/Enemy/Enemy"; //+敌人类型
+        public const string PREFAB_BUILDING_PATH = "PreFab/Building/Building"; //+建筑类型
+        public const string PREFAB_YEZI_PATH = "PreFab/Dec/Yezi";
+        public const string PREFAB_ALERT_POINT_PATH = "PreFab/Effect/AlertPoint";
+        public const string SOUNDS_PATH = "Sounds/";
+
+        //scene object
+        public const string OBJECT_TRANSPARENT_SCENE_NAME = "TransparentScene";
+        public const string OBJECT_IS_EXIT_GAME_NAME = "IsExitGame";
+        public const string OBJECT_BACK_SCEEN_NAME = "BackSceen";
+        public const string OBJECT_BACK_SKIP_NAME = "BackSkip";
+        public const string OBJECT_RED_SCEEN_NAME = "RedSceen";
+        public const string OBJECT_FULL_SCEEN_ATTACK_NAME = "FullSceenAttack";
+        public const string OBJECT_POSUI_NAME = "PoSui";
+        public const string OBJECT_SCREEN_EFFECT_NAME = "ScreenEffect";
+        public const string OBJECT_YANCHEN_NAME = "YanChen";
+        public const string OBJECT_SHUNYI_NAME = "ShunYi";
+        public const string OBJECT_YEZI_MANAGER_NAME = "YeziManager";
+        public const string OBJECT_ALERT_ANCHOR_NAME = "AlertAnchor";
 
         //char
         public const char UNDER_LINE = '_';
