@@ -134,6 +134,7 @@ namespace UnityEngine
             Values[key] = value;
             var lines = new List<string>();
             foreach (var pair in values) lines.Add(pair.Key + "=" + pair.Value.ToString(CultureInfo.InvariantCulture));
+            Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllLines(loadedFrom, lines);
         }
     }
