@@ -47,7 +47,8 @@ public class Host
     }
 
     /// <summary>
-    /// Runs one command line, then one frame so that it takes effect.
+    /// Runs one command line, then two frames so that it takes effect and what it shows has
+    /// started before the next command.
     /// </summary>
     public void Run(string line)
     {
@@ -89,17 +90,24 @@ public class Host
                 Show(arg == "" ? null : Find(arg).transform, 0);
                 return;
             case "login":
-                IEnumerator login = NetServer.GetLoginData(arg);
-                while (login.MoveNext())
+                try
                 {
-                    Frames(FrameTime);
+                    IEnumerator login = NetServer.GetLoginData(arg);
+                    while (login.MoveNext())
+                    {
+                        Frames(FrameTime);
+                    }
+                }
+                catch (Exception e)
+                {
+                    Debug.LogError(e);
                 }
                 break;
             default:
                 output.WriteLine("unknown command: " + line);
                 return;
         }
-        Frames(FrameTime);
+        Frames(2 * FrameTime);
     }
 
     /// <summary>
@@ -135,19 +143,26 @@ public class Host
     }
 
     /// <summary>
-    /// The first active object whose path ends with `path`, or else whose name starts with it.
+    /// The first active object whose path ends with `path`, or else whose path ends with it but
+    /// for the rest of the last name (`touch enemy_110`).
     /// </summary>
     public GameObject Find(string path)
     {
         GameObject byPrefix = null;
+        string[] want = path.Split('/');
         foreach (GameObject go in ActiveObjects(null))
         {
-            string full = PathOf(go.transform);
-            if (full == path || full.EndsWith("/" + path))
+            string[] have = PathOf(go.transform).Split('/');
+            int n = have.Length - want.Length;
+            if (n < 0 || !have[n..^1].AsSpan().SequenceEqual(want[..^1]))
+            {
+                continue;
+            }
+            if (have[^1] == want[^1])
             {
                 return go;
             }
-            if (byPrefix == null && go.name.StartsWith(path))
+            if (byPrefix == null && have[^1].StartsWith(want[^1]))
             {
                 byPrefix = go;
             }
@@ -192,7 +207,8 @@ public class Host
     }
 
     /// <summary>
-    /// Prints the active objects as an indented tree, each with its sprite name and label text.
+    /// Prints the active objects as an indented tree, each with its sprite name, label text and the
+    /// sounds it is playing (~name).
     /// </summary>
     private void Show(Transform t, int depth)
     {
@@ -209,7 +225,12 @@ public class Host
         }
         UISprite sprite = t.GetComponent<UISprite>();
         UILabel label = t.GetComponent<UILabel>();
-        output.WriteLine(new string(' ', depth * 2) + t.name + (sprite != null ? " [" + sprite.spriteName + "]" : "") + (label != null ? " \"" + label.text + "\"" : ""));
+        string sounds = "";
+        foreach (AudioSource audio in t.gameObject.GetComponents<AudioSource>())
+        {
+            sounds += audio.isPlaying && !audio.mute ? " ~" + audio.clip.name : "";
+        }
+        output.WriteLine(new string(' ', depth * 2) + t.name + (sprite != null ? " [" + sprite.spriteName + "]" + (sprite.fillAmount < 1 ? " fill " + sprite.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : "") : "") + (label != null ? " \"" + label.text + "\"" : "") + sounds);
         for (int i = 0; i < t.childCount; i++)
         {
             if (t.GetChild(i).gameObject.activeSelf)

@@ -1,5 +1,6 @@
 // Stand-in for the engine (UnityEngine): the object model — Object, GameObject, Component, Behaviour, MonoBehaviour, Transform.
 using System;
+using System.Linq;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -81,6 +82,8 @@ namespace UnityEngine
             foreach (var c in components) if (type.IsInstanceOfType(c)) return c;
             return null;
         }
+
+        public T[] GetComponents<T>() where T : Component => components.OfType<T>().ToArray();
 
         public Component GetComponent(string type)
         {

@@ -35,13 +35,13 @@ namespace Assets.scripts.com.sellelio.pk.manager
         //菜单: 落叶慢, 风小
         public void ShowMenuStyle()
         {
-            ShowStyle(3f, 5f, 1.5f);
+            ShowStyle(60f, 40f, 1.5f);
         }
 
         //游戏中: 落叶快, 风大
         public void ShowGameStyle()
         {
-            ShowStyle(6f, 15f, 0.8f);
+            ShowStyle(100f, 80f, 0.8f);
         }
 
         public void DontShowStyle()
@@ -67,7 +67,7 @@ namespace Assets.scripts.com.sellelio.pk.manager
 
         private void AddYeZi()
         {
-            Vector3 pos = new Vector3(Random.Range(-480f, 960f), 340f, 0);
+            Vector3 pos = new Vector3(Random.Range(-480f, 960f), 320f, 0);
             DecYeZi yezi;
             if (yeziHideList.Count > 0)
             {

@@ -62,6 +62,7 @@ namespace Assets.scripts.com.sellelio.pk.manager
             SetEffectsOnPlayer(true, Constant.Skill_JTC_ID);
             SoundsManager.getInstanse().PlayRoleJTCSound();
             PauseSkillIncrease();
+            SkillButtonManager.Instanse().SetPowerValueDisplay(player.SkillPowerValue);
             CountSkillUse(1, Constant.Honour_3, Constant.Honour_19);
         }
 
@@ -149,6 +150,7 @@ namespace Assets.scripts.com.sellelio.pk.manager
             if (SkillPower.Instanse() != null)
             {
                 SkillPower.Instanse().CanAddPower = true;
+                SkillPower.Instanse().PowerUpTime = Time.time;
             }
         }
 

@@ -403,6 +403,10 @@ namespace Assets.scripts.com.sellelio.pk.service
          */
         public static void GameOverDataClean()
         {
+            if (InSkyScene)
+            {
+                GameSkyStop();
+            }
             inCustoms = false;
             isGamePause = true;
             GlobalClass.StopGameThread();

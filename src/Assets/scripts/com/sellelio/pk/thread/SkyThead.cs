@@ -90,8 +90,8 @@ namespace Assets.scripts.com.sellelio.pk.thread
 	                if ((PlayerCache.getInstance().Player.GameObjcet.transform.localPosition.y < -320f) || (Camera.main.transform.localPosition.x + PlayerCache.getInstance().Player.GameObjcet.transform.localPosition.x) > (ResourceCache.getInstance().SkyEnemyGameObject.transform.localPosition.x + list[list.Count - 1].X))
 	                {
 	                    // InSkySceneIng makes the return to the main scene start only once, and a
-	                    // paused stage does not start it.
-	                    if (GameServer.InSkyScene && !SkyManager.getInstance().IsPause && !GameServer.InSkySceneIng)
+	                    // paused stage or a dead player does not start it.
+	                    if (GameServer.InSkyScene && !SkyManager.getInstance().IsPause && !GameServer.InSkySceneIng && !PlayerCache.getInstance().Player.IsDead)
 	                    {
 	                        UIDisplay.Instance.mUI_Button.SetActive(false);
 	                        GameServer.InSkySceneIng = true;
