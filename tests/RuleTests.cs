@@ -151,6 +151,25 @@ public class RuleTests
     }
 
     [Fact]
+    public void DyingInTheSkyEndsTheRunWithoutTheSky()
+    {
+        if (Fresh.Run()) return;
+        Game game = Game.Run();
+        Assert.True(game.Until(g => g.Visible("EnemyNode/enemy_10")));
+        game.Host.Find("Power/Value").GetComponent<UISprite>().fillAmount = 0.995f;
+        game.Do("touch enemy_10");
+        Assert.True(game.Until(g => g.Visible("sky_enemy/enemy_11"), 5));
+        game.Do("touch sky_enemy/enemy_11", "wait 1");
+        Assert.True(game.Visible("Prop/Resurgence"));
+        int score = game.Number("Score/Label");
+        game.Do("wait 6");
+        Assert.True(game.Visible("Panel/sky") && !game.Visible("GamePanel"));
+        Assert.Equal(score, game.Number("Score/Label"));
+        game.Do("click CancleButton", "click PlayAgain", "wait 2");
+        Assert.True(game.Visible("GamePanel") && !game.Visible("Panel/sky"));
+    }
+
+    [Fact]
     public void SkillThresholds()
     {
         if (Fresh.Run()) return;
@@ -187,8 +206,9 @@ public class RuleTests
         game.Do("click Sprint");
         Assert.True(game.Visible("Player/updateJTC"));
         Assert.Equal(700 - 600 + Share.HonourValue[3], Share.mMoney);
-        game.Do("click PauseButton", "click BackButton", "click Begin", "wait 2");
+        game.Do("click PauseButton", "click BackButton", "wait 10", "click Begin", "wait 2");
         Assert.Equal("huigoumai", game.Sprite("Prop/DoubleReward/Show"));
+        Assert.True(game.Host.Find("SkillButton/FrontGround").GetComponent<UISprite>().fillAmount < 0.1f);
         game.Do("click DoubleReward");
         Assert.True(game.Visible("Prop/DoubleReward"));
         Assert.False(Share.flat_dr);
