@@ -41,13 +41,11 @@ namespace Assets.scripts.com.sellelio.pk.manager
         //火焰斩
         public void UseSkillHYZ()
         {
-            player.InSkillHYJ = true;
             player.SkillPowerValue -= HYZ_POWER;
             SoundsManager.getInstanse().PlaySkillHYZSound();
             ResourceCache.getInstance().FullSceenAttack.SetActive(true);
             player.FullSceenAttartTime = Time.time + FULL_SCEEN_ATTACK_TIME;
             KillEnemyInArea(KILL_AREA);
-            player.InSkillHYJ = false;
             CountSkillUse(0, Constant.Honour_1, Constant.Honour_16);
         }
 
