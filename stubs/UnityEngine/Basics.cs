@@ -54,11 +54,10 @@ namespace UnityEngine
         public static float Abs(float f) => Math.Abs(f);
     }
 
-    // Deterministic: seeded 0 unless the host calls InitState.
+    // Deterministic: seeded 0, so every start plays the same.
     public static class Random
     {
         static System.Random random = new System.Random(0);
-        public static void InitState(int seed) => random = new System.Random(seed);
         public static int Range(int min, int max) => random.Next(min, max);
         public static float Range(float min, float max) => min + (float)(random.Next() / (double)(int.MaxValue - 1)) * (max - min);
     }

@@ -26,7 +26,6 @@ namespace UnityEngine
 
         public string text { get; } = "";
         public string error { get; }
-        public bool isDone => true;
     }
 
     public class AndroidJavaObject : IDisposable
