@@ -48,9 +48,9 @@ public class BackgroundMove : MonoBehaviour {
 
     public static void ResetBackgroundMove()
     {
-        // Restores only the position; stopMove stays set, so a backdrop that already stopped does
-        // not start moving again.
+        // Restores the position and starts a backdrop that already stopped moving again.
         mTransform.localPosition = new Vector3(0, 0, 2);
+        stopMove = false;
     }
 
     public void SelectBackground()

@@ -120,7 +120,7 @@ public class JobTests
         Assert.Equal("0", game.Text("UI_Display/KillNumber/Label"));
         Assert.True(game.Until(g => g.Visible("EnemyNode/enemy_11")));
         game.Do("touch enemy_11", "wait 1", "click CancleButton", "click Exit", "wait 1");
-        Assert.True(game.Visible("StartScene(Clone)") && !game.Visible("GamePanel"));
+        Assert.True(game.Visible("StartScene(Clone)") && !game.Visible("GamePanel") && !game.Visible("TransparentScene"));
     }
 
     [Fact]
@@ -193,9 +193,9 @@ public class JobTests
         game.Do("click No", "wait 1");
         Assert.True(game.Number("Score/Label") > score);
         game.Do("background");
-        Assert.True(game.Visible("StopScene") && game.Visible("UI Root/TransparentScene"));
+        Assert.True(game.Visible("StopScene") && game.Visible("Panel/TransparentScene"));
         game.Do("foreground", "click BackButton", "wait 1");
-        Assert.True(game.Visible("StartScene(Clone)") && !game.Visible("Panel"));
+        Assert.True(game.Visible("StartScene(Clone)") && !game.Visible("Panel") && !game.Visible("TransparentScene"));
     }
 
     [Fact]
@@ -301,7 +301,7 @@ public class JobTests
         Assert.True(game.Visible("Prop/Resurgence"));
         ResourceCache.getInstance().GlobalObject.GetComponent<Global>().OnBuySuccess("PAY01");
         game.Do("wait 0.5");
-        Assert.False(game.Visible("Prop/Resurgence") || game.Visible("UI Root/TransparentScene"));
+        Assert.False(game.Visible("Prop/Resurgence") || game.Visible("Panel/TransparentScene"));
         Assert.True(game.Visible("Player/xishou"));
         int score = game.Number("Score/Label");
         game.Do("wait 1");

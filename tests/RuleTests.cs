@@ -170,6 +170,19 @@ public class RuleTests
     }
 
     [Fact]
+    public void ABackdropThatStoppedMovesAgainInTheNextRun()
+    {
+        if (Fresh.Run()) return;
+        Game game = Game.Run();
+        Transform backdrop = game.Host.Find("Panel/BackgroundNode").transform;
+        backdrop.localPosition = new Vector3(-2399.5f, 0, 2);
+        game.Do("wait 1");
+        Assert.Equal(-2400, backdrop.localPosition.x, 0);
+        game.Do("click PauseButton", "click BackButton", "click Begin", "wait 2");
+        Assert.InRange(backdrop.localPosition.x, -100, -10);
+    }
+
+    [Fact]
     public void SkillThresholds()
     {
         if (Fresh.Run()) return;

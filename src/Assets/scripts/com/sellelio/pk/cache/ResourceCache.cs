@@ -43,10 +43,10 @@ namespace Assets.scripts.com.sellelio.pk.cache
             Scene3MidBgPrefab = Resources.Load(Constant.PREFAB_SCENE3_MIDBG_PATH) as GameObject;
             YeziPrefab = Resources.Load(Constant.PREFAB_YEZI_PATH) as GameObject;
 
-            //场景中的界面层都在Panel旁边
+            //场景中的界面层都在Panel旁边, but the dimming layer is in Panel: hiding the panel hides it
             PanelObject = GameObject.Find(Constant.OBJECT_PANEL_NAME);
             Transform root = PanelObject.transform.parent;
-            mTransparentScene = root.FindChild(Constant.OBJECT_TRANSPARENT_SCENE_NAME).gameObject;
+            mTransparentScene = PanelObject.transform.FindChild(Constant.OBJECT_TRANSPARENT_SCENE_NAME).gameObject;
             IsExitGame = root.FindChild(Constant.OBJECT_IS_EXIT_GAME_NAME).gameObject;
             BackSceen = root.FindChild(Constant.OBJECT_BACK_SCEEN_NAME).gameObject;
             BackSkip = root.FindChild(Constant.OBJECT_BACK_SKIP_NAME).gameObject;
