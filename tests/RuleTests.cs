@@ -283,8 +283,8 @@ public class RuleTests
 
         Directory.CreateDirectory(Path.Combine(game.Data, "XML"));
         Assert.Equal("CONFIG_INFO", XMLManager.loadDataPathXML("XML/worldData.xml").DocumentElement.Name);
-        File.WriteAllText(Path.Combine(game.Data, "XML/worldData.xml"), "<EDITED/>");
-        Assert.Equal("EDITED", XMLManager.loadDataPathXML("XML/worldData.xml").DocumentElement.Name);
+        File.WriteAllText(Path.Combine(game.Data, "XML/worldData.xml"), "<EDITED>" + new string('\u6C49', 600) + "</EDITED>");
+        Assert.Equal(new string('\u6C49', 600), XMLManager.loadDataPathXML("XML/worldData.xml").DocumentElement.InnerText);
         Assert.Equal("CONFIG_INFO", XMLManager.loadXML("XML/worldData.xml").DocumentElement.Name);
     }
 }

@@ -55,14 +55,16 @@ namespace Assets.scripts.com.sellelio.pk.manager{
 					//定义一个类似缓存的数组，文件是采用字节传输的
 					byte[] buffer = new byte[1024];
 
-					// Bytes are decoded 1024 at a time, so a multi-byte UTF-8 character that
-					// crosses a chunk boundary is decoded in two separate pieces.
+					// Bytes are read 1024 at a time; the decoder keeps a multi-byte UTF-8 character
+					// that crosses a chunk boundary until its last byte is read.
+					System.Text.Decoder decoder = utf8.GetDecoder();
+					char[] chars = new char[utf8.GetMaxCharCount(buffer.Length)];
 					System.Text.StringBuilder builder = new System.Text.StringBuilder();
 					//读取文件到末尾
 					int count;
 					while((count = stream.Read(buffer,0,buffer.Length))>0)
 					{
-						builder.Append(utf8.GetString(buffer,0,count));
+						builder.Append(chars,0,decoder.GetChars(buffer,0,count,chars,0));
 					}
 				stream.Close();
 
