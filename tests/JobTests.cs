@@ -178,7 +178,9 @@ public class JobTests
     public void PauseResumeExitDialogAndBackToMenu()
     {
         if (Fresh.Run()) return;
-        Game game = Game.Run().Do("click PauseButton");
+        Game game = Game.Run().Do("foreground");
+        Assert.False(game.Visible("StopScene"));
+        game.Do("click PauseButton");
         Assert.True(game.Visible("StopScene"));
         int score = game.Number("Score/Label");
         game.Do("wait 2");

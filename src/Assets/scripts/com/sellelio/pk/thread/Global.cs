@@ -271,9 +271,9 @@ namespace Assets.scripts.com.sellelio.pk.thread
 
         //游戏暂停方法
         bool isPause = false;
-        void OnApplicationPause()
+        void OnApplicationPause(bool pauseStatus)
         {
-            if (!isPause)
+            if (pauseStatus)
             {
                 isPause = true;
                 GameServer.homePause = true;
