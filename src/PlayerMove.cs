@@ -157,6 +157,7 @@ public class PlayerMove : MonoBehaviour
                         else if (build.UpCollider == null)
                         {
                             Debug.Log("build pos: " + build.getGameObjectLocalPosition());
+                            continue;
                         }
                         build.UpCollider.isTrigger = true;
                         build.DownCol.isTrigger = false;

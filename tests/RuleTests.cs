@@ -183,6 +183,23 @@ public class RuleTests
     }
 
     [Fact]
+    public void SwipingDownFromTheTopFloorPassesAOneFloorBuildingInRange()
+    {
+        if (Fresh.Run()) return;
+        Game game = Game.Run();
+        int x = (int)Camera.main.transform.localPosition.x;
+        Building low = BuildingManager.getInstance().AddBuildToGuideScene(121, x - 300);
+        Building high = BuildingManager.getInstance().AddBuildToGuideScene(122, x - 200);
+        BuildingManager.getInstance().BuildingQueue.Enqueue(low);
+        BuildingManager.getInstance().BuildingQueue.Enqueue(high);
+        game.Do("land upCol");
+        game.Host.Find("Player").transform.localPosition = new Vector3(0, 290, 0);
+        game.Do("swipe down");
+        Assert.True(high.UpCollider.isTrigger);
+        Assert.StartsWith("xia", game.Sprite("Player/player"));
+    }
+
+    [Fact]
     public void SkillThresholds()
     {
         if (Fresh.Run()) return;
