@@ -239,10 +239,10 @@ public class UIDisplay : MonoBehaviour
 
     private void RunDistance()
     {
-        if (Camera.main.transform.localPosition.x >= 0)
+        if (Camera.main.transform.localPosition.x >= 240)
         {
             // One distance unit is 48 world units of camera travel, counted from five units in so
-            // the start area scores nothing; a negative camera x leaves the last value.
+            // the start area scores nothing; a camera x below those 240 leaves the last value.
             mDistance = (int)(Camera.main.transform.localPosition.x / 48f) - 5;
         }
         // Score is 10 points per distance unit plus 50 per kill in this run; distance 100 with 12
@@ -650,7 +650,7 @@ public class UIDisplay : MonoBehaviour
     private void ShowReward()
     {
         SoundsManager.getInstanse().PlayScoreAddSound();
-        mReward.text = (int.Parse(mReward.text) + 1).ToString();
+        mReward.text = System.Math.Min(int.Parse(mReward.text) + 1, Share.mReward).ToString();
         // Uses >= so a reward of 0 stops after the first tick instead of counting forever.
         if (int.Parse(mReward.text) >= Share.mReward)
         {
@@ -727,14 +727,14 @@ public class UIDisplay : MonoBehaviour
             Share.mUIManager.showUI(0);
             DecYeZiManager.getInstanse().ShowMenuStyle();
         }
-        if (obj.name == "Sprint" && mSprintSprite.spriteName == "0001")
+        if (obj.name == "Sprint" && mSprintSprite.spriteName == "0001" && (mSprintCount != 0 || Share.mMoney >= 600))
         {
             mSprint.SetActive(false);
             Share.flat_s = true;
             SkillManager.Instanse().UseSkillJTC();
             SkillButtonManager.Instanse().SetSkillIconType(4);
-            // Owned boosts are spent first; with none owned the price is taken from local money
-            // and reported both as bought and as used.
+            // Owned boosts are spent first; with none owned the price is taken from local money,
+            // if it is enough, and reported both as bought and as used.
             if (mSprintCount != 0)
             {
                 mSprintCount--;
@@ -749,7 +749,7 @@ public class UIDisplay : MonoBehaviour
             }
             SoundsManager.getInstanse().PlaySwallowSound();
         }
-        if (obj.name == "FullEnergy" && mFullEnergySprite.spriteName == "0002")
+        if (obj.name == "FullEnergy" && mFullEnergySprite.spriteName == "0002" && (mFullEnergyCount != 0 || Share.mMoney >= 600))
         {
             Share.flat_fe = true;
             // Full energy sets the skill power value to 60.
@@ -769,7 +769,7 @@ public class UIDisplay : MonoBehaviour
             mFullEnergy.SetActive(false);
             SoundsManager.getInstanse().PlaySwallowSound();
         }
-        if (obj.name == "DoubleReward" && mDoubleRewardSprite.spriteName == "0003")
+        if (obj.name == "DoubleReward" && mDoubleRewardSprite.spriteName == "0003" && (mDoubleRewardCount != 0 || Share.mMoney >= 400))
         {
             Share.flat_dr = true;
             if (mDoubleRewardCount != 0)
@@ -868,11 +868,11 @@ public class UIDisplay : MonoBehaviour
 
     private void ControlFullSceenAttact()
     {
-        // While the camera is stopped the timers are pushed later by each frame's time, so pauses
-        // do not use up invincibility.
+        // While the camera is stopped the attack's end is pushed later by each frame's time, so
+        // pauses do not use up the attack.
         if (CameraMove.MoveScale == 0)
         {
-            PlayerCache.getInstance().Player.InvincibleTime += Time.deltaTime;
+            PlayerCache.getInstance().Player.FullSceenAttartTime += Time.deltaTime;
         }
         if (Time.time >= PlayerCache.getInstance().Player.FullSceenAttartTime)
         {

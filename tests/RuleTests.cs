@@ -230,11 +230,14 @@ public class RuleTests
     public void BoostsPaidInGoldOrGreyedOut()
     {
         if (Fresh.Run()) return;
-        Game game = Game.Run(Game.SaveXml("test0002", "Money=700", "Prop0=0", "Prop2=0"));
+        Game game = Game.Run(Game.SaveXml("test0002", "Money=700", "Prop0=0", "Prop1=0", "Prop2=0"));
         Assert.Equal("goumai", game.Sprite("Prop/Sprint/Show"));
         Assert.Equal("0003", game.Sprite("Prop/DoubleReward/Sprite"));
         game.Do("click Sprint");
         Assert.True(game.Visible("Player/updateJTC"));
+        Assert.Equal(700 - 600 + Share.HonourValue[3], Share.mMoney);
+        game.Do("click FullEnergy");
+        Assert.True(game.Visible("Prop/FullEnergy"));
         Assert.Equal(700 - 600 + Share.HonourValue[3], Share.mMoney);
         game.Do("click PauseButton", "click BackButton", "wait 10", "click Begin", "wait 2");
         Assert.Equal("huigoumai", game.Sprite("Prop/DoubleReward/Show"));
