@@ -58,7 +58,7 @@ public class AlertPointAction : MonoBehaviour {
 		// The marker's y follows the enemy's height relative to the camera, clamped to ±320; for
 		// example, a relative y of 400 places it at 320.
 		if (mTransform.localPosition.y != followedEnemy.GameObjcet.transform.localPosition.y - Camera.main.transform.localPosition.y) {
-			if (mTransform.localPosition.y != 320.0F) {
+			if (mTransform.localPosition.y != 320.0F || followedEnemy.GameObjcet.transform.localPosition.y - Camera.main.transform.localPosition.y <= 320.0F) {
 				if (followedEnemy.GameObjcet.transform.localPosition.y - Camera.main.transform.localPosition.y > 320.0F) {
 					mTransform.localPosition = new Vector3(mTransform.localPosition.x, 320.0F, mTransform.localPosition.z);
 				} else if (followedEnemy.GameObjcet.transform.localPosition.y - Camera.main.transform.localPosition.y < -320.0F) {

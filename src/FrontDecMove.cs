@@ -182,8 +182,8 @@ public class FrontDecMove : MonoBehaviour {
 			// Parks every decoration off screen before one is placed at the start position.
 			DecObjectArray[i].transform.localPosition = new Vector3(-1000, -300, 0);
 		}
-		// For scenes other than 0 and 1, preIndex keeps its previous value; scene 1 draws from 1
-		// to 3.
+		// For scenes other than 0 and 1, preIndex keeps its previous value; scene 1 draws from 0
+		// to 2.
 		switch(GameServer.senceId)
 		{
 			case 0:
@@ -193,7 +193,7 @@ public class FrontDecMove : MonoBehaviour {
 			}
 			case 1:
 			{
-				preIndex = Random.Range(1, 4);
+				preIndex = Random.Range(0, 3);
 				break;
 			}
 			case 2:

@@ -8,7 +8,7 @@ public class SecondRoad : MonoBehaviour {
         InvokeRepeating("CreateSecondRoad", 2, 2);
     }
 
-    public static List<GameObject> SRoad = new List<GameObject>();
+    private List<GameObject> SRoad = new List<GameObject>();
 
     void CreateSecondRoad()
     {

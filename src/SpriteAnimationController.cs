@@ -101,6 +101,7 @@ public class SpriteAnimationController : MonoBehaviour {
 	private void runAnimationWhenStart()
 	{
 		if(animAutoRun){
+			getSpriteAnimation();
 			mHadStarted = true;
 		}else{
 			StopAnimation();

@@ -17,8 +17,8 @@ namespace Assets.scripts.com.sellelio.pk.thread
     class SkyThead
     {
     	/// <summary>
-    	/// Re-entry guard: cleared on entry and restored only after all three passes finish, so an
-    	/// overlapping call returns without doing any work.
+    	/// Re-entry guard: cleared on entry and restored when the three passes end, even by an
+    	/// exception, so an overlapping call returns without doing any work.
     	/// </summary>
     	public static bool flag=true;
         
@@ -27,6 +27,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
         	if(flag)
         	{
         		flag=false;
+        		try {
         		int num=0;
 	    		// Each pass retires at most one road and one enemy, and only from the front of
 	    		// each queue, which holds objects in the order they were placed.
@@ -75,6 +76,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
 	                                EnemyManager.getInstance().IdleEnemyHashtable.Add(tenemy.Type, queue2);
 	                            }
 	                            queue2.Enqueue(tenemy);
+	                            tenemy.GameObjcet.SetActive(false);
 	                            SkyManager.getInstance().EnemyQueue.Dequeue();
 	                        }
 	                    }
@@ -182,7 +184,9 @@ namespace Assets.scripts.com.sellelio.pk.thread
 	                    }
 	                }
 	            }
+	            } finally {
 	            flag = true;
+	            }
         	}
         }
         
