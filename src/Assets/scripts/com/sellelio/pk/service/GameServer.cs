@@ -311,6 +311,8 @@ namespace Assets.scripts.com.sellelio.pk.service
             }
             SkyManager.getInstance().IsPause = false;
             SkyManager.getInstance().AllEnemyAnimationResume();
+            // Skill power stays paused for the whole sky stage: toSkyScene's GamePause paused it
+            // and Global.thenToMainScene's GameResume resumes it.
             SkillManager.Instanse().PauseSkillIncrease();
             SoundsManager.getInstanse().PauseMusic();
             PlayerResume();
