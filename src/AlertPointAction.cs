@@ -57,14 +57,14 @@ public class AlertPointAction : MonoBehaviour {
 
 		// The marker's y follows the enemy's height relative to the camera, clamped to ±320; for
 		// example, a relative y of 400 places it at 320.
-		if (mTransform.localPosition.y != followedEnemy.GameObjcet.transform.localPosition.y - Camera.main.transform.localPosition.y) {
-			if (mTransform.localPosition.y != 320.0F || followedEnemy.GameObjcet.transform.localPosition.y - Camera.main.transform.localPosition.y <= 320.0F) {
-				if (followedEnemy.GameObjcet.transform.localPosition.y - Camera.main.transform.localPosition.y > 320.0F) {
+		if (mTransform.localPosition.y != followedEnemy.GameObject.transform.localPosition.y - Camera.main.transform.localPosition.y) {
+			if (mTransform.localPosition.y != 320.0F || followedEnemy.GameObject.transform.localPosition.y - Camera.main.transform.localPosition.y <= 320.0F) {
+				if (followedEnemy.GameObject.transform.localPosition.y - Camera.main.transform.localPosition.y > 320.0F) {
 					mTransform.localPosition = new Vector3(mTransform.localPosition.x, 320.0F, mTransform.localPosition.z);
-				} else if (followedEnemy.GameObjcet.transform.localPosition.y - Camera.main.transform.localPosition.y < -320.0F) {
+				} else if (followedEnemy.GameObject.transform.localPosition.y - Camera.main.transform.localPosition.y < -320.0F) {
 					mTransform.localPosition = new Vector3(mTransform.localPosition.x, -320.0F, mTransform.localPosition.z);
 				} else {
-					mTransform.localPosition = new Vector3(mTransform.localPosition.x, followedEnemy.GameObjcet.transform.localPosition.y - Camera.main.transform.localPosition.y, mTransform.localPosition.z);
+					mTransform.localPosition = new Vector3(mTransform.localPosition.x, followedEnemy.GameObject.transform.localPosition.y - Camera.main.transform.localPosition.y, mTransform.localPosition.z);
 				}
 			}
 		}
@@ -97,11 +97,11 @@ public class AlertPointAction : MonoBehaviour {
 
 		// Within 460 units of the camera on x, the enemy counts as arrived: the dart sound plays
 		// (only if the enemy is still active) and the marker is removed.
-		if (followedEnemy.GameObjcet.transform.localPosition.x - Camera.main.transform.localPosition.x < 460.0F 
-		    || !followedEnemy.GameObjcet.activeInHierarchy) {
+		if (followedEnemy.GameObject.transform.localPosition.x - Camera.main.transform.localPosition.x < 460.0F 
+		    || !followedEnemy.GameObject.activeInHierarchy) {
 
-			if (followedEnemy.GameObjcet.activeInHierarchy) {
-				SoundsManager.getInstanse().PlayFeibiaoSound();
+			if (followedEnemy.GameObject.activeInHierarchy) {
+				SoundsManager.getInstance().PlayFeibiaoSound();
 			}
 			followedEnemy = null;
 

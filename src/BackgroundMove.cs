@@ -56,7 +56,7 @@ public class BackgroundMove : MonoBehaviour {
     public void SelectBackground()
     {
         // Any scene id other than 0, 1 or 2 leaves the current textures in place.
-        switch (GameServer.senceId)
+        switch (GameServer.sceneId)
         {
            
             case 0:

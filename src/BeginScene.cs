@@ -68,7 +68,7 @@ public class BeginScene : MonoBehaviour {
 			mIsGuidance.SetActive(false);
 		}
 		//音乐图标更换
-		if(Assets.scripts.com.sellelio.pk.manager.SoundsManager.getInstanse().IsSoundsOn){
+		if(Assets.scripts.com.sellelio.pk.manager.SoundsManager.getInstance().IsSoundsOn){
 			mSoundOFF.SetActive(false);
 			SoundSprite.spriteName = "sz7";
 		} else {
@@ -117,12 +117,12 @@ public class BeginScene : MonoBehaviour {
 		if(obj.name == "Honour"){
 			Share.mUIManager.showUI(2);
 			Share.mUIManager.DestroyUI(0);
-			Assets.scripts.com.sellelio.pk.manager.DecYeZiManager.getInstanse().DontShowStyle();
+			Assets.scripts.com.sellelio.pk.manager.DecYeZiManager.getInstance().DontShowStyle();
 		}
 		if(obj.name == "Update"){
 			Share.mUIManager.showUI(3);
 			Share.mUIManager.DestroyUI(0);
-			Assets.scripts.com.sellelio.pk.manager.DecYeZiManager.getInstanse().DontShowStyle();
+			Assets.scripts.com.sellelio.pk.manager.DecYeZiManager.getInstance().DontShowStyle();
 		}
 		if(obj.name == "Install") {
 			mInstallInner.SetActive(true);
@@ -146,14 +146,14 @@ public class BeginScene : MonoBehaviour {
 			}
 		}
 		if(obj.name == "Sound") {
-			if(Assets.scripts.com.sellelio.pk.manager.SoundsManager.getInstanse().IsSoundsOn){
+			if(Assets.scripts.com.sellelio.pk.manager.SoundsManager.getInstance().IsSoundsOn){
 				SoundSprite.spriteName = "sz8";
 				mSoundOFF.SetActive(true);
-				Assets.scripts.com.sellelio.pk.manager.SoundsManager.getInstanse().SoundsOff();
+				Assets.scripts.com.sellelio.pk.manager.SoundsManager.getInstance().SoundsOff();
 			} else {
 				SoundSprite.spriteName = "sz7";
 				mSoundOFF.SetActive(false);
-				Assets.scripts.com.sellelio.pk.manager.SoundsManager.getInstanse().SoundsOn();
+				Assets.scripts.com.sellelio.pk.manager.SoundsManager.getInstance().SoundsOn();
 			}
 		}
 		if(obj.name == "Rank") {

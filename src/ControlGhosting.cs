@@ -49,7 +49,7 @@ public class ControlGhosting : MonoBehaviour
     {
         mTime = Time.time;
         // The ghost sits 50 units behind the player, offset by the camera position.
-        mGhosting[num%4].transform.localPosition = PlayerCache.getInstance().Player.GameObjcet.transform.localPosition + Camera.main.transform.localPosition - new Vector3(50, 0, 0);
+        mGhosting[num%4].transform.localPosition = PlayerCache.getInstance().Player.GameObject.transform.localPosition + Camera.main.transform.localPosition - new Vector3(50, 0, 0);
         mGhostingAlpha[num%4].GetComponent<UISprite>().spriteName = PlayerCache.getInstance().Player.Sprite.spriteName;
         // Shown 0.1 seconds later; num is only advanced in ShowGhosting, so both use the same
         // slot.

@@ -31,7 +31,7 @@ public class EnemyAutoCheck : MonoBehaviour {
 			return;
 		}
 
-		mPlayerTransform = PlayerCache.getInstance().Player.GameObjcet.transform;
+		mPlayerTransform = PlayerCache.getInstance().Player.GameObject.transform;
 
 		//Player到Enemy距离少于500的时候，敌人激活，之后就始终处于激活状态。（在BottomActive脚本里面还有根据触发条件进行激活的控制）
 		if (mEnemyTransform.localPosition.x - mPlayerTransform.localPosition.x - Camera.main.transform.localPosition.x < 500){

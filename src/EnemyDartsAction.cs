@@ -27,17 +27,17 @@ public class EnemyDartsAction : MonoBehaviour {
 
 			//飞镖离开视角了，停止飞镖音效
 			if (Camera.main.transform.localPosition.x - enemyDartsParent.transform.localPosition.x >= 600) {
-				if (SoundsManager.getInstanse().isPlayFeiBiao) {
-					SoundsManager.getInstanse().StopFeiBiaoSound();
+				if (SoundsManager.getInstance().isPlayFeiBiao) {
+					SoundsManager.getInstance().StopFeiBiaoSound();
 				}
 			} else if (Camera.main.transform.localPosition.x - enemyDartsParent.transform.localPosition.x >= -200
-			           && !SoundsManager.getInstanse().isPlayFeiBiao) {
-				SoundsManager.getInstanse().PlayFeibiaoSound();
+			           && !SoundsManager.getInstance().isPlayFeiBiao) {
+				SoundsManager.getInstance().PlayFeibiaoSound();
 			}
 
 		} else {
-			if (SoundsManager.getInstanse().isPlayFeiBiao) {
-				SoundsManager.getInstanse().StopFeiBiaoSound();
+			if (SoundsManager.getInstance().isPlayFeiBiao) {
+				SoundsManager.getInstance().StopFeiBiaoSound();
 			}
 		}
 		

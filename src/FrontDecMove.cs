@@ -14,33 +14,33 @@ public class FrontDecMove : MonoBehaviour {
 	private Vector3 addDecPos = new Vector3(1000, -290, 0);
 
 	/// <summary>
-	/// Static, so it is shared by all instances; the scene setup runs only when GameServer.senceId
+	/// Static, so it is shared by all instances; the scene setup runs only when GameServer.sceneId
 	/// changes.
 	/// </summary>
 	public static int sceneId = -1;
 	/// <summary>
 	/// Static: ResetFrontDecMove acts on the last instance that ran Awake.
 	/// </summary>
-	private static Transform mTransfrom;
+	private static Transform mTransform;
 	private Vector3 preGenPosition;
 	private int preIndex;
 
 	void Awake() {
-		mTransfrom = transform;
+		mTransform = transform;
 		ResetFrontDecMoveData();
 	}
 
 	void Update () {
 
-		if (GameServer.senceId != sceneId) {
-			sceneId = GameServer.senceId;
+		if (GameServer.sceneId != sceneId) {
+			sceneId = GameServer.sceneId;
 
 			ResetFrontDecMoveData();
 
 			UISprite preSprite = null;
 
 			// Scenes -1 and 0 use all four slots; scenes 1 and 2 use three and hide slot 3.
-			switch(GameServer.senceId){
+			switch(GameServer.sceneId){
 			
 				case -1:
 				case 0:
@@ -133,11 +133,11 @@ public class FrontDecMove : MonoBehaviour {
 		}
 
 		if (!GameServer.IsGamePause){
-			mTransfrom.localPosition -= new Vector3(moveSpeed * Time.deltaTime, 0, 0);
+			mTransform.localPosition -= new Vector3(moveSpeed * Time.deltaTime, 0, 0);
 			if (Camera.mainCamera.transform.localPosition.x - preGenPosition.x > generateLength) {
 				int generateIndex = 0;
 
-				switch(GameServer.senceId)
+				switch(GameServer.sceneId)
 				{
 					case -1:
 					case 0:
@@ -164,7 +164,7 @@ public class FrontDecMove : MonoBehaviour {
 
 				// New decorations appear 1000 units ahead of the camera at y -290, offset from the
 				// layer's own drift.
-				DecObjectArray[generateIndex].transform.localPosition = mTransfrom.localPosition + addDecPos
+				DecObjectArray[generateIndex].transform.localPosition = mTransform.localPosition + addDecPos
 					+ new Vector3(Camera.mainCamera.transform.localPosition.x, 0, 0);
 				preIndex = generateIndex;
 				preGenPosition = Camera.mainCamera.transform.localPosition;
@@ -173,18 +173,18 @@ public class FrontDecMove : MonoBehaviour {
 	}
 
 	public static void ResetFrontDecMove() {
-		mTransfrom.gameObject.GetComponent<FrontDecMove>().ResetFrontDecMoveData();
+		mTransform.gameObject.GetComponent<FrontDecMove>().ResetFrontDecMoveData();
 	}
 
 	private void ResetFrontDecMoveData() {
-		mTransfrom.localPosition = new Vector3(0, 0, -10);
+		mTransform.localPosition = new Vector3(0, 0, -10);
 		for (int i = 0;	i < DecObjectArray.Length;	++i)	{
 			// Parks every decoration off screen before one is placed at the start position.
 			DecObjectArray[i].transform.localPosition = new Vector3(-1000, -300, 0);
 		}
 		// For scenes other than 0 and 1, preIndex keeps its previous value; scene 1 draws from 0
 		// to 2.
-		switch(GameServer.senceId)
+		switch(GameServer.sceneId)
 		{
 			case 0:
 			{

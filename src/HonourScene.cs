@@ -71,7 +71,7 @@ public class HonourScene : MonoBehaviour {
 		if(obj.name == "ReturnBack"){
 			Share.mUIManager.showUI(0);
 			Share.mUIManager.DestroyUI(2);
-			Assets.scripts.com.sellelio.pk.manager.DecYeZiManager.getInstanse().ShowMenuStyle();
+			Assets.scripts.com.sellelio.pk.manager.DecYeZiManager.getInstance().ShowMenuStyle();
 		}
 	}
 	void OnDestroy() {

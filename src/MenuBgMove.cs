@@ -4,12 +4,12 @@ using Assets.scripts.com.sellelio.pk.manager;
 
 public class MenuBgMove : MonoBehaviour {
 
-	public enum DIRCTION{
+	public enum DIRECTION{
 		LEFT = -1,
 		RIGHT = 1,
 		NO = 0
 	}
-	public DIRCTION moveDirection = DIRCTION.LEFT;
+	public DIRECTION moveDirection = DIRECTION.LEFT;
 	public float moveSpeed = 1;
 
 	public bool FollowCamera = true;

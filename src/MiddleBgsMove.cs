@@ -9,15 +9,15 @@ public class MiddleBgsMove : MonoBehaviour {
 	
 	[SerializeField]
 	private Transform TheOtherMidBg;
-	private Transform mTransfrom;
+	private Transform mTransform;
 	private Vector3 gapVect;
 
 	void Start () {
 
-		mTransfrom = transform;				
+		mTransform = transform;				
 		// The distance between the centres of the two tiles when placed edge to edge, half of each
 		// width.
-		gapVect = new Vector3(TheOtherMidBg.transform.localScale.x * 0.5f + mTransfrom.localScale.x * 0.5f, 0, 0);
+		gapVect = new Vector3(TheOtherMidBg.transform.localScale.x * 0.5f + mTransform.localScale.x * 0.5f, 0, 0);
 
 	}
 	
@@ -31,13 +31,13 @@ public class MiddleBgsMove : MonoBehaviour {
 	void midBgKeepMove() {
 		// Once a tile is 1000 units behind the camera, it jumps to just past the other tile, so
 		// the two alternate without a seam.
-		if (mTransfrom.localPosition.x - Camera.main.transform.localPosition.x <= -1000){
-			mTransfrom.localPosition = TheOtherMidBg.transform.localPosition + gapVect;
+		if (mTransform.localPosition.x - Camera.main.transform.localPosition.x <= -1000){
+			mTransform.localPosition = TheOtherMidBg.transform.localPosition + gapVect;
 
 		} else {
 			// Subtracting a negative vector moves the tile right, at 240 units per second times
 			// the skill speed scale.
-			mTransfrom.localPosition -=  new Vector3(-240.0F * Constant.SkillSpeedScale * Time.deltaTime, 0, 0);
+			mTransform.localPosition -=  new Vector3(-240.0F * Constant.SkillSpeedScale * Time.deltaTime, 0, 0);
 		}
 	}
 

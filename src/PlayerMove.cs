@@ -41,7 +41,7 @@ public class PlayerMove : MonoBehaviour
     private int preStatic = 0;
     private float moveScale = 0.36923078f;
     private const float testMoveScale = 5.25f;//手点的时候人跳起来的速度是1.5秒时间15厘米，所以由6秒完成40厘米，由此得出此结果;
-    private float JumpHight = 2;
+    private float JumpHeight = 2;
 
 
     private int Job = 0;
@@ -56,7 +56,7 @@ public class PlayerMove : MonoBehaviour
     {
         Instance = this;
         preStatic = 0;
-        JumpHight += (float.Parse(ReadWriteData.RoleInfo["Ability3"])) / 5;
+        JumpHeight += (float.Parse(ReadWriteData.RoleInfo["Ability3"])) / 5;
         if (GameServer.OnCheckRole("Skill3") == "1")
         {
             jumpCount = 3;
@@ -99,7 +99,7 @@ public class PlayerMove : MonoBehaviour
     {
         foreach (Building build in BuildingManager.getInstance().BuildingQueue)
         {
-            if (build.GameObjcet.activeSelf)
+            if (build.GameObject.activeSelf)
             {
                 float buildX = 0;
                 buildX = Camera.main.transform.localPosition.x - build.getGameObjectLocalPosition().x;
@@ -133,7 +133,7 @@ public class PlayerMove : MonoBehaviour
     {
         foreach (Building build in BuildingManager.getInstance().BuildingQueue)
         {
-            if (build.GameObjcet.activeSelf)
+            if (build.GameObject.activeSelf)
             {
                 float buildX = 0;
                 buildX = Camera.main.transform.localPosition.x - build.getGameObjectLocalPosition().x;
@@ -176,7 +176,7 @@ public class PlayerMove : MonoBehaviour
         {
             foreach (Building build in BuildingManager.getInstance().BuildingQueue)
             {
-                if (build.GameObjcet.activeSelf)
+                if (build.GameObject.activeSelf)
                 {
                     if (build.Type == 122)
                     {
@@ -204,7 +204,7 @@ public class PlayerMove : MonoBehaviour
         {
             foreach (Building build in BuildingManager.getInstance().BuildingQueue)
             {
-                if (build.GameObjcet.activeSelf)
+                if (build.GameObject.activeSelf)
                 {
                     float buildX = Camera.main.transform.localPosition.x - build.getGameObjectLocalPosition().x;
                     if (buildX < 550 && buildX > -100)
@@ -455,21 +455,21 @@ public class PlayerMove : MonoBehaviour
                 mSprite.spriteName = "tiaoyue01";
                 mAnimation.namePrefix = "tiaoyue";
                 mAnimation.loop = false;
-                SoundsManager.getInstanse().PlayRoleJumpSound();
+                SoundsManager.getInstance().PlayRoleJumpSound();
                 break;
             case JumpUpStatic:
                 mAnimation.framesPerSecond = 18;
                 mAnimation.namePrefix = "shang";
                 mSprite.spriteName = "shang";
                 mAnimation.loop = false;
-                SoundsManager.getInstanse().PlayRoleThroughSound();
+                SoundsManager.getInstance().PlayRoleThroughSound();
                 break;
             case JumpDownStatic:
                 mAnimation.framesPerSecond = 18;
                 mAnimation.namePrefix = "xia";
                 mSprite.spriteName = "xia";
                 mAnimation.loop = false;
-                SoundsManager.getInstanse().PlayRoleThroughSound();
+                SoundsManager.getInstance().PlayRoleThroughSound();
                 break;
             case DropStatic:
                 mAnimation.framesPerSecond = 10;
@@ -480,7 +480,7 @@ public class PlayerMove : MonoBehaviour
         }
         if (PlayerStatic == 0)
         {
-            SoundsManager.getInstanse().PlayLandOnSound();
+            SoundsManager.getInstance().PlayLandOnSound();
         }
     }
 
@@ -540,7 +540,7 @@ public class PlayerMove : MonoBehaviour
         {
             if (playerParticle == null)
             {
-                playerParticle = PlayerCache.getInstance().Player.GameObjcet.transform.FindChild("huoqiu/Particle System").GetComponent<ParticleSystem>();
+                playerParticle = PlayerCache.getInstance().Player.GameObject.transform.FindChild("huoqiu/Particle System").GetComponent<ParticleSystem>();
             }
             ParticleSystem.Particle[] particleList = new ParticleSystem.Particle[playerParticle.particleCount];
             int count = playerParticle.GetParticles(particleList);
@@ -579,9 +579,9 @@ public class PlayerMove : MonoBehaviour
                 ResourceCache.getInstance().BackSkip.SetActive(true);
                 ResourceCache.getInstance().BackSkip.transform.localPosition = new Vector3(0, 0, -10);
                 UIDisplay.Instance.GuidanceShowSkillButton();
-                SkillPower.Instanse().CanAddPower = false;
+                SkillPower.Instance().CanAddPower = false;
                 PlayerCache.getInstance().Player.SkillPowerValue = 20;
-                SkillButtonManager.Instanse().SetPowerValueDisplay(PlayerCache.getInstance().Player.SkillPowerValue);
+                SkillButtonManager.Instance().SetPowerValueDisplay(PlayerCache.getInstance().Player.SkillPowerValue);
                 mGuidance.gameObject.SetActive(true);
                 ResourceCache.getInstance().mTransparentScene.SetActive(true);
                 ResourceCache.getInstance().mTransparentScene.transform.localPosition = new Vector3(0, 0, -50);
@@ -656,7 +656,7 @@ public class PlayerMove : MonoBehaviour
         {
             PlayerStatic = JumpStatic;
             ShowYanChen();
-            mRigidbody.velocity = new Vector3(0, JumpHight, 0);
+            mRigidbody.velocity = new Vector3(0, JumpHeight, 0);
             if (Job < 2)
             {
                 check = true;

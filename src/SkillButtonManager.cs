@@ -35,7 +35,7 @@ public class SkillButtonManager : MonoBehaviour {
 		SkillSprite = SkillIcon.GetComponent("UISprite") as UISprite;
 	}
 
-	public static SkillButtonManager Instanse() {
+	public static SkillButtonManager Instance() {
 		return self;
 	}
 
@@ -131,11 +131,11 @@ public class SkillButtonManager : MonoBehaviour {
 
 		// Presses do nothing while the icon shows the unusable state, or before SkillPower has run
 		// Awake.
-		if(SkillSprite.spriteName != SkillOffUse && (SkillPower.Instanse()) != null) {
+		if(SkillSprite.spriteName != SkillOffUse && (SkillPower.Instance()) != null) {
 			
-			SkillPower.Instanse().OnUseSkillButtonClicked();
+			SkillPower.Instance().OnUseSkillButtonClicked();
 			if(Share.isGuidance) {
-				UIDisplay.Instance.GuidanceDispperSkillButton();
+				UIDisplay.Instance.GuidanceDisappearSkillButton();
 				PlayerMove.Instance.CheckLastGuidanceJob();
 			}
 		}

@@ -30,7 +30,7 @@ public class SkillPower : MonoBehaviour {
 		self = this;
 	}
 	
-	public static SkillPower Instanse() {
+	public static SkillPower Instance() {
 		return self;
 	}
 
@@ -62,9 +62,9 @@ public class SkillPower : MonoBehaviour {
 		// Share.flat_s to be false.
 		if(PlayerCache.getInstance().Player.InSkillJTC && !Share.flat_s && Time.time >= PlayerCache.getInstance().Player.EndSkillJTCTime){
 			if(Share.flat_s && Share.flat_fe){
-				SkillButtonManager.Instanse().SetSkillIconType(2);
+				SkillButtonManager.Instance().SetSkillIconType(2);
 			}
-			SkillManager.Instanse().EndSkillJTC();
+			SkillManager.Instance().EndSkillJTC();
 		}
 	}
 
@@ -77,7 +77,7 @@ public class SkillPower : MonoBehaviour {
 			if(PlayerCache.getInstance().Player.InSkillJZZ){
 				return;
 			}
-			SkillManager.Instanse().UseSkillJZZ();
+			SkillManager.Instance().UseSkillJZZ();
 		} else {
 			getUpdateData();
 			if(powerUpTime >= 0)
@@ -91,7 +91,7 @@ public class SkillPower : MonoBehaviour {
 				PlayerCache.getInstance().Player.SkillPowerValue += 0.016666668f * powerUpValue;
 			}
 		}
-		SkillButtonManager.Instanse().SetPowerValueDisplay(PlayerCache.getInstance().Player.SkillPowerValue);
+		SkillButtonManager.Instance().SetPowerValueDisplay(PlayerCache.getInstance().Player.SkillPowerValue);
 	}
 
 	void getUpdateData() {
@@ -110,14 +110,14 @@ public class SkillPower : MonoBehaviour {
 			return;
 		}
 		if(PlayerCache.getInstance().Player.InSkillJZZ && GameServer.OnCheckRole("Skill2") == "0"){
-			SkillManager.Instanse().UseSkillJTC();
-			SkillManager.Instanse().EndSkilJZZ();
+			SkillManager.Instance().UseSkillJTC();
+			SkillManager.Instance().EndSkillJZZ();
 		}else if(PlayerCache.getInstance().Player.SkillPowerValue >= 40f && !PlayerCache.getInstance().Player.InSkillJTC){
-			SkillManager.Instanse().UseSkillJTC();
-			SoundsManager.getInstanse().PlayButtonClickSound();
+			SkillManager.Instance().UseSkillJTC();
+			SoundsManager.getInstance().PlayButtonClickSound();
 		} else if(PlayerCache.getInstance().Player.SkillPowerValue >= 20f && !PlayerCache.getInstance().Player.InSkillJTC && !PlayerCache.getInstance().Player.InSkillHYJ) {
-			SkillManager.Instanse().UseSkillHYZ();
-			SoundsManager.getInstanse().PlayButtonClickSound();
+			SkillManager.Instance().UseSkillHYZ();
+			SoundsManager.getInstance().PlayButtonClickSound();
 		} else {
 
 		}

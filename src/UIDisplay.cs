@@ -60,7 +60,7 @@ public class UIDisplay : MonoBehaviour
 
     private GameObject mTransparentScene;
     private GameObject mPlayAgain;
-    private GameObject mCancleButton;
+    private GameObject mCancelButton;
     private GameObject mExit;
     private GameObject mPauseButton;
     private GameObject mBackButton;
@@ -258,10 +258,10 @@ public class UIDisplay : MonoBehaviour
         // switches back to type 2.
         if (mDistance >= 400 && Share.flat_s)
         {
-            SkillManager.Instanse().EndSkillJTC();
+            SkillManager.Instance().EndSkillJTC();
             if (Share.flat_fe)
             {
-                SkillButtonManager.Instanse().SetSkillIconType(2);
+                SkillButtonManager.Instance().SetSkillIconType(2);
             }
             Share.flat_s = false;
         }
@@ -308,7 +308,7 @@ public class UIDisplay : MonoBehaviour
 
         mResurgenceScene = transform.FindChild("Prop/Resurgence").gameObject;
         mResurgence = mResurgenceScene.transform.FindChild("R_btn").gameObject;
-        mCancleButton = mResurgenceScene.transform.FindChild("CancleButton").gameObject;
+        mCancelButton = mResurgenceScene.transform.FindChild("CancleButton").gameObject;
         mStopScene = transform.FindChild("UI_Button/StopScene").gameObject;
         mHonourTitle = transform.FindChild("HonourTitle").gameObject;
         mHonourLabel = mHonourTitle.transform.FindChild("Label").GetComponent<UILabel>();
@@ -362,7 +362,7 @@ public class UIDisplay : MonoBehaviour
 
         UIEventListener.Get(mTransparentScene).onClick += Click;
 
-        UIEventListener.Get(mCancleButton).onClick += Click;
+        UIEventListener.Get(mCancelButton).onClick += Click;
     }
     public void Onit_()
     {
@@ -402,7 +402,7 @@ public class UIDisplay : MonoBehaviour
         mUI_Button.transform.GetChild(0).gameObject.SetActive(false);
         mUI_Button.transform.GetChild(1).gameObject.SetActive(true);
     }
-    public void GuidanceDispperSkillButton()
+    public void GuidanceDisappearSkillButton()
     {
         mUI_Button.SetActive(false);
         mUI_Button.transform.GetChild(0).gameObject.SetActive(true);
@@ -496,7 +496,7 @@ public class UIDisplay : MonoBehaviour
         mSprint.SetActive(true);
         mFullEnergy.SetActive(true);
         mDoubleReward.SetActive(true);
-        ResourceCache.getInstance().FullSceenAttack.SetActive(false);
+        ResourceCache.getInstance().FullScreenAttack.SetActive(false);
         mPower.SetActive(true);
         mHuo.SetActive(false);
         mPowerValue.fillAmount = 0;
@@ -611,21 +611,21 @@ public class UIDisplay : MonoBehaviour
     /// </summary>
     public void ResurgenceProp()
     {
-        ResourceCache.getInstance().RedSceen.SetActive(false);
+        ResourceCache.getInstance().RedScreen.SetActive(false);
         mTransparentScene.SetActive(true);
         mResurgenceScene.SetActive(true);
     }
 
     private void GameOverScene()
     {
-        SoundsManager.getInstanse().PlayGameOverSound();
+        SoundsManager.getInstance().PlayGameOverSound();
         nKillNumber.transform.parent.gameObject.SetActive(false);
         nScore.transform.parent.gameObject.SetActive(false);
         mUI_Button.SetActive(false);
-        if (SkillButtonManager.Instanse().E_HunYin != null)
+        if (SkillButtonManager.Instance().E_HunYin != null)
         {
-            SkillButtonManager.Instanse().E_HunYin.SetActive(false);
-            SkillButtonManager.Instanse().E_TuCi.SetActive(false);
+            SkillButtonManager.Instance().E_HunYin.SetActive(false);
+            SkillButtonManager.Instance().E_TuCi.SetActive(false);
         }
         mResurgenceScene.SetActive(false);
         mGameOverScene.SetActive(true);
@@ -643,18 +643,18 @@ public class UIDisplay : MonoBehaviour
         CancelInvoke("RunDistance");
         mPower.SetActive(false);
         GameServer.GamePause();
-        SkillManager.Instanse().StopSkillPower();
-        DecYeZiManager.getInstanse().DontShowStyle();
+        SkillManager.Instance().StopSkillPower();
+        DecYeZiManager.getInstance().DontShowStyle();
     }
 
     private void ShowReward()
     {
-        SoundsManager.getInstanse().PlayScoreAddSound();
+        SoundsManager.getInstance().PlayScoreAddSound();
         mReward.text = System.Math.Min(int.Parse(mReward.text) + 1, Share.mReward).ToString();
         // Uses >= so a reward of 0 stops after the first tick instead of counting forever.
         if (int.Parse(mReward.text) >= Share.mReward)
         {
-            SoundsManager.getInstanse().StopScoreAddSound();
+            SoundsManager.getInstance().StopScoreAddSound();
             CancelInvoke("ShowReward");
         }
     }
@@ -714,25 +714,25 @@ public class UIDisplay : MonoBehaviour
             {
                 GameServer.GameSkyStop();
             }
-            if (SkillButtonManager.Instanse().E_HunYin != null)
+            if (SkillButtonManager.Instance().E_HunYin != null)
             {
-                SkillButtonManager.Instanse().E_HunYin.SetActive(false);
-                SkillButtonManager.Instanse().E_TuCi.SetActive(false);
+                SkillButtonManager.Instance().E_HunYin.SetActive(false);
+                SkillButtonManager.Instance().E_TuCi.SetActive(false);
             }
             // Round data is cleared before saving, so OnGameDateHandler must not depend on what
             // the clean-up resets.
             GameServer.GameOverDataClean();
             OnGameDateHandler();
-            SoundsManager.getInstanse().PlayMenuBgSound();
+            SoundsManager.getInstance().PlayMenuBgSound();
             Share.mUIManager.showUI(0);
-            DecYeZiManager.getInstanse().ShowMenuStyle();
+            DecYeZiManager.getInstance().ShowMenuStyle();
         }
         if (obj.name == "Sprint" && mSprintSprite.spriteName == "0001" && (mSprintCount != 0 || Share.mMoney >= 600))
         {
             mSprint.SetActive(false);
             Share.flat_s = true;
-            SkillManager.Instanse().UseSkillJTC();
-            SkillButtonManager.Instanse().SetSkillIconType(4);
+            SkillManager.Instance().UseSkillJTC();
+            SkillButtonManager.Instance().SetSkillIconType(4);
             // Owned boosts are spent first; with none owned the price is taken from local money,
             // if it is enough, and reported both as bought and as used.
             if (mSprintCount != 0)
@@ -742,12 +742,12 @@ public class UIDisplay : MonoBehaviour
             }
             else
             {
-                SoundsManager.getInstanse().PlayDeductGold();
+                SoundsManager.getInstance().PlayDeductGold();
                 Share.mMoney -= 600;
                 GameServer.useItem(13, 1, 600);
                 GameServer.buyItem(13, 1, 600);
             }
-            SoundsManager.getInstanse().PlaySwallowSound();
+            SoundsManager.getInstance().PlaySwallowSound();
         }
         if (obj.name == "FullEnergy" && mFullEnergySprite.spriteName == "0002" && (mFullEnergyCount != 0 || Share.mMoney >= 600))
         {
@@ -761,13 +761,13 @@ public class UIDisplay : MonoBehaviour
             }
             else
             {
-                SoundsManager.getInstanse().PlayDeductGold();
+                SoundsManager.getInstance().PlayDeductGold();
                 Share.mMoney -= 600;
                 GameServer.useItem(14, 1, 600);
                 GameServer.buyItem(14, 1, 600);
             }
             mFullEnergy.SetActive(false);
-            SoundsManager.getInstanse().PlaySwallowSound();
+            SoundsManager.getInstance().PlaySwallowSound();
         }
         if (obj.name == "DoubleReward" && mDoubleRewardSprite.spriteName == "0003" && (mDoubleRewardCount != 0 || Share.mMoney >= 400))
         {
@@ -779,13 +779,13 @@ public class UIDisplay : MonoBehaviour
             }
             else
             {
-                SoundsManager.getInstanse().PlayDeductGold();
+                SoundsManager.getInstance().PlayDeductGold();
                 Share.mMoney -= 400;
                 GameServer.useItem(15, 1, 400);
                 GameServer.buyItem(15, 1, 400);
             }
             mDoubleReward.SetActive(false);
-            SoundsManager.getInstanse().PlaySwallowSound();
+            SoundsManager.getInstance().PlaySwallowSound();
         }
 
         if (obj.name == "R_btn")
@@ -800,28 +800,28 @@ public class UIDisplay : MonoBehaviour
         {
             GameServer.GameOverDataClean();
             Share.mUIManager.showUI(1);
-            SoundsManager.getInstanse().PlayGameBgSound();
+            SoundsManager.getInstance().PlayGameBgSound();
 
             mReward.text = Share.mReward.ToString();
             CancelInvoke("ShowReward");
-            SoundsManager.getInstanse().StopScoreAddSound();
+            SoundsManager.getInstance().StopScoreAddSound();
         }
         if (obj.name == "Exit")
         {
             Share.mUIManager.showUI(0);
             GameServer.GameOverDataClean();
-            SoundsManager.getInstanse().PlayMenuBgSound();
-            DecYeZiManager.getInstanse().ShowMenuStyle();
+            SoundsManager.getInstance().PlayMenuBgSound();
+            DecYeZiManager.getInstance().ShowMenuStyle();
 
             mReward.text = Share.mReward.ToString();
             CancelInvoke("ShowReward");
-            SoundsManager.getInstanse().StopScoreAddSound();
+            SoundsManager.getInstance().StopScoreAddSound();
         }
         // Only the game over screen lets a background tap skip the reward count-up.
         if (obj.name == "TransparentScene" && mGameOverScene.activeSelf)//当游戏结束时有效
         {
             mReward.text = Share.mReward.ToString();
-            SoundsManager.getInstanse().StopScoreAddSound();
+            SoundsManager.getInstance().StopScoreAddSound();
             CancelInvoke("ShowReward");
         }
     }
@@ -846,7 +846,7 @@ public class UIDisplay : MonoBehaviour
 
         UIEventListener.Get(mTransparentScene).onClick -= Click;
 
-        UIEventListener.Get(mCancleButton).onClick -= Click;
+        UIEventListener.Get(mCancelButton).onClick -= Click;
 
         CancelInvoke();
     }
@@ -860,30 +860,30 @@ public class UIDisplay : MonoBehaviour
         {
             ControlInvincible();
         }
-        if (ResourceCache.getInstance().FullSceenAttack.activeSelf)
+        if (ResourceCache.getInstance().FullScreenAttack.activeSelf)
         {
-            ControlFullSceenAttact();
+            ControlFullScreenAttack();
         }
     }
 
-    private void ControlFullSceenAttact()
+    private void ControlFullScreenAttack()
     {
         // While the camera is stopped the attack's end is pushed later by each frame's time, so
         // pauses do not use up the attack.
         if (CameraMove.MoveScale == 0)
         {
-            PlayerCache.getInstance().Player.FullSceenAttartTime += Time.deltaTime;
+            PlayerCache.getInstance().Player.FullScreenAttackTime += Time.deltaTime;
         }
-        if (Time.time >= PlayerCache.getInstance().Player.FullSceenAttartTime)
+        if (Time.time >= PlayerCache.getInstance().Player.FullScreenAttackTime)
         {
-            ResourceCache.getInstance().FullSceenAttack.SetActive(false);
-            PlayerCache.getInstance().Player.FullSceenAttartTime = 0;
+            ResourceCache.getInstance().FullScreenAttack.SetActive(false);
+            PlayerCache.getInstance().Player.FullScreenAttackTime = 0;
         }
         else
         {
             if (CameraMove.MoveScale != 0)
             {
-                ResourceCache.getInstance().FullSceenAttack.transform.Translate(Vector3.up * 8 * Time.deltaTime);
+                ResourceCache.getInstance().FullScreenAttack.transform.Translate(Vector3.up * 8 * Time.deltaTime);
             }
         }
     }

@@ -42,7 +42,7 @@ public class UIManager : MonoBehaviour {
 		go.transform.localPosition = Vector3.zero;
 		return go;
 	}
-	//Destory the UI
+	//Destroy the UI
 	public void DestroyUI(int index) {
 		// Unknown ids and screens that were never created are ignored.
 		switch(index) {
@@ -84,7 +84,7 @@ public class UIManager : MonoBehaviour {
 		case UI_GAME:
 				// The back screen stays active until CancleLoading runs 1.0 s later, which covers
 				// the 0.5 s delay before the game starts.
-				ResourceCache.getInstance().BackSceen.SetActive(true);
+				ResourceCache.getInstance().BackScreen.SetActive(true);
 				GameServer.initGame();
 			    Invoke("ShowGame",0.5f);
 				Invoke("CancleLoading",1.0f);
@@ -120,7 +120,7 @@ public class UIManager : MonoBehaviour {
 	/// Hides the back screen and shows the score only outside guidance mode.
 	/// </summary>
 	void CancleLoading() {
-		ResourceCache.getInstance().BackSceen.SetActive(false);
+		ResourceCache.getInstance().BackScreen.SetActive(false);
 		if(UIDisplay.Instance != null && !Share.isGuidance) {
 			UIDisplay.Instance.nScore.transform.parent.gameObject.SetActive(true);
 			UIDisplay.Instance.ShowScore();

@@ -271,7 +271,7 @@ public class UpdateScene:MonoBehaviour
 		{
 			Share.mUIManager.showUI(0);
 			Share.mUIManager.DestroyUI(3);
-			Assets.scripts.com.sellelio.pk.manager.DecYeZiManager.getInstanse().ShowMenuStyle ();
+			Assets.scripts.com.sellelio.pk.manager.DecYeZiManager.getInstance().ShowMenuStyle ();
 		}
 		
 		if(obj.name=="TransparentScene")
@@ -323,7 +323,7 @@ public class UpdateScene:MonoBehaviour
 					Share.mMoney = int.Parse(mMoney.text);
 					ReadWriteData.RoleInfo["Money"]=mMoney.text;
 					ReadWriteData.WriteFile ("Money");
-					Assets.scripts.com.sellelio.pk.manager.SoundsManager.getInstanse().PlayDeductGold();
+					Assets.scripts.com.sellelio.pk.manager.SoundsManager.getInstance().PlayDeductGold();
 					// Item id is 4*(tab-1)+row+1, so ids run 1..16; for example tab 2, row 3 gives
 					// 4*1+3 = 8.
 					Assets.scripts.com.sellelio.pk.service.GameServer.buyItem(4*(mSelect-1)+(i+1),1,int.Parse(item_label[i].text));

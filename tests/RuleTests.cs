@@ -254,13 +254,13 @@ public class RuleTests
         Game game = new Game(null, "GuidanceOFF=0");
         GameObject camera = GameObject.Find("Camera");
         int sources = camera.GetComponents<AudioSource>().Length;
-        SoundsManager.getInstanse().PlayRoleJumpSound();
-        SoundsManager.getInstanse().PlayRoleJumpSound();
+        SoundsManager.getInstance().PlayRoleJumpSound();
+        SoundsManager.getInstance().PlayRoleJumpSound();
         Assert.Equal(sources + 1, camera.GetComponents<AudioSource>().Length);
         Assert.Equal(2, camera.GetComponents<AudioSource>().Count(a => a.clip.name == "jump" && a.isPlaying));
         game.Do("wait 2.5");
-        SoundsManager.getInstanse().PlayRoleJumpSound();
-        SoundsManager.getInstanse().PlayRoleJumpSound();
+        SoundsManager.getInstance().PlayRoleJumpSound();
+        SoundsManager.getInstance().PlayRoleJumpSound();
         Assert.Equal(sources + 1, camera.GetComponents<AudioSource>().Length);
         game.Do("click Install", "click Sound");
         Assert.DoesNotContain("~bgm1", game.Screen("Camera"));

@@ -32,7 +32,7 @@ namespace Assets.scripts.com.sellelio.pk.cache
             }
         }
 
-        public static AudioClipCache Instanse()
+        public static AudioClipCache Instance()
         {
             if (self == null)
             {

@@ -48,10 +48,10 @@ namespace Assets.scripts.com.sellelio.pk.cache
             Transform root = PanelObject.transform.parent;
             mTransparentScene = PanelObject.transform.FindChild(Constant.OBJECT_TRANSPARENT_SCENE_NAME).gameObject;
             IsExitGame = root.FindChild(Constant.OBJECT_IS_EXIT_GAME_NAME).gameObject;
-            BackSceen = root.FindChild(Constant.OBJECT_BACK_SCEEN_NAME).gameObject;
+            BackScreen = root.FindChild(Constant.OBJECT_BACK_SCREEN_NAME).gameObject;
             BackSkip = root.FindChild(Constant.OBJECT_BACK_SKIP_NAME).gameObject;
-            RedSceen = root.FindChild(Constant.OBJECT_RED_SCEEN_NAME).gameObject;
-            FullSceenAttack = root.FindChild(Constant.OBJECT_FULL_SCEEN_ATTACK_NAME).gameObject;
+            RedScreen = root.FindChild(Constant.OBJECT_RED_SCREEN_NAME).gameObject;
+            FullScreenAttack = root.FindChild(Constant.OBJECT_FULL_SCREEN_ATTACK_NAME).gameObject;
             PoSuiObject = root.FindChild(Constant.OBJECT_POSUI_NAME).gameObject;
             PoSuiSprite = PoSuiObject.GetComponent<UISprite>();
             PoSuiAnimation = PoSuiObject.GetComponent<UISpriteAnimation>();
@@ -72,7 +72,7 @@ namespace Assets.scripts.com.sellelio.pk.cache
         {
             GameObject go = Object.Instantiate(Resources.Load(path)) as GameObject;
             go.name = name;
-            GameServer.addGameObjcet(PanelObject, go, Vector3.zero, Vector3.one);
+            GameServer.addGameObject(PanelObject, go, Vector3.zero, Vector3.one);
             return go;
         }
 
@@ -103,10 +103,10 @@ namespace Assets.scripts.com.sellelio.pk.cache
         public GameObject GlobalObject { get; set; }
         public GameObject mTransparentScene { get; set; }
         public GameObject IsExitGame { get; set; }
-        public GameObject BackSceen { get; set; }
+        public GameObject BackScreen { get; set; }
         public GameObject BackSkip { get; set; }
-        public GameObject RedSceen { get; set; }
-        public GameObject FullSceenAttack { get; set; }
+        public GameObject RedScreen { get; set; }
+        public GameObject FullScreenAttack { get; set; }
         public GameObject PoSuiObject { get; set; }
         public UISprite PoSuiSprite { get; set; }
         public UISpriteAnimation PoSuiAnimation { get; set; }

@@ -67,10 +67,10 @@ namespace Assets.scripts.com.sellelio.pk.constant
         //scene object
         public const string OBJECT_TRANSPARENT_SCENE_NAME = "TransparentScene";
         public const string OBJECT_IS_EXIT_GAME_NAME = "IsExitGame";
-        public const string OBJECT_BACK_SCEEN_NAME = "BackSceen";
+        public const string OBJECT_BACK_SCREEN_NAME = "BackSceen";
         public const string OBJECT_BACK_SKIP_NAME = "BackSkip";
-        public const string OBJECT_RED_SCEEN_NAME = "RedSceen";
-        public const string OBJECT_FULL_SCEEN_ATTACK_NAME = "FullSceenAttack";
+        public const string OBJECT_RED_SCREEN_NAME = "RedSceen";
+        public const string OBJECT_FULL_SCREEN_ATTACK_NAME = "FullSceenAttack";
         public const string OBJECT_POSUI_NAME = "PoSui";
         public const string OBJECT_SCREEN_EFFECT_NAME = "ScreenEffect";
         public const string OBJECT_YANCHEN_NAME = "YanChen";

@@ -21,9 +21,9 @@ namespace Assets.scripts.com.sellelio.pk.constant
         /// <summary>
         /// These are the heights of the three enemy lanes, spaced 300 apart.
         /// </summary>
-        public const float ENEMY_LAYER_ONE_HIGHT = -160f;
-        public const float ENEMY_LAYER_TWO_HIGHT = 140f;
-        public const float ENEMY_LAYER_THR_HIGHT = 440f;
+        public const float ENEMY_LAYER_ONE_HEIGHT = -160f;
+        public const float ENEMY_LAYER_TWO_HEIGHT = 140f;
+        public const float ENEMY_LAYER_THR_HEIGHT = 440f;
 
         /// <summary>
         /// The horizontal range that enemies are kept within.

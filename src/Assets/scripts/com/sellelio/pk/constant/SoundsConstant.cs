@@ -10,7 +10,7 @@ namespace Assets.scripts.com.sellelio.pk.constant
         /// <summary>
         /// The value is in seconds, to match AudioNode's Time.time creation stamp.
         /// </summary>
-        public const float SOUND_DESTORY_DURATION = 1;
+        public const float SOUND_DESTROY_DURATION = 1;
 
         /// <summary>
         /// These are clip names, so each value has to match the name of an audio asset exactly.

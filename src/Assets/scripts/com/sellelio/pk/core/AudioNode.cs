@@ -4,7 +4,7 @@ namespace Assets.scripts.com.sellelio.pk.core
 {
     /// <summary>
     /// Holds a playing sound together with the time it was created. The creation time lets the
-    /// sound be aged out against SOUND_DESTORY_DURATION.
+    /// sound be aged out against SOUND_DESTROY_DURATION.
     /// </summary>
     public class AudioNode
     {
@@ -26,7 +26,7 @@ namespace Assets.scripts.com.sellelio.pk.core
             set { name = value; }
         }
 
-        public float CreatTime
+        public float CreateTime
         {
             get { return creatTime; }
             set { creatTime = value; }

@@ -9,7 +9,7 @@ namespace Assets.scripts.com.sellelio.pk.core
     /// </summary>
     public class Building
     {
-        private GameObject gameObjcet;
+        private GameObject gameObject;
         private string name;
         private int type;
         private Collider upCollider;
@@ -22,11 +22,11 @@ namespace Assets.scripts.com.sellelio.pk.core
 
         public Building(BuildNode buildNode, GameObject gameObject)
         {
-            this.gameObjcet = gameObject;
+            this.gameObject = gameObject;
             // The instance id makes the name unique, and that name is the ItemMap key.
             // Dictionary.Add throws if the same key is added twice.
-            gameObjcet.name = "build" + Constant.UNDER_LINE + buildNode.BuildType + Constant.UNDER_LINE +
-                              gameObjcet.GetInstanceID();
+            gameObject.name = "build" + Constant.UNDER_LINE + buildNode.BuildType + Constant.UNDER_LINE +
+                              gameObject.GetInstanceID();
             this.name = gameObject.name;
             this.type = buildNode.BuildType;
             ResourceCache.getInstance().ItemMap.Add(name, this);
@@ -35,24 +35,24 @@ namespace Assets.scripts.com.sellelio.pk.core
             // null for every other type.
             if (buildNode.BuildType == EnemyConstant.Building_Atwo)
             {
-                upCollider = gameObjcet.transform.FindChild("Colliders/upCol").gameObject.collider;
+                upCollider = gameObject.transform.FindChild("Colliders/upCol").gameObject.collider;
             }
 
             // Every building prefab must have "Colliders/downCol". If it doesn't, this line throws
             // a NullReferenceException.
-            downCol = gameObjcet.transform.FindChild("Colliders/downCol").gameObject.collider;
-            collidersTransform = gameObjcet.transform.FindChild("Colliders");
+            downCol = gameObject.transform.FindChild("Colliders/downCol").gameObject.collider;
+            collidersTransform = gameObject.transform.FindChild("Colliders");
         }
 
         public Vector3 getGameObjectLocalPosition()
         {
-            return gameObjcet.transform.localPosition;
+            return gameObject.transform.localPosition;
         }
 
-        public GameObject GameObjcet
+        public GameObject GameObject
         {
-            get { return gameObjcet; }
-            set { gameObjcet = value; }
+            get { return gameObject; }
+            set { gameObject = value; }
         }
 
         public string Name

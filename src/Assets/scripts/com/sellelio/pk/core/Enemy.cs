@@ -18,7 +18,7 @@ namespace Assets.scripts.com.sellelio.pk.core
             set { layer = value; }
         }
 
-        private GameObject gameObjcet;
+        private GameObject gameObject;
         private string name;
         private int type;
         private int state;
@@ -26,9 +26,9 @@ namespace Assets.scripts.com.sellelio.pk.core
         /// <summary>
         /// 被玩家击杀的效果
         /// </summary>
-        private GameObject beKillGameObjcet;
+        private GameObject beKillGameObject;
 
-        private GameObject mPowerGameObjcet;
+        private GameObject mPowerGameObject;
 
         private GameObject mXue;
 
@@ -44,40 +44,40 @@ namespace Assets.scripts.com.sellelio.pk.core
 
         public Enemy(EnemyNode enemyNode, GameObject gameObject)
         {
-            this.gameObjcet = gameObject;
+            this.gameObject = gameObject;
 
             // The name is built as "enemy_type_instanceId". It has to be unique, because it is
             // added to ItemMap and Dictionary.Add throws on a duplicate.
-            gameObjcet.name = "enemy" + Constant.UNDER_LINE + enemyNode.Type + Constant.UNDER_LINE +
-                              gameObjcet.GetInstanceID();
+            gameObject.name = "enemy" + Constant.UNDER_LINE + enemyNode.Type + Constant.UNDER_LINE +
+                              gameObject.GetInstanceID();
 
-            name = gameObjcet.name;
+            name = gameObject.name;
 
-            Vector3 tempPostion = new Vector3(enemyNode.X, enemyNode.Y, 0);
+            Vector3 tempPosition = new Vector3(enemyNode.X, enemyNode.Y, 0);
 
-            gameObjcet.transform.localPosition = tempPostion;
+            gameObject.transform.localPosition = tempPosition;
 
             // The Aatt types have no daoguang, mingzhong or ziqiu children. For those types the
             // HitGoal, BeKill and Power fields stay null.
             if (enemyNode.Type != EnemyConstant.Enemy_AattA && enemyNode.Type != EnemyConstant.Enemy_AattB && enemyNode.Type != EnemyConstant.Enemy_AattC)
             {
-                beKillGameObjcet = gameObjcet.transform.FindChild("daoguang").gameObject;
+                beKillGameObject = gameObject.transform.FindChild("daoguang").gameObject;
 
-                mHitGoal = gameObjcet.transform.FindChild("mingzhong").gameObject;
+                mHitGoal = gameObject.transform.FindChild("mingzhong").gameObject;
 
-                mPowerGameObjcet = gameObjcet.transform.FindChild("ziqiu").gameObject;
+                mPowerGameObject = gameObject.transform.FindChild("ziqiu").gameObject;
             }
             
             // Every enemy prefab needs an "EnemySprite" child. Without one, this line throws a
             // NullReferenceException.
             enemyAnimController =
-                GameObjcet.transform.FindChild("EnemySprite").gameObject.GetComponent<SpriteAnimationController>();
+                GameObject.transform.FindChild("EnemySprite").gameObject.GetComponent<SpriteAnimationController>();
 
             // The yanwu child is optional. When it is missing, EnemyAttDieParticle stays null.
-            if (gameObjcet.transform.FindChild("yanwu") != null)
-                enemyAttDieParticle = gameObjcet.transform.FindChild("yanwu").GetComponent<ParticleSystem>();
+            if (gameObject.transform.FindChild("yanwu") != null)
+                enemyAttDieParticle = gameObject.transform.FindChild("yanwu").GetComponent<ParticleSystem>();
 
-            SpriteObject = gameObjcet.transform.FindChild("EnemySprite").gameObject;
+            SpriteObject = gameObject.transform.FindChild("EnemySprite").gameObject;
 
             type = enemyNode.Type;
             // Registration happens last, so the ItemMap entry is only added once every required
@@ -91,13 +91,13 @@ namespace Assets.scripts.com.sellelio.pk.core
         /// </summary>
         public Vector3 getLocalPosition()
         {
-            return gameObjcet.transform.localPosition;
+            return gameObject.transform.localPosition;
         }
 
-        public GameObject GameObjcet
+        public GameObject GameObject
         {
-            get { return gameObjcet; }
-            set { gameObjcet = value; }
+            get { return gameObject; }
+            set { gameObject = value; }
         }
 
         public string Name
@@ -125,17 +125,17 @@ namespace Assets.scripts.com.sellelio.pk.core
             set { mHitGoal = value; }
         }
 
-        public GameObject BeKillGameObjcet
+        public GameObject BeKillGameObject
         {
-            get { return beKillGameObjcet; }
-            set { beKillGameObjcet = value; }
+            get { return beKillGameObject; }
+            set { beKillGameObject = value; }
         }
 
 
-        public GameObject PowerGameObjcet
+        public GameObject PowerGameObject
         {
-            get { return mPowerGameObjcet; }
-            set { mPowerGameObjcet = value; }
+            get { return mPowerGameObject; }
+            set { mPowerGameObject = value; }
         }
 
         public GameObject Xue

@@ -12,7 +12,7 @@ namespace Assets.scripts.com.sellelio.pk.core
     {
         private int id;
         private string name;
-        private GameObject gameObjcet;
+        private GameObject gameObject;
 
         private SpriteAnimationController mspriteAnimationController;
         private UISpriteAnimation mSpriteAnimation;
@@ -23,7 +23,7 @@ namespace Assets.scripts.com.sellelio.pk.core
 
         private GameObject resurgenceByOneself;
 
-        private float mFullSceenAttartTime;
+        private float mFullScreenAttackTime;
         private float mInvincibleTime;
         private bool mInvincible;
         private float skillPowerValue;
@@ -70,10 +70,10 @@ namespace Assets.scripts.com.sellelio.pk.core
             set { name = value; }
         }
 
-        public GameObject GameObjcet
+        public GameObject GameObject
         {
-            get { return gameObjcet; }
-            set { gameObjcet = value; }
+            get { return gameObject; }
+            set { gameObject = value; }
         }
 
         public SpriteAnimationController mSpriteAnimationController
@@ -112,10 +112,10 @@ namespace Assets.scripts.com.sellelio.pk.core
             set { resurgenceByOneself = value; }
         }
 
-        public float FullSceenAttartTime
+        public float FullScreenAttackTime
         {
-            get { return mFullSceenAttartTime; }
-            set { mFullSceenAttartTime = value; }
+            get { return mFullScreenAttackTime; }
+            set { mFullScreenAttackTime = value; }
         }
 
         public float InvincibleTime

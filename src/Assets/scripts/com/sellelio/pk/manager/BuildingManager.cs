@@ -62,7 +62,7 @@ namespace Assets.scripts.com.sellelio.pk.manager
             set { lastBuilding = value; }
         }
 
-        public Building CreatNewBuilding(int sceneId, BuildNode node)
+        public Building CreateNewBuilding(int sceneId, BuildNode node)
         {
             GameObject go = Object.Instantiate(Resources.Load(Constant.PREFAB_BUILDING_PATH + node.BuildType)) as GameObject;
             return new Building(node, go);
@@ -74,8 +74,8 @@ namespace Assets.scripts.com.sellelio.pk.manager
         /// </summary>
         public void SetBuildingPosition(Building building, int x, int y)
         {
-            GameServer.addGameObjcet(ResourceCache.getInstance().GamePanelObject.transform.FindChild(Constant.OBJECT_BUILDING_NODE_NAME).gameObject,
-                building.GameObjcet, new Vector3(x + ResourceCache.getInstance().BuildOutLength, y, 0), Vector3.one);
+            GameServer.addGameObject(ResourceCache.getInstance().GamePanelObject.transform.FindChild(Constant.OBJECT_BUILDING_NODE_NAME).gameObject,
+                building.GameObject, new Vector3(x + ResourceCache.getInstance().BuildOutLength, y, 0), Vector3.one);
             building.DownCol.isTrigger = false;
             if (building.UpCollider != null)
             {
@@ -91,11 +91,11 @@ namespace Assets.scripts.com.sellelio.pk.manager
             while (buildingQueue.Count > 0)
             {
                 Building building = (Building)buildingQueue.Dequeue();
-                Hashtable sceneIdle = (Hashtable)idleBuildingHashtable[GameServer.senceId];
+                Hashtable sceneIdle = (Hashtable)idleBuildingHashtable[GameServer.sceneId];
                 if (sceneIdle == null)
                 {
                     sceneIdle = new Hashtable();
-                    idleBuildingHashtable.Add(GameServer.senceId, sceneIdle);
+                    idleBuildingHashtable.Add(GameServer.sceneId, sceneIdle);
                 }
                 Queue idle = (Queue)sceneIdle[building.Type];
                 if (idle == null)
@@ -103,7 +103,7 @@ namespace Assets.scripts.com.sellelio.pk.manager
                     idle = new Queue();
                     sceneIdle.Add(building.Type, idle);
                 }
-                building.GameObjcet.SetActive(false);
+                building.GameObject.SetActive(false);
                 idle.Enqueue(building);
             }
             lastBuilding = null;
@@ -115,7 +115,7 @@ namespace Assets.scripts.com.sellelio.pk.manager
             node.BuildType = type;
             node.X = x;
             node.Y = (int)Constant.ROAD_0_POSITION.y;
-            Building building = CreatNewBuilding(GameServer.senceId, node);
+            Building building = CreateNewBuilding(GameServer.sceneId, node);
             SetBuildingPosition(building, node.X, node.Y);
             guideBuildingList.Add(building);
             return building;
@@ -126,7 +126,7 @@ namespace Assets.scripts.com.sellelio.pk.manager
             foreach (Building building in guideBuildingList)
             {
                 ResourceCache.getInstance().ItemMap.Remove(building.Name);
-                Object.Destroy(building.GameObjcet);
+                Object.Destroy(building.GameObject);
             }
             guideBuildingList.Clear();
         }

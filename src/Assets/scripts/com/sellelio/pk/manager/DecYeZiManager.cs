@@ -22,7 +22,7 @@ namespace Assets.scripts.com.sellelio.pk.manager
             set { yeziHideList = value; }
         }
 
-        public static DecYeZiManager getInstanse()
+        public static DecYeZiManager getInstance()
         {
             return ResourceCache.getInstance().YeziManagerClass;
         }

@@ -61,7 +61,7 @@ namespace Assets.scripts.com.sellelio.pk.manager
             set { lastEnemy = value; }
         }
 
-        public Enemy CreatNewEnemy(EnemyNode node)
+        public Enemy CreateNewEnemy(EnemyNode node)
         {
             GameObject go = Object.Instantiate(Resources.Load(Constant.PREFAB_ENEMY_PATH + node.Type)) as GameObject;
             return new Enemy(node, go);
@@ -81,15 +81,15 @@ namespace Assets.scripts.com.sellelio.pk.manager
                 pos.x += ResourceCache.getInstance().EnemyOutLength;
                 parent = ResourceCache.getInstance().GamePanelObject.transform.FindChild(Constant.OBJECT_ENEMY_NODE_NAME).gameObject;
             }
-            enemy.GameObjcet.transform.parent = parent.transform;
-            enemy.GameObjcet.transform.localPosition = pos;
-            enemy.GameObjcet.transform.localScale = Vector3.one;
+            enemy.GameObject.transform.parent = parent.transform;
+            enemy.GameObject.transform.localPosition = pos;
+            enemy.GameObject.transform.localScale = Vector3.one;
 
-            if (node.Y >= EnemyConstant.ENEMY_LAYER_THR_HIGHT)
+            if (node.Y >= EnemyConstant.ENEMY_LAYER_THR_HEIGHT)
             {
                 enemy.Layer = 3;
             }
-            else if (node.Y >= EnemyConstant.ENEMY_LAYER_TWO_HIGHT)
+            else if (node.Y >= EnemyConstant.ENEMY_LAYER_TWO_HEIGHT)
             {
                 enemy.Layer = 2;
             }
@@ -101,11 +101,11 @@ namespace Assets.scripts.com.sellelio.pk.manager
             enemy.State = 0;
             enemy.SpriteObject.collider.enabled = true;
             enemy.SpriteObject.GetComponent<EnemyAutoCheck>().ResetCheckState();
-            if (enemy.BeKillGameObjcet != null)
+            if (enemy.BeKillGameObject != null)
             {
-                enemy.BeKillGameObjcet.SetActive(false);
+                enemy.BeKillGameObject.SetActive(false);
                 enemy.HitGoal.SetActive(false);
-                enemy.PowerGameObjcet.SetActive(false);
+                enemy.PowerGameObject.SetActive(false);
             }
         }
 
@@ -121,12 +121,12 @@ namespace Assets.scripts.com.sellelio.pk.manager
             }
             enemy.State = 1;
             enemy.SpriteObject.collider.enabled = false;
-            SoundsManager.getInstanse().PlayEnemyDieSound(enemy.Type);
-            if (enemy.BeKillGameObjcet != null)
+            SoundsManager.getInstance().PlayEnemyDieSound(enemy.Type);
+            if (enemy.BeKillGameObject != null)
             {
-                enemy.BeKillGameObjcet.SetActive(true);
+                enemy.BeKillGameObject.SetActive(true);
                 enemy.HitGoal.SetActive(true);
-                enemy.PowerGameObjcet.SetActive(true);
+                enemy.PowerGameObject.SetActive(true);
             }
             if (enemy.EnemyAttDieParticle != null)
             {
@@ -163,7 +163,7 @@ namespace Assets.scripts.com.sellelio.pk.manager
                 idle = new Queue();
                 idleEnemyHashtable.Add(enemy.Type, idle);
             }
-            enemy.GameObjcet.SetActive(false);
+            enemy.GameObject.SetActive(false);
             idle.Enqueue(enemy);
         }
 
@@ -182,7 +182,7 @@ namespace Assets.scripts.com.sellelio.pk.manager
             node.Type = type;
             node.X = x;
             node.Y = y;
-            Enemy enemy = CreatNewEnemy(node);
+            Enemy enemy = CreateNewEnemy(node);
             SetEnemyPosition(enemy, node, Constant.main_scene);
             guideEnemyList.Add(enemy);
             return enemy;
@@ -193,7 +193,7 @@ namespace Assets.scripts.com.sellelio.pk.manager
             foreach (Enemy enemy in guideEnemyList)
             {
                 ResourceCache.getInstance().ItemMap.Remove(enemy.Name);
-                Object.Destroy(enemy.GameObjcet);
+                Object.Destroy(enemy.GameObject);
             }
             guideEnemyList.Clear();
         }

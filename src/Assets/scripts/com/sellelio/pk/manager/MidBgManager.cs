@@ -26,7 +26,7 @@ namespace Assets.scripts.com.sellelio.pk.manager
         private Queue midBgQueue = new Queue();
         private Hashtable idleMidBgQueue = new Hashtable();
         private MidBg lastMidBg;
-        private GameObject midBgParentGameObjcet;
+        private GameObject midBgParentGameObject;
 
         public Queue MidBgQueue
         {
@@ -46,17 +46,17 @@ namespace Assets.scripts.com.sellelio.pk.manager
             set { lastMidBg = value; }
         }
 
-        public GameObject MidBgParentGameObjcet
+        public GameObject MidBgParentGameObject
         {
             get
             {
-                if (midBgParentGameObjcet == null)
+                if (midBgParentGameObject == null)
                 {
-                    midBgParentGameObjcet = ResourceCache.getInstance().GamePanelObject.transform.FindChild(Constant.MidBg).gameObject;
+                    midBgParentGameObject = ResourceCache.getInstance().GamePanelObject.transform.FindChild(Constant.MidBg).gameObject;
                 }
-                return midBgParentGameObjcet;
+                return midBgParentGameObject;
             }
-            set { midBgParentGameObjcet = value; }
+            set { midBgParentGameObject = value; }
         }
 
         public Vector3 getLastMidBgLocalPosition()
@@ -67,7 +67,7 @@ namespace Assets.scripts.com.sellelio.pk.manager
         /// <summary>
         /// Hides every placed background into the idle pool of its scene.
         /// </summary>
-        public void RemoveAllMidBags()
+        public void RemoveAllMidBgs()
         {
             while (midBgQueue.Count > 0)
             {

@@ -27,7 +27,7 @@ namespace Assets.scripts.com.sellelio.pk.manager
         private Queue roadQueue = new Queue();
         private Hashtable idleRoadMapQueue = new Hashtable();
         private Road lastRoad;
-        private GameObject baseRoadGameObjcet;
+        private GameObject baseRoadGameObject;
 
         public Queue RoadQueue
         {
@@ -47,17 +47,17 @@ namespace Assets.scripts.com.sellelio.pk.manager
             set { lastRoad = value; }
         }
 
-        public GameObject BaseRoadGameObjcet
+        public GameObject BaseRoadGameObject
         {
             get
             {
-                if (baseRoadGameObjcet == null)
+                if (baseRoadGameObject == null)
                 {
-                    baseRoadGameObjcet = ResourceCache.getInstance().GamePanelObject.transform.FindChild(Constant.OBJECT_ROAD_NODE_NAME).gameObject;
+                    baseRoadGameObject = ResourceCache.getInstance().GamePanelObject.transform.FindChild(Constant.OBJECT_ROAD_NODE_NAME).gameObject;
                 }
-                return baseRoadGameObjcet;
+                return baseRoadGameObject;
             }
-            set { baseRoadGameObjcet = value; }
+            set { baseRoadGameObject = value; }
         }
 
         public void addRoad(Road road)
@@ -67,7 +67,7 @@ namespace Assets.scripts.com.sellelio.pk.manager
 
         public void initFirstRoad()
         {
-            lastRoad = GameServer.createRoad(GameServer.senceId, Constant.ROAD_0_POSITION);
+            lastRoad = GameServer.createRoad(GameServer.sceneId, Constant.ROAD_0_POSITION);
         }
 
         public Vector3 getLastRoadLocalPosition()

@@ -17,12 +17,12 @@ namespace Assets.scripts.com.sellelio.pk.manager
         private const float HYZ_POWER = 20f;
         private const float JTC_POWER = 40f;
         private const float JTC_TIME = 5f;
-        private const float FULL_SCEEN_ATTACK_TIME = 1f;
+        private const float FULL_SCREEN_ATTACK_TIME = 1f;
         private const float KILL_AREA = 960f;
 
         private static SkillManager self = null;
 
-        public static SkillManager Instanse()
+        public static SkillManager Instance()
         {
             if (self == null)
             {
@@ -42,9 +42,9 @@ namespace Assets.scripts.com.sellelio.pk.manager
         public void UseSkillHYZ()
         {
             player.SkillPowerValue -= HYZ_POWER;
-            SoundsManager.getInstanse().PlaySkillHYZSound();
-            ResourceCache.getInstance().FullSceenAttack.SetActive(true);
-            player.FullSceenAttartTime = Time.time + FULL_SCEEN_ATTACK_TIME;
+            SoundsManager.getInstance().PlaySkillHYZSound();
+            ResourceCache.getInstance().FullScreenAttack.SetActive(true);
+            player.FullScreenAttackTime = Time.time + FULL_SCREEN_ATTACK_TIME;
             KillEnemyInArea(KILL_AREA);
             CountSkillUse(0, Constant.Honour_1, Constant.Honour_16);
         }
@@ -58,9 +58,9 @@ namespace Assets.scripts.com.sellelio.pk.manager
             CameraMove.MoveScale = player.JTCCameraScale;
             player.Update_JTC.SetActive(true);
             SetEffectsOnPlayer(true, Constant.Skill_JTC_ID);
-            SoundsManager.getInstanse().PlayRoleJTCSound();
+            SoundsManager.getInstance().PlayRoleJTCSound();
             PauseSkillIncrease();
-            SkillButtonManager.Instanse().SetPowerValueDisplay(player.SkillPowerValue);
+            SkillButtonManager.Instance().SetPowerValueDisplay(player.SkillPowerValue);
             CountSkillUse(1, Constant.Honour_3, Constant.Honour_19);
         }
 
@@ -70,7 +70,7 @@ namespace Assets.scripts.com.sellelio.pk.manager
             CameraMove.MoveScale = GameServer.InSkyScene ? Constant.SKY_CAMERA_SPEED_SCALE : Constant.NO_SKILL_SPEED_SCALE;
             player.Update_JTC.SetActive(false);
             SetEffectsOnPlayer(false, Constant.Skill_JTC_ID);
-            SoundsManager.getInstanse().StopRoleJTCSound();
+            SoundsManager.getInstance().StopRoleJTCSound();
             ResumeSkillIncrease();
         }
 
@@ -79,7 +79,7 @@ namespace Assets.scripts.com.sellelio.pk.manager
         {
             player.InSkillJZZ = true;
             SetEffectsOnPlayer(true, Constant.Skill_JZZ_ID);
-            SoundsManager.getInstanse().PlayRoleXuqiSound();
+            SoundsManager.getInstance().PlayRoleXuqiSound();
             CountSkillUse(2, Constant.Honour_6, Constant.Honour_23);
         }
 
@@ -87,11 +87,11 @@ namespace Assets.scripts.com.sellelio.pk.manager
         /// Breaks the shield: brake sound and the screen shatter; CollisionAction hides the effect
         /// when the shatter is over.
         /// </summary>
-        public void EndSkilJZZ()
+        public void EndSkillJZZ()
         {
             player.InSkillJZZ = false;
             player.SkillPowerValue = 0;
-            SoundsManager.getInstanse().PlayJZZEndSound();
+            SoundsManager.getInstance().PlayJZZEndSound();
             PlayerCache.getInstance().HunDunStatic = 2;
             ResourceCache.getInstance().PoSuiObject.SetActive(true);
             ResourceCache.getInstance().PoSuiAnimation.Reset();
@@ -106,7 +106,7 @@ namespace Assets.scripts.com.sellelio.pk.manager
         {
             foreach (Enemy enemy in EnemyManager.getInstance().EnemyQueue)
             {
-                if (enemy.GameObjcet.activeInHierarchy && Mathf.Abs(enemy.getLocalPosition().x - Camera.main.transform.localPosition.x) < range)
+                if (enemy.GameObject.activeInHierarchy && Mathf.Abs(enemy.getLocalPosition().x - Camera.main.transform.localPosition.x) < range)
                 {
                     EnemyManager.getInstance().KillTheEnemy(enemy);
                 }
@@ -123,7 +123,7 @@ namespace Assets.scripts.com.sellelio.pk.manager
             {
                 string path = skillId == Constant.Skill_JTC_ID ? Constant.PREFAB_EFFECT_SKILL_JTC : Constant.PREFAB_EFFECT_SKILL_JZZ;
                 effect = Object.Instantiate(Resources.Load(path)) as GameObject;
-                GameServer.addGameObjcet(player.GameObjcet, effect, Vector3.zero, Vector3.one);
+                GameServer.addGameObject(player.GameObject, effect, Vector3.zero, Vector3.one);
                 effects[skillId] = effect;
             }
             effect.SetActive(show);
@@ -137,18 +137,18 @@ namespace Assets.scripts.com.sellelio.pk.manager
 
         public void PauseSkillIncrease()
         {
-            if (SkillPower.Instanse() != null)
+            if (SkillPower.Instance() != null)
             {
-                SkillPower.Instanse().CanAddPower = false;
+                SkillPower.Instance().CanAddPower = false;
             }
         }
 
         public void ResumeSkillIncrease()
         {
-            if (SkillPower.Instanse() != null)
+            if (SkillPower.Instance() != null)
             {
-                SkillPower.Instanse().CanAddPower = true;
-                SkillPower.Instanse().PowerUpTime = Time.time;
+                SkillPower.Instance().CanAddPower = true;
+                SkillPower.Instance().PowerUpTime = Time.time;
             }
         }
 

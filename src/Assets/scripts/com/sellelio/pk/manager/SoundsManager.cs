@@ -22,7 +22,7 @@ namespace Assets.scripts.com.sellelio.pk.manager
         /// </summary>
         void Awake()
         {
-            // Keeps the first instance to wake; getInstanse only looks up the "Camera" object when
+            // Keeps the first instance to wake; getInstance only looks up the "Camera" object when
             // this is still unset.
             self = this;
 
@@ -38,7 +38,7 @@ namespace Assets.scripts.com.sellelio.pk.manager
         /// 获取游戏管理单例
         /// </summary> 
         /// <returns>manager实例</returns>
-        public static SoundsManager getInstanse()
+        public static SoundsManager getInstance()
         {
             if (self == null)
             {
@@ -93,11 +93,11 @@ namespace Assets.scripts.com.sellelio.pk.manager
             List<AudioNode> removeList = new List<AudioNode>();
             for (int i = 0; i < audioNodeList.Count; i++)
             {
-                // A node returns to its pool one second after CreatTime. An effect longer than
+                // A node returns to its pool one second after CreateTime. An effect longer than
                 // that can be handed out again while still audible, and replaying it cuts it off.
-                // Example: a node with CreatTime 10.2 is recycled by the check at 12.0, not the
+                // Example: a node with CreateTime 10.2 is recycled by the check at 12.0, not the
                 // one at 11.0.
-                if (Time.time - audioNodeList[i].CreatTime > 1)
+                if (Time.time - audioNodeList[i].CreateTime > 1)
                 {
                     // Goes back under its clip name, which must already be a pool key; names from
                     // audioNodeMusic never reach this list.
@@ -122,7 +122,7 @@ namespace Assets.scripts.com.sellelio.pk.manager
             audioNodeDiction = new Dictionary<string, List<AudioNode>>();
             audioNodeMusic = new Dictionary<string, AudioNode>();
             //遍历音效缓存
-            foreach (AudioClip ac in AudioClipCache.Instanse().AudioClipList.Values)
+            foreach (AudioClip ac in AudioClipCache.Instance().AudioClipList.Values)
             {
                 // Every cached clip gets its own AudioSource on this object up front, so each
                 // effect starts with one ready node.
@@ -217,7 +217,7 @@ namespace Assets.scripts.com.sellelio.pk.manager
                     // An empty pool grows by one source. It is recycled into the pool later, so
                     // the pool size follows peak overlap.
                     AudioSource aud = this.gameObject.AddComponent<AudioSource>();
-                    aud.clip = AudioClipCache.Instanse().AudioClipList[soundName];
+                    aud.clip = AudioClipCache.Instance().AudioClipList[soundName];
                     aud.playOnAwake = false;
                     aud.volume = Mathf.Clamp01(SoundsValue);
                     ac = new AudioNode(aud.clip.name, aud);

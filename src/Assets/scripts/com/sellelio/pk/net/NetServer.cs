@@ -16,20 +16,20 @@ namespace Assets.scripts.com.sellelio.pk.net
         {
             WWW www = new WWW(url);
             yield return www;
-            // On a request error the body is never parsed, so IinitLoginData runs only for a
+            // On a request error the body is never parsed, so InitLoginData runs only for a
             // completed response.
             if (www.error != null)
                 Debug.Log("error is :" + www.error);
             else
             {
                 Debug.Log(www.text);
-                IinitLoginData(www.text);
+                InitLoginData(www.text);
                 Debug.Log(www.text);
                 
             }
         }
 
-        public static void IinitLoginData(string strJson)
+        public static void InitLoginData(string strJson)
         {
             // The root, "items", "challengeMission" and "dailyMission" must all be JSON objects;
             // any missing key throws when indexed.

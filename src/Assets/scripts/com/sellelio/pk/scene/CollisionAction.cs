@@ -42,7 +42,7 @@ namespace Assets.scripts.com.sellelio.pk.scene
                 // per shatter.
                 if (PlayerCache.getInstance().HunDunStatic == 2)
                 {
-                    SkillManager.Instanse().SetEffectsOnPlayer(false, 3);
+                    SkillManager.Instance().SetEffectsOnPlayer(false, 3);
                     PlayerCache.getInstance().HunDunStatic = 0;
                 }
             }
@@ -60,7 +60,7 @@ namespace Assets.scripts.com.sellelio.pk.scene
                 }
                 else if (PlayerCache.getInstance().Player.InSkillJZZ)
                 {
-                    SkillManager.Instanse().EndSkilJZZ();
+                    SkillManager.Instance().EndSkillJZZ();
                 }
                 else if (!PlayerCache.getInstance().Player.Invincible && !Share.isGuidance)
                 {
@@ -78,9 +78,9 @@ namespace Assets.scripts.com.sellelio.pk.scene
                         // No death while the sky scene is switching.
                         if (SkyManager.getInstance().SceneSwitchState) return;
                         PlayerCache.getInstance().Player.IsDead = true;
-                        SoundsManager.getInstanse().PlayRoleDieSound();
+                        SoundsManager.getInstance().PlayRoleDieSound();
                         OnBeKillHandler(enemy);
-                        ResourceCache.getInstance().RedSceen.SetActive(true);
+                        ResourceCache.getInstance().RedScreen.SetActive(true);
                         // The revive prompt waits 0.75 seconds so the red screen and die sound
                         // show first.
                         Invoke("ShowResurgenceProp", 0.75f);
@@ -90,7 +90,7 @@ namespace Assets.scripts.com.sellelio.pk.scene
             }
             else
             {
-                SoundsManager.getInstanse().PlayRoleAttackSound();
+                SoundsManager.getInstance().PlayRoleAttackSound();
                 EnemyManager.getInstance().KillTheEnemy(enemy);
                 if (!Share.isGuidance && GameServer.OnCheckHonour("Honour0") == "0")
                 {

@@ -14,9 +14,9 @@ namespace Assets.scripts.com.sellelio.pk.service
     class GameServer
     {
 		private static Global GlobalClass;
-        public static int senceId = -1;
+        public static int sceneId = -1;
 		
-        public static int senceNum = 3;
+        public static int sceneNum = 3;
 		
         public static bool inCustoms = false;
         public static bool homePause = false;
@@ -32,7 +32,7 @@ namespace Assets.scripts.com.sellelio.pk.service
 		
         private static bool inSkySceneIng = false;
         public static List<int> HonourIndex = new List<int>();
-        public static void addGameObjcet(GameObject parent, GameObject gameObject, Vector3 localPosition, Vector3 localScale)
+        public static void addGameObject(GameObject parent, GameObject gameObject, Vector3 localPosition, Vector3 localScale)
         {
             gameObject.transform.parent = parent.transform;
             gameObject.transform.localPosition = localPosition;
@@ -48,28 +48,28 @@ namespace Assets.scripts.com.sellelio.pk.service
         //create road
         public static Road createRoad(int sceneId, Vector3 vector)
         {
-            GameObject gameObjcet = null;
+            GameObject gameObject = null;
 			if(Share.isGuidance){
 				//set guide scene id.
-				GameServer.senceId = 0;
+				GameServer.sceneId = 0;
 			}
 			
             switch (sceneId)
             {
 				case -1:
 				case 0://scene one
-	                    gameObjcet = UnityEngine.Object.Instantiate(ResourceCache.getInstance().Scene1RoadPreFab) as GameObject;
+	                    gameObject = UnityEngine.Object.Instantiate(ResourceCache.getInstance().Scene1RoadPreFab) as GameObject;
 	                    break;
 	                case 1://scene two
-	                    gameObjcet = UnityEngine.Object.Instantiate(ResourceCache.getInstance().Scene2RoadPreFab) as GameObject;
+	                    gameObject = UnityEngine.Object.Instantiate(ResourceCache.getInstance().Scene2RoadPreFab) as GameObject;
 	                    break;
 	                case 2://scene three
-	                    gameObjcet = UnityEngine.Object.Instantiate(ResourceCache.getInstance().Scene3RoadPreFab) as GameObject;
+	                    gameObject = UnityEngine.Object.Instantiate(ResourceCache.getInstance().Scene3RoadPreFab) as GameObject;
 	                    break;
             }
-            Road road = new Road(sceneId, gameObjcet);
+            Road road = new Road(sceneId, gameObject);
 
-            addGameObjcet(RoadManager.getInstance().BaseRoadGameObjcet, road.GameObject, vector, new Vector3(1, 1, 1));
+            addGameObject(RoadManager.getInstance().BaseRoadGameObject, road.GameObject, vector, new Vector3(1, 1, 1));
             return road;
         }
         public static float[] getRoadSize(int type)
@@ -92,10 +92,10 @@ namespace Assets.scripts.com.sellelio.pk.service
             }
             return size;
         }
-        public static int[] getMidBgSize(int secenId)
+        public static int[] getMidBgSize(int sceneId)
         {
             int[] size = new int[2];
-            switch (secenId)
+            switch (sceneId)
             {
                 case 0:
                     size[0] = 400;
@@ -157,16 +157,16 @@ namespace Assets.scripts.com.sellelio.pk.service
         {
             inCustoms = true;
 			if(!isGuide){
-				senceId = UnityEngine.Random.Range(0, 3);
+				sceneId = UnityEngine.Random.Range(0, 3);
 				RoadManager.getInstance().initFirstRoad();
 			}else{
-				senceId=0;
+				sceneId=0;
 			}
 			
 			if(BackgroundMove.getInstance != null){
 				BackgroundMove.getInstance.SelectBackground();
 			}
-            DecYeZiManager.getInstanse().ShowGameStyle();
+            DecYeZiManager.getInstance().ShowGameStyle();
             ResourceCache.getInstance().PanelObject.transform.FindChild("UI_Display").gameObject.SetActive(true);
             ResourceCache.getInstance().PanelObject.transform.FindChild("BackgroundNode").gameObject.SetActive(true);
             BackgroundMove.ResetBackgroundMove();
@@ -174,13 +174,13 @@ namespace Assets.scripts.com.sellelio.pk.service
             ResetSceneDistance();
             ResourceCache.getInstance().GameMapType = 3;
 
-            GameObject playerGameObjcet = instantiate(ResourceCache.getInstance().PrefabPlayer, "Player");
-            addGameObjcet(ResourceCache.getInstance().PanelObject, playerGameObjcet, Constant.PLAYER_POSITION, new Vector3(1, 1, 1));
+            GameObject playerGameObject = instantiate(ResourceCache.getInstance().PrefabPlayer, "Player");
+            addGameObject(ResourceCache.getInstance().PanelObject, playerGameObject, Constant.PLAYER_POSITION, new Vector3(1, 1, 1));
             Player player = new Player("Player");
-            player.GameObjcet = playerGameObjcet;
+            player.GameObject = playerGameObject;
             PlayerCache.getInstance().Player = player;
-            PlayerCache.getInstance().PlayerRigid = playerGameObjcet.GetComponent<Rigidbody>();
-            PlayerCache.getInstance().Player.mSpriteAnimationController = PlayerCache.getInstance().Player.GameObjcet.transform.FindChild("player").GetComponent<SpriteAnimationController>();
+            PlayerCache.getInstance().PlayerRigid = playerGameObject.GetComponent<Rigidbody>();
+            PlayerCache.getInstance().Player.mSpriteAnimationController = PlayerCache.getInstance().Player.GameObject.transform.FindChild("player").GetComponent<SpriteAnimationController>();
             UIDisplay.Instance.Onit_();
             if (OnCheckRole("DefaultRole") == "4")
             {
@@ -195,11 +195,11 @@ namespace Assets.scripts.com.sellelio.pk.service
 			if(isGuide){
 				GlobalClass.StartGuideThread();
 			}else{
-				SkillManager.Instanse().ReStartSkillPower();
+				SkillManager.Instance().ReStartSkillPower();
 				GlobalClass.StartGameThread();
 			}
             
-            SoundsManager.getInstanse().PlayGameBgSound();
+            SoundsManager.getInstance().PlayGameBgSound();
 
             if (null == ResourceCache.getInstance().GamePanelGameObject)
             {
@@ -233,10 +233,10 @@ namespace Assets.scripts.com.sellelio.pk.service
             GlobalClass = ResourceCache.getInstance().GlobalObject.GetComponent<Global>();
             GlobalClass.StopGuideThread();
 			RoadManager.getInstance().RemoveAllRoads();
-            MidBgManager.getInstance().RemoveAllMidBags();
+            MidBgManager.getInstance().RemoveAllMidBgs();
             EnemyManager.getInstance().ClearGuideEnemies();
 			BuildingManager.getInstance().ClearGuideBuildings();
-            UnityEngine.Object.Destroy(PlayerCache.getInstance().Player.GameObjcet);
+            UnityEngine.Object.Destroy(PlayerCache.getInstance().Player.GameObject);
             Share.mUIManager.showUI(1);
         }
         public static void ResetSceneDistance()
@@ -268,8 +268,8 @@ namespace Assets.scripts.com.sellelio.pk.service
 				GlobalClass.StopGameThread();
 	            EnemyManager.getInstance().AllEnemyAnimationPause();
 			}
-            SkillManager.Instanse().PauseSkillIncrease();
-            SoundsManager.getInstanse().PauseMusic();
+            SkillManager.Instance().PauseSkillIncrease();
+            SoundsManager.getInstance().PauseMusic();
             PlayerPause();
         }
 
@@ -285,8 +285,8 @@ namespace Assets.scripts.com.sellelio.pk.service
             }
             SkyManager.getInstance().IsPause = true;
             SkyManager.getInstance().AllEnemyAnimationPause();
-            SkillManager.Instanse().PauseSkillIncrease();
-            SoundsManager.getInstanse().PauseMusic();
+            SkillManager.Instance().PauseSkillIncrease();
+            SoundsManager.getInstance().PauseMusic();
             PlayerPause();
             int i;
             for (i = 0; i < 3; i++)
@@ -313,8 +313,8 @@ namespace Assets.scripts.com.sellelio.pk.service
             SkyManager.getInstance().AllEnemyAnimationResume();
             // Skill power stays paused for the whole sky stage: toSkyScene's GamePause paused it
             // and Global.thenToMainScene's GameResume resumes it.
-            SkillManager.Instanse().PauseSkillIncrease();
-            SoundsManager.getInstanse().PauseMusic();
+            SkillManager.Instance().PauseSkillIncrease();
+            SoundsManager.getInstance().PauseMusic();
             PlayerResume();
             int i;
             for (i = 0; i < 3; i++)
@@ -354,7 +354,7 @@ namespace Assets.scripts.com.sellelio.pk.service
             {
                 animation.PauseAnimation();
             }
-            Rigidbody board = PlayerCache.getInstance().Player.GameObjcet.GetComponent<Rigidbody>();
+            Rigidbody board = PlayerCache.getInstance().Player.GameObject.GetComponent<Rigidbody>();
             if (board != null)
             {
                 board.constraints = RigidbodyConstraints.FreezeAll;
@@ -370,12 +370,12 @@ namespace Assets.scripts.com.sellelio.pk.service
             {
                 animation.ResumeAnimation();
             }
-            Rigidbody board = PlayerCache.getInstance().Player.GameObjcet.GetComponent<Rigidbody>();
+            Rigidbody board = PlayerCache.getInstance().Player.GameObject.GetComponent<Rigidbody>();
             if (board != null)
             {
                 board.constraints = RigidbodyConstraints.FreezeAll ^ RigidbodyConstraints.FreezePositionY;
             }
-            SoundsManager.getInstanse().ResumeMusic();
+            SoundsManager.getInstance().ResumeMusic();
          }
 
         /*
@@ -396,7 +396,7 @@ namespace Assets.scripts.com.sellelio.pk.service
 			}else{
 				GlobalClass.StartGameThread();
 	            EnemyManager.getInstance().AllEnemyAnimationResume();
-	            SkillManager.Instanse().ResumeSkillIncrease();
+	            SkillManager.Instance().ResumeSkillIncrease();
 			}
             PlayerResume();
         }
@@ -419,8 +419,8 @@ namespace Assets.scripts.com.sellelio.pk.service
             RoadManager.getInstance().RemoveAllRoads();
             BuildingManager.getInstance().RemoveAllBuildings();
             EnemyManager.getInstance().RemoveAllEnemies();
-            MidBgManager.getInstance().RemoveAllMidBags();
-            UnityEngine.Object.Destroy(PlayerCache.getInstance().Player.GameObjcet);
+            MidBgManager.getInstance().RemoveAllMidBgs();
+            UnityEngine.Object.Destroy(PlayerCache.getInstance().Player.GameObject);
             ResourceCache.getInstance().GamePanelObject.SetActive(false);
             ResourceCache.getInstance().PanelObject.SetActive(false);
         }
@@ -440,22 +440,22 @@ namespace Assets.scripts.com.sellelio.pk.service
             ResourceCache.getInstance().SkyEnemyConfigID = 0;
             ResourceCache.getInstance().SkyRoadConfigID = 0;
             ResourceCache.getInstance().SkyMapType = UnityEngine.Random.Range(0, 2);
-            DecYeZiManager.getInstanse().DontShowStyle();
+            DecYeZiManager.getInstance().DontShowStyle();
             ResourceCache.getInstance().GamePanelGameObject.SetActive(false);
             ResourceCache.getInstance().BackgroundNodeGameObject.SetActive(false);
             ResourceCache.getInstance().SkyPanelGameObject.SetActive(true);
 			
 			
             
-			PlayerMainScenePos = PlayerCache.getInstance().Player.GameObjcet.transform.localPosition;
+			PlayerMainScenePos = PlayerCache.getInstance().Player.GameObject.transform.localPosition;
 			
 			
 			
             GamePause();
             GlobalClass = ResourceCache.getInstance().GlobalObject.GetComponent<Global>();
-            PlayerCache.getInstance().Player.GameObjcet.SetActive(true);
+            PlayerCache.getInstance().Player.GameObject.SetActive(true);
             PlayerResume();
-            PlayerCache.getInstance().Player.GameObjcet.transform.localPosition = new Vector3(PlayerMainScenePos.x, 0, -2);
+            PlayerCache.getInstance().Player.GameObject.transform.localPosition = new Vector3(PlayerMainScenePos.x, 0, -2);
             Vector3 vec = new Vector3(Camera.main.transform.localPosition.x, 0, 0);
             ResourceCache.getInstance().SkyPanelGameObject.transform.FindChild("sky_bg").gameObject.transform.localPosition = vec;
             vec.z = -1;
@@ -479,14 +479,14 @@ namespace Assets.scripts.com.sellelio.pk.service
 				CameraMove.MoveScale = PlayerCache.getInstance().Player.JTCCameraScale;
 			}
 			
-            DecYeZiManager.getInstanse().ShowGameStyle();
+            DecYeZiManager.getInstance().ShowGameStyle();
             ResourceCache.getInstance().GamePanelGameObject.SetActive(true);
             ResourceCache.getInstance().BackgroundNodeGameObject.SetActive(true);
             ResourceCache.getInstance().SkyPanelGameObject.SetActive(false);
             SkyManager.getInstance().clearAll();
             GlobalClass = ResourceCache.getInstance().GlobalObject.GetComponent<Global>();
             GlobalClass.StopSkyGameThread();
-            PlayerCache.getInstance().Player.GameObjcet.transform.localPosition = PlayerMainScenePos;
+            PlayerCache.getInstance().Player.GameObject.transform.localPosition = PlayerMainScenePos;
             PlayerCache.getInstance().PlayerRigid.velocity = new Vector3(0, 0, 0);
         }
         /*
@@ -616,15 +616,15 @@ namespace Assets.scripts.com.sellelio.pk.service
                     game.transform.localScale = sizes;
                    break;
             }
-            MidBg midBg = new MidBg(senceId, game);
-            addGameObjcet(MidBgManager.getInstance().MidBgParentGameObjcet, midBg.GameObject, vector, new Vector3(1, 1, 1));
+            MidBg midBg = new MidBg(GameServer.sceneId, game);
+            addGameObject(MidBgManager.getInstance().MidBgParentGameObject, midBg.GameObject, vector, new Vector3(1, 1, 1));
             game.transform.localScale = sizes;
             return midBg;
         }
         public static Road createSkyRoad()
         {
-            GameObject gameObjcet = UnityEngine.Object.Instantiate(ResourceCache.getInstance().SkyRoadPreFab) as GameObject;
-            Road road = new Road(3, gameObjcet);
+            GameObject gameObject = UnityEngine.Object.Instantiate(ResourceCache.getInstance().SkyRoadPreFab) as GameObject;
+            Road road = new Road(3, gameObject);
             return road;
         }
         public static void AddMoney(int money)

@@ -62,7 +62,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
 					break;
 				}
 				
-				Vector3 vect3 = building.GameObjcet.transform.localPosition;
+				Vector3 vect3 = building.GameObject.transform.localPosition;
 				
 				// The queue is in spawn order, so once the front building is still inside 700
 				// units left of the camera, everything behind it is kept as well.
@@ -70,11 +70,11 @@ namespace Assets.scripts.com.sellelio.pk.thread
 				{
 					
 					//进空闲缓存池
-					Hashtable sceneIdleBuildingList = (Hashtable) BuildingManager.getInstance().IdleBuildingHashtable[GameServer.senceId];
+					Hashtable sceneIdleBuildingList = (Hashtable) BuildingManager.getInstance().IdleBuildingHashtable[GameServer.sceneId];
 					if (sceneIdleBuildingList == null)
 					{
 						sceneIdleBuildingList = new Hashtable();
-						BuildingManager.getInstance().IdleBuildingHashtable.Add(GameServer.senceId, sceneIdleBuildingList);
+						BuildingManager.getInstance().IdleBuildingHashtable.Add(GameServer.sceneId, sceneIdleBuildingList);
 					}
 					
 					Queue idleBuildingList = (Queue) sceneIdleBuildingList[building.Type];
@@ -84,7 +84,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
 						sceneIdleBuildingList.Add(building.Type, idleBuildingList);
 					}
 					
-					building.GameObjcet.SetActive(false);
+					building.GameObject.SetActive(false);
 					idleBuildingList.Enqueue(building);
 					
 					//出队
@@ -109,11 +109,11 @@ namespace Assets.scripts.com.sellelio.pk.thread
 			{
 				
 				//进空闲缓存池
-				Hashtable sceneIdleBuildingList = (Hashtable) BuildingManager.getInstance().IdleBuildingHashtable[GameServer.senceId];
+				Hashtable sceneIdleBuildingList = (Hashtable) BuildingManager.getInstance().IdleBuildingHashtable[GameServer.sceneId];
 				if (sceneIdleBuildingList == null)
 				{
 					sceneIdleBuildingList = new Hashtable();
-					BuildingManager.getInstance().IdleBuildingHashtable.Add(GameServer.senceId, sceneIdleBuildingList);
+					BuildingManager.getInstance().IdleBuildingHashtable.Add(GameServer.sceneId, sceneIdleBuildingList);
 				}
 				
 				Queue idleBuildingList = (Queue) sceneIdleBuildingList[node.BuildType];
@@ -129,13 +129,13 @@ namespace Assets.scripts.com.sellelio.pk.thread
 				{
 					//说明有  直接取
 					building = (Building) idleBuildingList.Dequeue();
-					building.GameObjcet.SetActive(true);
+					building.GameObject.SetActive(true);
 				}
 				else
 				{
 					// The pool is looked up by scene and then by building type, so a pooled object
 					// is only reused in the scene where it was made.
-					building = BuildingManager.getInstance().CreatNewBuilding(GameServer.senceId, node);
+					building = BuildingManager.getInstance().CreateNewBuilding(GameServer.sceneId, node);
 				}
 				
 				BuildingManager.getInstance().SetBuildingPosition(building, node.X, node.Y);

@@ -58,7 +58,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
 					break;
 				}
 				
-				Vector3 vect3 = enemy.GameObjcet.transform.localPosition;
+				Vector3 vect3 = enemy.GameObject.transform.localPosition;
 				
 				// Enemies are pooled once they are more than 500 units left of the camera;
 				// buildings use 700.
@@ -71,7 +71,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
 						idleEnemyList = new Queue();
 						EnemyManager.getInstance().IdleEnemyHashtable.Add(enemy.Type, idleEnemyList);
 					}
-					enemy.GameObjcet.SetActive(false);
+					enemy.GameObject.SetActive(false);
 					
 					idleEnemyList.Enqueue(enemy);
 					
@@ -110,11 +110,11 @@ namespace Assets.scripts.com.sellelio.pk.thread
 				{
 					//说明有  直接取
 					enemy = (Enemy) idleEnemyList.Dequeue();
-					enemy.GameObjcet.SetActive(true);
+					enemy.GameObject.SetActive(true);
 				}
 				else
 				{
-					enemy = EnemyManager.getInstance().CreatNewEnemy(node);
+					enemy = EnemyManager.getInstance().CreateNewEnemy(node);
 				}
 				
 				EnemyManager.getInstance().SetEnemyPosition(enemy, node, 1);

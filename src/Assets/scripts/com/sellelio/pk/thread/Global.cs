@@ -14,7 +14,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
         {
             XMLConfigParseData.loadXmlConfig();
             ReadWriteData.ReadFile();
-            AudioClipCache.Instanse();
+            AudioClipCache.Instance();
         }
         void Start() 
         {
@@ -134,7 +134,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
         {
             if (!GameServer.homePause)
             {
-                SoundsManager.getInstanse().PlaySceneSwitchSound();
+                SoundsManager.getInstance().PlaySceneSwitchSound();
             }
 
             SkyManager.getInstance().SceneSwitchState = true;
@@ -146,15 +146,15 @@ namespace Assets.scripts.com.sellelio.pk.thread
         {
             if (!GameServer.homePause)
             {
-                SoundsManager.getInstanse().PlaySceneSwitchSound();
+                SoundsManager.getInstance().PlaySceneSwitchSound();
             }
 
             ResourceCache.getInstance().ScreenEffect.Play();
             UIDisplay.Instance.mSkillNode.transform.FindChild("SkillButton").gameObject.SetActive(false);
             UIDisplay.Instance.mPower.SetActive(false);
-            if (SoundsManager.getInstanse().isPlayFeiBiao) 
+            if (SoundsManager.getInstance().isPlayFeiBiao) 
             {
-                SoundsManager.getInstanse().StopFeiBiaoSound();
+                SoundsManager.getInstance().StopFeiBiaoSound();
             }
             Invoke("toSkyScene", 0.3f);
         }
@@ -163,8 +163,8 @@ namespace Assets.scripts.com.sellelio.pk.thread
         {
             SkyManager.getInstance().SceneSwitchState = false;
             GameServer.toSkyScene();
-            PlayerCache.getInstance().Player.GameObjcet.transform.localPosition = new Vector3(GameServer.PlayerMainScenePos.x, 0, -2);
-            PlayerCache.getInstance().Player.GameObjcet.collider.isTrigger = true;
+            PlayerCache.getInstance().Player.GameObject.transform.localPosition = new Vector3(GameServer.PlayerMainScenePos.x, 0, -2);
+            PlayerCache.getInstance().Player.GameObject.collider.isTrigger = true;
         }
 
         //切换到主场景
@@ -174,14 +174,14 @@ namespace Assets.scripts.com.sellelio.pk.thread
 
             
             GameServer.toMainScene();
-            SkillManager.Instanse().KillEnemyInArea(960);
+            SkillManager.Instance().KillEnemyInArea(960);
             ResourceCache.getInstance().PoSuiObject.SetActive(true);
             ResourceCache.getInstance().PoSuiAnimation.Reset();
             ResourceCache.getInstance().PoSuiAnimation.enabled = true;
             
             if (!GameServer.homePause)
             {
-                SoundsManager.getInstanse().PlayScreenBreakSound();
+                SoundsManager.getInstance().PlayScreenBreakSound();
             }
             
             GameServer.GameResume();
@@ -199,14 +199,14 @@ namespace Assets.scripts.com.sellelio.pk.thread
             if (!PlayerCache.getInstance().Player.IsDead)
             {
                 SkyManager.getInstance().SceneSwitchState = true;
-                SkillManager.Instanse().KillEnemyInArea(960);
+                SkillManager.Instance().KillEnemyInArea(960);
                 ResourceCache.getInstance().PoSuiObject.SetActive(true);
                 ResourceCache.getInstance().PoSuiAnimation.Reset();
                 ResourceCache.getInstance().PoSuiAnimation.enabled = true;
 
                 if (!GameServer.homePause)
                 {
-                    SoundsManager.getInstanse().PlayScreenBreakSound();
+                    SoundsManager.getInstance().PlayScreenBreakSound();
                 }
 
                 Invoke("DelayToSkyScene", 0.5f);
@@ -217,7 +217,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
 
         void ChangePlayerControl()
         {
-            playerTf = PlayerCache.getInstance().Player.GameObjcet.transform;
+            playerTf = PlayerCache.getInstance().Player.GameObject.transform;
             if (playerTf.localPosition.y > 50)
             {
                 PlayerCache.getInstance().PlayerRigid.velocity = new Vector3(0, -4, 0);
@@ -265,7 +265,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
 
         public void delayPlayerMove()
         {
-            PlayerCache.getInstance().Player.GameObjcet.SetActive(true);
+            PlayerCache.getInstance().Player.GameObject.SetActive(true);
             GameServer.PlayerResume();
         }
 
@@ -325,8 +325,8 @@ namespace Assets.scripts.com.sellelio.pk.thread
                     PlayerCache.getInstance().Player.InvincibleTime = Time.time + 2;
                     PlayerCache.getInstance().Player.Invincible = true;
                     PlayerCache.getInstance().Player.IsDead = false;
-                    SoundsManager.getInstanse().PlaySwallowSound();
-                    SoundsManager.getInstanse().PlayRoleRelifeSound();
+                    SoundsManager.getInstance().PlaySwallowSound();
+                    SoundsManager.getInstance().PlayRoleRelifeSound();
                     break;
                 case 2:
                     money = 5000;

@@ -16,7 +16,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
         {
             try
             {
-                Vector3 baseBgLocalPos = MidBgManager.getInstance().MidBgParentGameObjcet.transform.localPosition;
+                Vector3 baseBgLocalPos = MidBgManager.getInstance().MidBgParentGameObject.transform.localPosition;
                 int right = 0;
                 MidBg firstMidBg = null;
                 while (right < 10)
@@ -31,15 +31,15 @@ namespace Assets.scripts.com.sellelio.pk.thread
                     {
                         break;
                     }
-                    float firstMidWidth = GameServer.getMidBgSize(GameServer.senceId)[0];
+                    float firstMidWidth = GameServer.getMidBgSize(GameServer.sceneId)[0];
                     Vector3 firstMidBgPos = firstMidBg.GameObject.transform.localPosition;
                     if (baseBgLocalPos.x + firstMidBgPos.x + firstMidWidth < -600f + Camera.main.transform.localPosition.x)
                     {
-                        Queue toMidBgQueue = (Queue)MidBgManager.getInstance().IdleMidBgQueue[GameServer.senceId];
+                        Queue toMidBgQueue = (Queue)MidBgManager.getInstance().IdleMidBgQueue[GameServer.sceneId];
                         if (toMidBgQueue == null)
                         {
                             toMidBgQueue = new Queue();
-                            MidBgManager.getInstance().IdleMidBgQueue.Add(GameServer.senceId,toMidBgQueue);
+                            MidBgManager.getInstance().IdleMidBgQueue.Add(GameServer.sceneId,toMidBgQueue);
                         }
                         
                         firstMidBg.GameObject.SetActive(false);
@@ -58,21 +58,21 @@ namespace Assets.scripts.com.sellelio.pk.thread
                     right++;
                     if (MidBgManager.getInstance().LastMidBg == null)
                     {
-                        int[] midSize = GameServer.getMidBgSize(GameServer.senceId);
+                        int[] midSize = GameServer.getMidBgSize(GameServer.sceneId);
                         Vector3 vectorMid = new Vector3(-midSize[0] / 2, 160, 0);
 
-                        MidBgManager.getInstance().LastMidBg = GameServer.createMidBg(GameServer.senceId, vectorMid);
+                        MidBgManager.getInstance().LastMidBg = GameServer.createMidBg(GameServer.sceneId, vectorMid);
                     }
                     MidBg lastMidBg = MidBgManager.getInstance().LastMidBg;
                     float lastMidBgX = baseBgLocalPos.x + lastMidBg.GameObject.transform.localPosition.x;
                     if (lastMidBgX <= 2500f + Camera.main.transform.localPosition.x)
                     {
-                        int[] sizeArr = GameServer.getMidBgSize(GameServer.senceId);
-                        Queue toMidBgQueue = (Queue)MidBgManager.getInstance().IdleMidBgQueue[GameServer.senceId];
+                        int[] sizeArr = GameServer.getMidBgSize(GameServer.sceneId);
+                        Queue toMidBgQueue = (Queue)MidBgManager.getInstance().IdleMidBgQueue[GameServer.sceneId];
                         if (toMidBgQueue == null)
                         {
                             toMidBgQueue = new Queue();
-                            MidBgManager.getInstance().IdleMidBgQueue.Add(GameServer.senceId, toMidBgQueue);
+                            MidBgManager.getInstance().IdleMidBgQueue.Add(GameServer.sceneId, toMidBgQueue);
                         }
                         Vector3 ver = new Vector3();
                         Vector3 vector = MidBgManager.getInstance().getLastMidBgLocalPosition();
@@ -84,7 +84,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
                         {
                             MidBg toMidBg = (MidBg)toMidBgQueue.Dequeue();
                             toMidBg.GameObject.SetActive(true);
-                            GameServer.addGameObjcet(MidBgManager.getInstance().MidBgParentGameObjcet, toMidBg.GameObject, ver, new Vector3(1, 1, 1));
+                            GameServer.addGameObject(MidBgManager.getInstance().MidBgParentGameObject, toMidBg.GameObject, ver, new Vector3(1, 1, 1));
                             int[] sArr = GameServer.getMidBgSize(toMidBg.Type);
                         
                             toMidBg.GameObject.transform.localScale = new Vector3(sArr[0], sArr[1],1);                            
@@ -93,7 +93,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
                         }
                         else
                         {
-                            MidBgManager.getInstance().LastMidBg=GameServer.createMidBg(GameServer.senceId, ver);
+                            MidBgManager.getInstance().LastMidBg=GameServer.createMidBg(GameServer.sceneId, ver);
                         }
                         
 

@@ -20,7 +20,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
                 {
                     flag = false;
 
-                    Vector3 baseLocalPos = RoadManager.getInstance().BaseRoadGameObjcet.transform.localPosition;
+                    Vector3 baseLocalPos = RoadManager.getInstance().BaseRoadGameObject.transform.localPosition;
 
                     int right = 0;
                     Road firstRoad = null;
@@ -74,13 +74,13 @@ namespace Assets.scripts.com.sellelio.pk.thread
                         float lastRoadGameObjectX = baseLocalPos.x + lastRoad.GameObject.transform.localPosition.x;
                         if (lastRoadGameObjectX <= 3900f + Camera.main.transform.localPosition.x)
                         {
-                            float[] roadSize = GameServer.getRoadSize(GameServer.senceId);
+                            float[] roadSize = GameServer.getRoadSize(GameServer.sceneId);
                             //获得对应的空闲队列
-                            Queue toIdleRoadQueue = (Queue)RoadManager.getInstance().IdleRoadMapQueue[GameServer.senceId];
+                            Queue toIdleRoadQueue = (Queue)RoadManager.getInstance().IdleRoadMapQueue[GameServer.sceneId];
                             if (toIdleRoadQueue == null)
                             {
                                 toIdleRoadQueue = new Queue();
-                                RoadManager.getInstance().IdleRoadMapQueue.Add(GameServer.senceId, toIdleRoadQueue);
+                                RoadManager.getInstance().IdleRoadMapQueue.Add(GameServer.sceneId, toIdleRoadQueue);
                             }
                             Vector3 vector = new Vector3();
 
@@ -94,14 +94,14 @@ namespace Assets.scripts.com.sellelio.pk.thread
                                 //已经生成的路会被放到空闲队列中，需要的时候取出
                                 Road road = (Road)toIdleRoadQueue.Dequeue();
                                 road.GameObject.SetActive(true);
-                                GameServer.addGameObjcet(RoadManager.getInstance().BaseRoadGameObjcet, road.GameObject, vector, new Vector3(1, 1, 1));
+                                GameServer.addGameObject(RoadManager.getInstance().BaseRoadGameObject, road.GameObject, vector, new Vector3(1, 1, 1));
                                 RoadManager.getInstance().LastRoad = road;
                                 RoadManager.getInstance().RoadQueue.Enqueue(road);
 
                             }
                             else
                             {//如果没有就重建。
-                                lastRoad = GameServer.createRoad(GameServer.senceId, vector);
+                                lastRoad = GameServer.createRoad(GameServer.sceneId, vector);
                                 RoadManager.getInstance().LastRoad = lastRoad;
                             }
                         }

@@ -64,7 +64,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
 	                    Enemy tenemy = (Enemy)SkyManager.getInstance().EnemyQueue.Peek();
 	                    if (tenemy != null)
 	                    {
-	                        Vector3 vector2 = tenemy.GameObjcet.transform.localPosition;
+	                        Vector3 vector2 = tenemy.GameObject.transform.localPosition;
 	                        // Enemies use a wider 960 margin, so at camera 3000 those left of 2040
 	                        // are pooled by type.
 	                        if (Camera.main.transform.localPosition.x - ResourceCache.getInstance().SkyEnemyGameObject.transform.localPosition.x - 960 > vector2.x)
@@ -76,7 +76,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
 	                                EnemyManager.getInstance().IdleEnemyHashtable.Add(tenemy.Type, queue2);
 	                            }
 	                            queue2.Enqueue(tenemy);
-	                            tenemy.GameObjcet.SetActive(false);
+	                            tenemy.GameObject.SetActive(false);
 	                            SkyManager.getInstance().EnemyQueue.Dequeue();
 	                        }
 	                    }
@@ -89,7 +89,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
 	            	num++;
 	                List<EnemyNode> list = (List<EnemyNode>)SkyManager.getInstance().EnemyNodeMap[ResourceCache.getInstance().SkyMapType];
 	                // Falling below -320, or passing the last enemy node's X, ends the stage.
-	                if ((PlayerCache.getInstance().Player.GameObjcet.transform.localPosition.y < -320f) || (Camera.main.transform.localPosition.x + PlayerCache.getInstance().Player.GameObjcet.transform.localPosition.x) > (ResourceCache.getInstance().SkyEnemyGameObject.transform.localPosition.x + list[list.Count - 1].X))
+	                if ((PlayerCache.getInstance().Player.GameObject.transform.localPosition.y < -320f) || (Camera.main.transform.localPosition.x + PlayerCache.getInstance().Player.GameObject.transform.localPosition.x) > (ResourceCache.getInstance().SkyEnemyGameObject.transform.localPosition.x + list[list.Count - 1].X))
 	                {
 	                    // InSkySceneIng makes the return to the main scene start only once, and a
 	                    // paused stage or a dead player does not start it.
@@ -123,11 +123,11 @@ namespace Assets.scripts.com.sellelio.pk.thread
 	                    if (queue3.Count > 0)
 	                    {
 	                        enemy = (Enemy)queue3.Dequeue();
-	                        enemy.GameObjcet.SetActive(true);
+	                        enemy.GameObject.SetActive(true);
 	                    }
 	                    else
 	                    {
-	                        enemy = EnemyManager.getInstance().CreatNewEnemy(node);
+	                        enemy = EnemyManager.getInstance().CreateNewEnemy(node);
 	                    }
 	                    EnemyManager.getInstance().SetEnemyPosition(enemy, node, 2);
 	                    SkyManager.getInstance().EnemyQueue.Enqueue(enemy);
@@ -173,7 +173,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
 	                        road2 = GameServer.createSkyRoad();
 	                    }
 	                    Vector3 vector3 = new Vector3((float)node3.X, (float)node3.Y, 0);
-	                    GameServer.addGameObjcet(ResourceCache.getInstance().SkyRoadGameObject, road2.GameObject, vector3, new Vector3(1f, 1f, 1f));
+	                    GameServer.addGameObject(ResourceCache.getInstance().SkyRoadGameObject, road2.GameObject, vector3, new Vector3(1f, 1f, 1f));
 	                    SkyManager.getInstance().RoadQueue.Enqueue(road2);
 	                    // Depth follows the road's index, so later roads draw over earlier ones.
 	                    road2.GameObject.transform.GetChild(0).GetComponent<UISprite>().depth = ResourceCache.getInstance().SkyRoadConfigID;
