@@ -8,7 +8,7 @@ public class ControlGhosting : MonoBehaviour
     private GameObject[] mGhosting = new GameObject[4];
     private ControlGhostingAlpha[] mGhostingAlpha = new ControlGhostingAlpha[4];
     public static ControlGhosting Instance = null;
-    private int num;
+    private int ghostCount;
     /// <summary>
     /// -1 marks that no ghost has been placed since the timer started.
     /// </summary>
@@ -49,22 +49,22 @@ public class ControlGhosting : MonoBehaviour
     {
         mTime = Time.time;
         // The ghost sits 50 units behind the player, offset by the camera position.
-        mGhosting[num%4].transform.localPosition = PlayerCache.getInstance().Player.GameObject.transform.localPosition + Camera.main.transform.localPosition - new Vector3(50, 0, 0);
-        mGhostingAlpha[num%4].GetComponent<UISprite>().spriteName = PlayerCache.getInstance().Player.Sprite.spriteName;
-        // Shown 0.1 seconds later; num is only advanced in ShowGhosting, so both use the same
+        mGhosting[ghostCount%4].transform.localPosition = PlayerCache.getInstance().Player.GameObject.transform.localPosition + Camera.main.transform.localPosition - new Vector3(50, 0, 0);
+        mGhostingAlpha[ghostCount%4].GetComponent<UISprite>().spriteName = PlayerCache.getInstance().Player.Sprite.spriteName;
+        // Shown 0.1 seconds later; ghostCount is only advanced in ShowGhosting, so both use the same
         // slot.
         Invoke("ShowGhosting", 0.1f);
     }
     private void ShowGhosting()
     {
-        mGhosting[num % 4].SetActive(true);
+        mGhosting[ghostCount % 4].SetActive(true);
         // The other ghosts are pushed back another 50 units each, so older ones trail further.
         for (int i = 0; i < 4; i++)
         {
-            if(i!=(num%4)&&mGhosting[num%4].activeSelf)
+            if(i!=(ghostCount%4)&&mGhosting[ghostCount%4].activeSelf)
             mGhosting[i].transform.localPosition -= new Vector3(50, 0, 0);
         }
-        mGhostingAlpha[num % 4].OnControlGhostingAlpha();
-        num++;
+        mGhostingAlpha[ghostCount % 4].OnControlGhostingAlpha();
+        ghostCount++;
     }
 }

@@ -33,7 +33,7 @@ public class PlayerMove : MonoBehaviour
     private Vector3 InPosition = new Vector3(-1000, -1000, -1000);
     private Collider mCollider;
     private LayerMask mask;
-    private bool mflag = true;
+    private bool mTapReleased = true;
 
     private const int Rdown = -160;//人在平路上，摄影机随人所在高度位置
     private int mCheck = 0;//检测人是否在该跳或停的范围
@@ -315,7 +315,7 @@ public class PlayerMove : MonoBehaviour
         }
     }
 
-    private void GuidanceHandler(string str)
+    private void GuidanceHandler(string colliderName)
     {
         if (check && Share.isGuidance)
         {
@@ -342,7 +342,7 @@ public class PlayerMove : MonoBehaviour
                     check = false;
                     break;
                 case 3:
-                    if (str != "road")
+                    if (colliderName != "road")
                     {
                         Job = 4;
                         mGuidance.spriteName = "jc5";
@@ -635,7 +635,7 @@ public class PlayerMove : MonoBehaviour
     {
         RaycastHit hit;
         Ray r = Camera.main.ScreenPointToRay(Input.mousePosition);
-        if (Input.GetMouseButtonDown(0) && mflag)
+        if (Input.GetMouseButtonDown(0) && mTapReleased)
         {
             if (mCount < jumpCount)
             {
@@ -643,14 +643,14 @@ public class PlayerMove : MonoBehaviour
                 {
                     InPosition = Input.mousePosition;
                     checkTime = Time.time;
-                    mflag = false;
+                    mTapReleased = false;
                     mCount++;
                 }
             }
         }
         if (Input.GetMouseButtonUp(0))
         {
-            mflag = true;
+            mTapReleased = true;
         }
         if (InPosition != new Vector3(-1000, -1000, -1000) && !UIDisplay.Instance.mResurgence.transform.parent.gameObject.activeSelf && !UIDisplay.Instance.mStopScene.activeSelf)
         {
@@ -663,9 +663,9 @@ public class PlayerMove : MonoBehaviour
             }
             if (Time.time > checkTime + 0.1f)
             {
-                float rankY = Mathf.Sqrt((Mathf.Pow(Input.mousePosition.x - InPosition.x, 2) + Mathf.Pow(Input.mousePosition.y - InPosition.y, 2)));
+                float swipeDistance = Mathf.Sqrt((Mathf.Pow(Input.mousePosition.x - InPosition.x, 2) + Mathf.Pow(Input.mousePosition.y - InPosition.y, 2)));
                 {
-                    if (rankY > 10)
+                    if (swipeDistance > 10)
                     {
                         if (Input.mousePosition.y - InPosition.y > 10)
                         {

@@ -141,10 +141,10 @@ public class ReadWriteData : MonoBehaviour {
 		// Each rank child must hold KillArmyNum and Score as integers; a missing node or
 		// non-numeric text throws here.
 		foreach (XmlElement element in childNodeList) {
-			RankInformation info0 = new RankInformation ();
-			info0.killArmyNum = int.Parse (element.SelectSingleNode ("KillArmyNum").InnerText);
-			info0.score = int.Parse (element.SelectSingleNode ("Score").InnerText);
-			RankInfo.Add (info0);
+			RankInformation rankInformation = new RankInformation ();
+			rankInformation.killArmyNum = int.Parse (element.SelectSingleNode ("KillArmyNum").InnerText);
+			rankInformation.score = int.Parse (element.SelectSingleNode ("Score").InnerText);
+			RankInfo.Add (rankInformation);
 		}
 		
 		childNodeList = honourXmlNode.ChildNodes;

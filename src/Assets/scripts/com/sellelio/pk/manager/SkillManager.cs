@@ -162,13 +162,13 @@ namespace Assets.scripts.com.sellelio.pk.manager
         /// </summary>
         private void CountSkillUse(int index, string firstHonour, string hundredthHonour)
         {
-            int num = int.Parse(GameServer.OnCheckRole(Constant.UseSkill + index)) + 1;
-            ReadWriteData.RoleInfo[Constant.UseSkill + index] = num.ToString();
-            if (num >= 1 && GameServer.OnCheckHonour(firstHonour) == "0")
+            int useCount = int.Parse(GameServer.OnCheckRole(Constant.UseSkill + index)) + 1;
+            ReadWriteData.RoleInfo[Constant.UseSkill + index] = useCount.ToString();
+            if (useCount >= 1 && GameServer.OnCheckHonour(firstHonour) == "0")
             {
                 GameServer.HonourInner(firstHonour);
             }
-            if (num >= 100 && GameServer.OnCheckHonour(hundredthHonour) == "0")
+            if (useCount >= 100 && GameServer.OnCheckHonour(hundredthHonour) == "0")
             {
                 GameServer.HonourInner(hundredthHonour);
             }

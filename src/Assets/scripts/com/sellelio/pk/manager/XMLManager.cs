@@ -29,9 +29,9 @@ namespace Assets.scripts.com.sellelio.pk.manager{
 			// loads "cfg".
 			string[] files = fileName.Split('.');//去掉.xml文件类型
 
-			string reader = Resources.Load(files[0]).ToString();
+			string xmlText = Resources.Load(files[0]).ToString();
 
-			xmlDoc.LoadXml(reader);
+			xmlDoc.LoadXml(xmlText);
 
 			return xmlDoc;
 		}
@@ -73,8 +73,8 @@ namespace Assets.scripts.com.sellelio.pk.manager{
 
 			}else{
 				string[] files = fileName.Split('.');//去掉.xml文件类型
-				string reader = Resources.Load(files[0]).ToString();
-				xmlDoc.LoadXml(reader);
+				string xmlText = Resources.Load(files[0]).ToString();
+				xmlDoc.LoadXml(xmlText);
 				//创建XML文本
 				xmlDoc.Save(filePath);
 

@@ -106,16 +106,16 @@ namespace Assets.scripts.com.sellelio.pk.scene
 
         private void OnBeKillHandler(Enemy enemy)
         {
-            int num;
+            int deathCount;
 
             // Counters are stored as strings, so each is parsed, incremented and written back; a
             // non-numeric value throws.
-            num = int.Parse(GameServer.OnCheckRole("BeKillByAll")) + 1;
-            ReadWriteData.RoleInfo["BeKillByAll"] = num.ToString();
+            deathCount = int.Parse(GameServer.OnCheckRole("BeKillByAll")) + 1;
+            ReadWriteData.RoleInfo["BeKillByAll"] = deathCount.ToString();
 
             // Exact matches only, so each of these honours can trigger only on the death that
             // reaches 250, 500 or 1000.
-            switch (num)
+            switch (deathCount)
             {
                 case 250:
                     if (GameServer.OnCheckHonour("Honour20") == "0")
@@ -144,37 +144,37 @@ namespace Assets.scripts.com.sellelio.pk.scene
             switch (enemy.Type)
             {
                 case 110:
-                    num = int.Parse(GameServer.OnCheckRole("BeKillByEnemy_AattA")) + 1;
-                    ReadWriteData.RoleInfo["BeKillByEnemy_AattA"] = num.ToString();
+                    deathCount = int.Parse(GameServer.OnCheckRole("BeKillByEnemy_AattA")) + 1;
+                    ReadWriteData.RoleInfo["BeKillByEnemy_AattA"] = deathCount.ToString();
                     if (GameServer.OnCheckHonour("Honour7") == "0")
                     {
                         GameServer.HonourInner("Honour7");
                     }
-                    if (num == 50 && GameServer.OnCheckHonour("Honour13") == "0")
+                    if (deathCount == 50 && GameServer.OnCheckHonour("Honour13") == "0")
                     {
                         GameServer.HonourInner("Honour13");
                     }
                     break;
                 case 111:
-                    num = int.Parse(GameServer.OnCheckRole("BeKillByEnemy_AattB")) + 1;
-                    ReadWriteData.RoleInfo["BeKillByEnemy_AattB"] = num.ToString();
+                    deathCount = int.Parse(GameServer.OnCheckRole("BeKillByEnemy_AattB")) + 1;
+                    ReadWriteData.RoleInfo["BeKillByEnemy_AattB"] = deathCount.ToString();
                     if (GameServer.OnCheckHonour("Honour5") == "0")
                     {
                         GameServer.HonourInner("Honour5");
                     }
-                    if (num == 50 && GameServer.OnCheckHonour("Honour11") == "0")
+                    if (deathCount == 50 && GameServer.OnCheckHonour("Honour11") == "0")
                     {
                         GameServer.HonourInner("Honour11");
                     }
                     break;
                 case 112:
-                    num = int.Parse(GameServer.OnCheckRole("BeKillByEnemy_AattC")) + 1;
-                    ReadWriteData.RoleInfo["BeKillByEnemy_AattC"] = num.ToString();
+                    deathCount = int.Parse(GameServer.OnCheckRole("BeKillByEnemy_AattC")) + 1;
+                    ReadWriteData.RoleInfo["BeKillByEnemy_AattC"] = deathCount.ToString();
                     if (GameServer.OnCheckHonour("Honour2") == "0")
                     {
                         GameServer.HonourInner("Honour2");
                     }
-                    if (num == 50 && GameServer.OnCheckHonour("Honour10") == "0")
+                    if (deathCount == 50 && GameServer.OnCheckHonour("Honour10") == "0")
                     {
                         GameServer.HonourInner("Honour10");
                     }

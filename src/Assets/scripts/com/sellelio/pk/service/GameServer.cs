@@ -354,10 +354,10 @@ namespace Assets.scripts.com.sellelio.pk.service
             {
                 animation.PauseAnimation();
             }
-            Rigidbody board = PlayerCache.getInstance().Player.GameObject.GetComponent<Rigidbody>();
-            if (board != null)
+            Rigidbody playerRigidbody = PlayerCache.getInstance().Player.GameObject.GetComponent<Rigidbody>();
+            if (playerRigidbody != null)
             {
-                board.constraints = RigidbodyConstraints.FreezeAll;
+                playerRigidbody.constraints = RigidbodyConstraints.FreezeAll;
             }
         }
         /*
@@ -370,10 +370,10 @@ namespace Assets.scripts.com.sellelio.pk.service
             {
                 animation.ResumeAnimation();
             }
-            Rigidbody board = PlayerCache.getInstance().Player.GameObject.GetComponent<Rigidbody>();
-            if (board != null)
+            Rigidbody playerRigidbody = PlayerCache.getInstance().Player.GameObject.GetComponent<Rigidbody>();
+            if (playerRigidbody != null)
             {
-                board.constraints = RigidbodyConstraints.FreezeAll ^ RigidbodyConstraints.FreezePositionY;
+                playerRigidbody.constraints = RigidbodyConstraints.FreezeAll ^ RigidbodyConstraints.FreezePositionY;
             }
             SoundsManager.getInstance().ResumeMusic();
          }

@@ -73,15 +73,15 @@ namespace Assets.scripts.com.sellelio.pk.service
 				list = configNode.SelectNodes(SELECT_STR);
 				
 				EnemyManager.getInstance().EnemyNodeList[j] = new EnemyNode[list.Count];
-				EnemyNode node1;
+				EnemyNode enemyNode;
 				for (int i = 0; i < list.Count; i++) {
 					str = list[i].InnerText.Split('_');
-					node1 = new EnemyNode();
-					node1.X = int.Parse(str[0]);
-					node1.Y = int.Parse(str[1]);
-					node1.Type = int.Parse(str[2]);
-					EnemyManager.getInstance().EnemyNodeList[j][i] = node1;
-					if (node1.X > 72000 && EnemyManager.getInstance().EnemyLoopStartID[j] == 0) {
+					enemyNode = new EnemyNode();
+					enemyNode.X = int.Parse(str[0]);
+					enemyNode.Y = int.Parse(str[1]);
+					enemyNode.Type = int.Parse(str[2]);
+					EnemyManager.getInstance().EnemyNodeList[j][i] = enemyNode;
+					if (enemyNode.X > 72000 && EnemyManager.getInstance().EnemyLoopStartID[j] == 0) {
 						EnemyManager.getInstance().EnemyLoopStartID[j] = i;
 					}
 				}

@@ -17,11 +17,11 @@ namespace Assets.scripts.com.sellelio.pk.thread
             try
             {
                 Vector3 baseBgLocalPos = MidBgManager.getInstance().MidBgParentGameObject.transform.localPosition;
-                int right = 0;
+                int count = 0;
                 MidBg firstMidBg = null;
-                while (right < 10)
+                while (count < 10)
                 {
-                    right++;
+                    count++;
                     if (MidBgManager.getInstance().MidBgQueue.Count <= 0)
                     {
                         break;
@@ -52,10 +52,10 @@ namespace Assets.scripts.com.sellelio.pk.thread
                     }
                 }
                 //产生中景图片
-                right = 0;
-                while (right < 10)
+                count = 0;
+                while (count < 10)
                 {
-                    right++;
+                    count++;
                     if (MidBgManager.getInstance().LastMidBg == null)
                     {
                         int[] midSize = GameServer.getMidBgSize(GameServer.sceneId);

@@ -22,11 +22,11 @@ namespace Assets.scripts.com.sellelio.pk.thread
 
                     Vector3 baseLocalPos = RoadManager.getInstance().BaseRoadGameObject.transform.localPosition;
 
-                    int right = 0;
+                    int count = 0;
                     Road firstRoad = null;
-                    while (right < 10)
+                    while (count < 10)
                     {
-                        right++;
+                        count++;
                         //(Road)路队列为空
                         if (RoadManager.getInstance().RoadQueue.Count <= 0)
                         {
@@ -62,10 +62,10 @@ namespace Assets.scripts.com.sellelio.pk.thread
                         }
                     }
                     //出现地砖
-                    right = 0;
-                    while (right < 10)
+                    count = 0;
+                    while (count < 10)
                     {
-                        right++;
+                        count++;
                         if (RoadManager.getInstance().LastRoad == null)
                         {
                             RoadManager.getInstance().initFirstRoad();

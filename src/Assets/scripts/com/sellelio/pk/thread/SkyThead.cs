@@ -28,68 +28,68 @@ namespace Assets.scripts.com.sellelio.pk.thread
         	{
         		flag=false;
         		try {
-        		int num=0;
+        		int count=0;
 	    		// Each pass retires at most one road and one enemy, and only from the front of
 	    		// each queue, which holds objects in the order they were placed.
-	    		while(num<10)
+	    		while(count<10)
     			{
-		    		num++;
+		    		count++;
 	                if (SkyManager.getInstance().RoadQueue.Count > 0)
 	                {
-	                    Road proad = (Road)SkyManager.getInstance().RoadQueue.Peek();
-	                    if (proad != null)
+	                    Road firstRoad = (Road)SkyManager.getInstance().RoadQueue.Peek();
+	                    if (firstRoad != null)
 	                    {
-	                        Vector3 vector = proad.GameObject.transform.localPosition;
+	                        Vector3 firstRoadPos = firstRoad.GameObject.transform.localPosition;
 	                        // Camera x minus container x gives the camera's position in container
 	                        // space. With camera 3000 and container 0, roads left of 2500 are
 	                        // retired.
-	                        if (Camera.main.transform.localPosition.x - ResourceCache.getInstance().SkyEnemyGameObject.transform.localPosition.x - 500 > vector.x)
+	                        if (Camera.main.transform.localPosition.x - ResourceCache.getInstance().SkyEnemyGameObject.transform.localPosition.x - 500 > firstRoadPos.x)
 	                        {
 	                            // All sky roads share idle pool key 3, and the placing loop below
 	                            // takes roads from the same key.
-	                            Queue queue = (Queue)SkyManager.getInstance().IdleRoadMap[3];
-	                            if (queue == null)
+	                            Queue toIdleRoadQueue = (Queue)SkyManager.getInstance().IdleRoadMap[3];
+	                            if (toIdleRoadQueue == null)
 	                            {
-	                                queue = new Queue();
-	                                SkyManager.getInstance().IdleRoadMap.Add(3, queue);
+	                                toIdleRoadQueue = new Queue();
+	                                SkyManager.getInstance().IdleRoadMap.Add(3, toIdleRoadQueue);
 	                            }
-	                            queue.Enqueue(proad);
-	                            proad.GameObject.SetActive(false);
+	                            toIdleRoadQueue.Enqueue(firstRoad);
+	                            firstRoad.GameObject.SetActive(false);
 	                            SkyManager.getInstance().RoadQueue.Dequeue();
 	                        }
 	                    }
 	                }
 	                if (SkyManager.getInstance().EnemyQueue.Count > 0)
 	                {
-	                    Enemy tenemy = (Enemy)SkyManager.getInstance().EnemyQueue.Peek();
-	                    if (tenemy != null)
+	                    Enemy firstEnemy = (Enemy)SkyManager.getInstance().EnemyQueue.Peek();
+	                    if (firstEnemy != null)
 	                    {
-	                        Vector3 vector2 = tenemy.GameObject.transform.localPosition;
+	                        Vector3 firstEnemyPos = firstEnemy.GameObject.transform.localPosition;
 	                        // Enemies use a wider 960 margin, so at camera 3000 those left of 2040
 	                        // are pooled by type.
-	                        if (Camera.main.transform.localPosition.x - ResourceCache.getInstance().SkyEnemyGameObject.transform.localPosition.x - 960 > vector2.x)
+	                        if (Camera.main.transform.localPosition.x - ResourceCache.getInstance().SkyEnemyGameObject.transform.localPosition.x - 960 > firstEnemyPos.x)
 	                        {
-	                            Queue queue2 = (Queue)EnemyManager.getInstance().IdleEnemyHashtable[tenemy.Type];
-	                            if (queue2 == null)
+	                            Queue idleEnemyList = (Queue)EnemyManager.getInstance().IdleEnemyHashtable[firstEnemy.Type];
+	                            if (idleEnemyList == null)
 	                            {
-	                                queue2 = new Queue();
-	                                EnemyManager.getInstance().IdleEnemyHashtable.Add(tenemy.Type, queue2);
+	                                idleEnemyList = new Queue();
+	                                EnemyManager.getInstance().IdleEnemyHashtable.Add(firstEnemy.Type, idleEnemyList);
 	                            }
-	                            queue2.Enqueue(tenemy);
-	                            tenemy.GameObject.SetActive(false);
+	                            idleEnemyList.Enqueue(firstEnemy);
+	                            firstEnemy.GameObject.SetActive(false);
 	                            SkyManager.getInstance().EnemyQueue.Dequeue();
 	                        }
 	                    }
 	                }
 	            }
 
-	            num = 0;
-	            while (num < 10)
+	            count = 0;
+	            while (count < 10)
 	            {
-	            	num++;
-	                List<EnemyNode> list = (List<EnemyNode>)SkyManager.getInstance().EnemyNodeMap[ResourceCache.getInstance().SkyMapType];
+	            	count++;
+	                List<EnemyNode> enemyNodes = (List<EnemyNode>)SkyManager.getInstance().EnemyNodeMap[ResourceCache.getInstance().SkyMapType];
 	                // Falling below -320, or passing the last enemy node's X, ends the stage.
-	                if ((PlayerCache.getInstance().Player.GameObject.transform.localPosition.y < -320f) || (Camera.main.transform.localPosition.x + PlayerCache.getInstance().Player.GameObject.transform.localPosition.x) > (ResourceCache.getInstance().SkyEnemyGameObject.transform.localPosition.x + list[list.Count - 1].X))
+	                if ((PlayerCache.getInstance().Player.GameObject.transform.localPosition.y < -320f) || (Camera.main.transform.localPosition.x + PlayerCache.getInstance().Player.GameObject.transform.localPosition.x) > (ResourceCache.getInstance().SkyEnemyGameObject.transform.localPosition.x + enemyNodes[enemyNodes.Count - 1].X))
 	                {
 	                    // InSkySceneIng makes the return to the main scene start only once, and a
 	                    // paused stage or a dead player does not start it.
@@ -102,27 +102,27 @@ namespace Assets.scripts.com.sellelio.pk.thread
 	                    break;
 	                }
 	                // Every enemy node is already placed, so there is nothing left to spawn.
-	                if (ResourceCache.getInstance().SkyEnemyConfigID > (list.Count - 1))
+	                if (ResourceCache.getInstance().SkyEnemyConfigID > (enemyNodes.Count - 1))
 	                {
 	                    break;
 	                }
-	                EnemyNode node = list[ResourceCache.getInstance().SkyEnemyConfigID];
+	                EnemyNode node = enemyNodes[ResourceCache.getInstance().SkyEnemyConfigID];
 
 	                // Spawns every node up to 960 ahead of the camera, so nodes below 3960 at
 	                // camera 3000. The ID check ends the loop at the list end, because node stops
 	                // advancing there.
-	                while (((Camera.main.transform.localPosition.x - ResourceCache.getInstance().SkyEnemyGameObject.transform.localPosition.x) + 960f) > node.X && ResourceCache.getInstance().SkyEnemyConfigID < list.Count)
+	                while (((Camera.main.transform.localPosition.x - ResourceCache.getInstance().SkyEnemyGameObject.transform.localPosition.x) + 960f) > node.X && ResourceCache.getInstance().SkyEnemyConfigID < enemyNodes.Count)
 	                {
-	                    Queue queue3 = (Queue)EnemyManager.getInstance().IdleEnemyHashtable[node.Type];
-	                    if (queue3 == null)
+	                    Queue idleEnemyList = (Queue)EnemyManager.getInstance().IdleEnemyHashtable[node.Type];
+	                    if (idleEnemyList == null)
 	                    {
-	                        queue3 = new Queue();
-	                        EnemyManager.getInstance().IdleEnemyHashtable.Add(node.Type, queue3);
+	                        idleEnemyList = new Queue();
+	                        EnemyManager.getInstance().IdleEnemyHashtable.Add(node.Type, idleEnemyList);
 	                    }
 	                    Enemy enemy;
-	                    if (queue3.Count > 0)
+	                    if (idleEnemyList.Count > 0)
 	                    {
-	                        enemy = (Enemy)queue3.Dequeue();
+	                        enemy = (Enemy)idleEnemyList.Dequeue();
 	                        enemy.GameObject.SetActive(true);
 	                    }
 	                    else
@@ -132,55 +132,54 @@ namespace Assets.scripts.com.sellelio.pk.thread
 	                    EnemyManager.getInstance().SetEnemyPosition(enemy, node, 2);
 	                    SkyManager.getInstance().EnemyQueue.Enqueue(enemy);
 	                    ResourceCache.getInstance().SkyEnemyConfigID++;
-	                    if (ResourceCache.getInstance().SkyEnemyConfigID < list.Count)
+	                    if (ResourceCache.getInstance().SkyEnemyConfigID < enemyNodes.Count)
 	                    {
-	                        node = list[ResourceCache.getInstance().SkyEnemyConfigID];
+	                        node = enemyNodes[ResourceCache.getInstance().SkyEnemyConfigID];
 	                    }
 	                }
 	            }
 
-	            num = 0;
+	            count = 0;
 
-	            while (num < 10)
+	            while (count < 10)
 	            {
-	            	num++;
+	            	count++;
 
-	                List<RoadNode> list2 = (List<RoadNode>)SkyManager.getInstance().RoadNodeMap[ResourceCache.getInstance().SkyMapType];
-	                if (ResourceCache.getInstance().SkyRoadConfigID > (list2.Count - 1))
+	                List<RoadNode> roadNodes = (List<RoadNode>)SkyManager.getInstance().RoadNodeMap[ResourceCache.getInstance().SkyMapType];
+	                if (ResourceCache.getInstance().SkyRoadConfigID > (roadNodes.Count - 1))
 	                {
 	                    break;
 	                }
-	                RoadNode node3 = list2[ResourceCache.getInstance().SkyRoadConfigID];
+	                RoadNode roadNode = roadNodes[ResourceCache.getInstance().SkyRoadConfigID];
 
 	                // Roads are placed up to and including 1200 ahead, so X up to 4200 at camera
 	                // 3000.
-	                while ((((Camera.main.transform.localPosition.x - ResourceCache.getInstance().SkyEnemyGameObject.transform.localPosition.x) + 1200f) >= node3.X) && ResourceCache.getInstance().SkyRoadConfigID < list2.Count)
+	                while ((((Camera.main.transform.localPosition.x - ResourceCache.getInstance().SkyEnemyGameObject.transform.localPosition.x) + 1200f) >= roadNode.X) && ResourceCache.getInstance().SkyRoadConfigID < roadNodes.Count)
 	                {
-	                    Queue queue4 = (Queue)SkyManager.getInstance().IdleRoadMap[3];
-	                    if (queue4 == null)
+	                    Queue toIdleRoadQueue = (Queue)SkyManager.getInstance().IdleRoadMap[3];
+	                    if (toIdleRoadQueue == null)
 	                    {
-	                        queue4 = new Queue();
-	                        SkyManager.getInstance().IdleRoadMap.Add(3, queue4);
+	                        toIdleRoadQueue = new Queue();
+	                        SkyManager.getInstance().IdleRoadMap.Add(3, toIdleRoadQueue);
 	                    }
-	                    Road road2;
-	                    if (queue4.Count > 0)
+	                    Road road;
+	                    if (toIdleRoadQueue.Count > 0)
 	                    {
-	                        road2 = (Road)queue4.Dequeue();
-	                        road2.GameObject.SetActive(true);
+	                        road = (Road)toIdleRoadQueue.Dequeue();
+	                        road.GameObject.SetActive(true);
 	                    }
 	                    else
 	                    {
-	                        road2 = GameServer.createSkyRoad();
+	                        road = GameServer.createSkyRoad();
 	                    }
-	                    Vector3 vector3 = new Vector3((float)node3.X, (float)node3.Y, 0);
-	                    GameServer.addGameObject(ResourceCache.getInstance().SkyRoadGameObject, road2.GameObject, vector3, new Vector3(1f, 1f, 1f));
-	                    SkyManager.getInstance().RoadQueue.Enqueue(road2);
+	                    GameServer.addGameObject(ResourceCache.getInstance().SkyRoadGameObject, road.GameObject, new Vector3(roadNode.X, roadNode.Y, 0), new Vector3(1f, 1f, 1f));
+	                    SkyManager.getInstance().RoadQueue.Enqueue(road);
 	                    // Depth follows the road's index, so later roads draw over earlier ones.
-	                    road2.GameObject.transform.GetChild(0).GetComponent<UISprite>().depth = ResourceCache.getInstance().SkyRoadConfigID;
+	                    road.GameObject.transform.GetChild(0).GetComponent<UISprite>().depth = ResourceCache.getInstance().SkyRoadConfigID;
 	                    ResourceCache.getInstance().SkyRoadConfigID++;
-	                    if (ResourceCache.getInstance().SkyRoadConfigID < list2.Count)
+	                    if (ResourceCache.getInstance().SkyRoadConfigID < roadNodes.Count)
 	                    {
-	                        node3 = list2[ResourceCache.getInstance().SkyRoadConfigID];
+	                        roadNode = roadNodes[ResourceCache.getInstance().SkyRoadConfigID];
 	                    }
 	                }
 	            }
