@@ -78,7 +78,7 @@ public class PlayerMove : MonoBehaviour
         shunYiAnimation = ResourceCache.getInstance().ShunYiObject.transform.GetComponent<UISpriteAnimation>();
         shunYiSprite = ResourceCache.getInstance().ShunYiObject.transform.GetComponent<UISprite>();
 
-        mRigidbody = (Rigidbody)gameObject.GetComponent<Rigidbody>();
+        mRigidbody = gameObject.GetComponent<Rigidbody>();
 
         PlayerCache.getInstance().Player.Update_JTC = this.transform.FindChild("updateJTC").gameObject;
         PlayerCache.getInstance().Player.Update_JTC.SetActive(false);

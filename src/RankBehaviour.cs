@@ -48,8 +48,7 @@ public class RankBehaviour : MonoBehaviour {
 	/// </summary>
 	GameObject getGameObj(string path,GameObject parentObj)
 	{
-		var loadObj = Resources.Load(path);
-        var gameobj = Instantiate(loadObj) as UnityEngine.GameObject;
+        var gameobj = Instantiate(Resources.Load(path)) as UnityEngine.GameObject;
         gameobj.transform.parent = parentObj.transform;
         gameobj.transform.localScale = Vector3.one;
         gameobj.transform.localPosition = Vector3.zero;

@@ -38,8 +38,7 @@ public class ReadWriteData : MonoBehaviour {
 		// and HONOUR.
 		if (!File.Exists (Application.persistentDataPath + "/Data.xml")) {
 			Directory.CreateDirectory (Application.persistentDataPath);
-			XmlNode node = xmlDoc.CreateXmlDeclaration ("1.0", "UTF-8", null);
-			xmlDoc.AppendChild(node);
+			xmlDoc.AppendChild(xmlDoc.CreateXmlDeclaration ("1.0", "UTF-8", null));
 			XmlNode root = xmlDoc.CreateElement ("DATA");
 			xmlDoc.AppendChild(root);
 			

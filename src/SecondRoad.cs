@@ -34,8 +34,7 @@ public class SecondRoad : MonoBehaviour {
 
     GameObject getGameObj(string path, GameObject parentObj)
     {
-        Object obj = Resources.Load(path);
-        GameObject go = Instantiate(obj) as GameObject;
+        GameObject go = Instantiate(Resources.Load(path)) as GameObject;
         go.transform.parent = parentObj.transform;
         go.transform.localScale = new Vector3(192, 64, 100);
         go.transform.localPosition = new Vector3(700f + Camera.main.transform.localPosition.x, 180f, 0f);

@@ -42,7 +42,7 @@ public class SkillButtonManager : MonoBehaviour {
 	public void SetPowerValueDisplay(float power) {
 
 		// Full bar at 60 power. For example, 30 power gives a fill of 0.5.
-		PowerSprite.fillAmount = (float)power / 60;
+		PowerSprite.fillAmount = power / 60;
 
 		// The sprite is set only when it changes, but the effects are re-checked on each call, so
 		// they return if something else turned them off.

@@ -95,10 +95,9 @@ public class SkillPower : MonoBehaviour {
 	}
 
 	void getUpdateData() {
-		string data = GameServer.OnCheckRole("Ability0");
 		// Each Ability0 level adds 10% to the fill rate. For example, "3" gives 1.3 power per
 		// second. A value that is not a number throws here.
-		powerUpValue = 1 + 0.1f * float.Parse(data);
+		powerUpValue = 1 + 0.1f * float.Parse(GameServer.OnCheckRole("Ability0"));
 	}
 
 	/// <summary>

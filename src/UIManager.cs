@@ -35,8 +35,7 @@ public class UIManager : MonoBehaviour {
 	/// at the parent's origin at unit scale.
 	/// </summary>
 	private GameObject getGameObj(string path,GameObject parentObj) {
-		Object obj = Resources.Load(path);
-		GameObject go = Instantiate(obj) as GameObject;
+		GameObject go = Instantiate(Resources.Load(path)) as GameObject;
 		go.transform.parent = parentObj.transform;
 		go.transform.localScale = Vector3.one;
 		go.transform.localPosition = Vector3.zero;

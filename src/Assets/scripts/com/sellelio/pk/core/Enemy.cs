@@ -53,9 +53,7 @@ namespace Assets.scripts.com.sellelio.pk.core
 
             name = gameObject.name;
 
-            Vector3 tempPosition = new Vector3(enemyNode.X, enemyNode.Y, 0);
-
-            gameObject.transform.localPosition = tempPosition;
+            gameObject.transform.localPosition = new Vector3(enemyNode.X, enemyNode.Y, 0);
 
             // The Aatt types have no daoguang, mingzhong or ziqiu children. For those types the
             // HitGoal, BeKill and Power fields stay null.

@@ -534,8 +534,7 @@ namespace Assets.scripts.com.sellelio.pk.manager
 
             foreach (string key in audioNodeDiction.Keys)
             {
-                List<AudioNode> temList = audioNodeDiction[key];
-                foreach (AudioNode tmpAudioNode in temList)
+                foreach (AudioNode tmpAudioNode in audioNodeDiction[key])
                 {
                     tmpAudioNode.Audio.Stop();
                 }

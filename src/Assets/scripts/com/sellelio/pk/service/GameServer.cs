@@ -624,8 +624,7 @@ namespace Assets.scripts.com.sellelio.pk.service
         public static Road createSkyRoad()
         {
             GameObject gameObject = UnityEngine.Object.Instantiate(ResourceCache.getInstance().SkyRoadPreFab) as GameObject;
-            Road road = new Road(3, gameObject);
-            return road;
+            return new Road(3, gameObject);
         }
         public static void AddMoney(int money)
         {

@@ -62,11 +62,9 @@ namespace Assets.scripts.com.sellelio.pk.thread
 					break;
 				}
 				
-				Vector3 vect3 = building.GameObject.transform.localPosition;
-				
 				// The queue is in spawn order, so once the front building is still inside 700
 				// units left of the camera, everything behind it is kept as well.
-				if (vect3.x < -700f + Camera.main.transform.localPosition.x)
+				if (building.GameObject.transform.localPosition.x < -700f + Camera.main.transform.localPosition.x)
 				{
 					
 					//进空闲缓存池

@@ -58,11 +58,9 @@ namespace Assets.scripts.com.sellelio.pk.thread
 					break;
 				}
 				
-				Vector3 vect3 = enemy.GameObject.transform.localPosition;
-				
 				// Enemies are pooled once they are more than 500 units left of the camera;
 				// buildings use 700.
-				if (vect3.x < -500f + Camera.main.transform.localPosition.x)
+				if (enemy.GameObject.transform.localPosition.x < -500f + Camera.main.transform.localPosition.x)
 				{
 					//进空闲缓存池
 					Queue idleEnemyList = (Queue) EnemyManager.getInstance().IdleEnemyHashtable[enemy.Type];

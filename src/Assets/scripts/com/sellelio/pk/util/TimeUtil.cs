@@ -15,9 +15,7 @@ namespace Assets.scripts.com.sellelio.pk.util
         public static long getMillisecond()
         {
             // File time counts 100-nanosecond ticks, so dividing by 10,000 gives milliseconds.
-            long time1 = (DateTime.Now.ToFileTime() / 10000);
-
-            return time1;
+            return DateTime.Now.ToFileTime() / 10000;
 
 
         }
