@@ -31,13 +31,13 @@ public class MiddleBgsMove : MonoBehaviour {
 	void midBgKeepMove() {
 		// Once a tile is 1000 units behind the camera, it jumps to just past the other tile, so
 		// the two alternate without a seam.
-		if (mTransform.localPosition.x - Camera.main.transform.localPosition.x <= -1000){
+		if (mTransform.localPosition.x - Camera.main.transform.localPosition.x <= Constant.MID_BG_MOVE_LEFT_EDGE){
 			mTransform.localPosition = TheOtherMidBg.transform.localPosition + gapVect;
 
 		} else {
 			// Subtracting a negative vector moves the tile right, at 240 units per second times
 			// the skill speed scale.
-			mTransform.localPosition -=  new Vector3(-240.0F * Constant.SkillSpeedScale * Time.deltaTime, 0, 0);
+			mTransform.localPosition -=  new Vector3(-Constant.MID_BG_MOVE_SPEED * Constant.SkillSpeedScale * Time.deltaTime, 0, 0);
 		}
 	}
 

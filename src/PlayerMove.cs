@@ -1,4 +1,5 @@
 using UnityEngine;
+using Assets.scripts.com.sellelio.pk.constant;
 using Assets.scripts.com.sellelio.pk.cache;
 using Assets.scripts.com.sellelio.pk.manager;
 using Assets.scripts.com.sellelio.pk.service;
@@ -25,7 +26,7 @@ public class PlayerMove : MonoBehaviour
     private UISprite shunYiSprite;
     private float checkTime;
     private int jumpCount;
-    public int PlayerStatic = 0;
+    public int PlayerStatic = WalkStatic;
     private int mCount = 0;
     private Rigidbody mRigidbody;
     public static PlayerMove Instance = null;
@@ -38,7 +39,7 @@ public class PlayerMove : MonoBehaviour
     private const int Rdown = -160;//人在平路上，摄影机随人所在高度位置
     private int mCheck = 0;//检测人是否在该跳或停的范围
     private const int mBuildingPos = 280;
-    private int preStatic = 0;
+    private int preStatic = WalkStatic;
     private float moveScale = 0.36923078f;
     private const float testMoveScale = 5.25f;//手点的时候人跳起来的速度是1.5秒时间15厘米，所以由6秒完成40厘米，由此得出此结果;
     private float JumpHeight = 2;
@@ -55,7 +56,7 @@ public class PlayerMove : MonoBehaviour
     void Start()
     {
         Instance = this;
-        preStatic = 0;
+        preStatic = WalkStatic;
         JumpHeight += (float.Parse(ReadWriteData.RoleInfo["Ability3"])) / 5;
         if (GameServer.OnCheckRole("Skill3") == "1")
         {
@@ -103,21 +104,21 @@ public class PlayerMove : MonoBehaviour
             {
                 float buildX = 0;
                 buildX = Camera.main.transform.localPosition.x - build.getGameObjectLocalPosition().x;
-                if (build.Type == 122 && mCheck == 1)
+                if (build.Type == EnemyConstant.Building_Atwo && mCheck == 1)
                 {
                     if (buildX < 440 && buildX > -100)
                     {
                         return true;
                     }
                 }
-                else if (build.Type == 122 && mCheck == 0)
+                else if (build.Type == EnemyConstant.Building_Atwo && mCheck == 0)
                 {
                     if (buildX < 500 && buildX > -100)
                     {
                         return true;
                     }
                 }
-                else if (build.Type == 121 && mCheck == 0)
+                else if (build.Type == EnemyConstant.Building_Aone && mCheck == 0)
                 {
                     if (buildX < 450 && buildX > -150)
                     {
@@ -178,7 +179,7 @@ public class PlayerMove : MonoBehaviour
             {
                 if (build.GameObject.activeSelf)
                 {
-                    if (build.Type == 122)
+                    if (build.Type == EnemyConstant.Building_Atwo)
                     {
                         float buildX = Camera.main.transform.localPosition.x - build.getGameObjectLocalPosition().x;
                         if (buildX < 440 && buildX > 0)
@@ -263,7 +264,7 @@ public class PlayerMove : MonoBehaviour
                 }
                 if (Share.isGuidance)
                 {
-                    if (enemy.Type == 111 || enemy.Type == 112)
+                    if (enemy.Type == EnemyConstant.Enemy_AattB || enemy.Type == EnemyConstant.Enemy_AattC)
                     {
                         this.gameObject.SetActive(false);
                         CameraMove.MoveScale = 0;
@@ -333,10 +334,10 @@ public class PlayerMove : MonoBehaviour
                     {
                         Job = 2;
                         mGuidance.spriteName = "jc3";
-                        EnemyManager.getInstance().AddEnemyToGuideScene(100, (int)(Camera.main.transform.localPosition.x) + 1000, Rdown);
-                        EnemyManager.getInstance().AddEnemyToGuideScene(101, (int)(Camera.main.transform.localPosition.x) + 1200, Rdown);
-                        EnemyManager.getInstance().AddEnemyToGuideScene(102, (int)(Camera.main.transform.localPosition.x) + 1400, Rdown);
-                        mGuidanceBuild = BuildingManager.getInstance().AddBuildToGuideScene(121, (int)(Camera.main.transform.localPosition.x) + 3100);
+                        EnemyManager.getInstance().AddEnemyToGuideScene(EnemyConstant.Enemy_AnorA, (int)(Camera.main.transform.localPosition.x) + 1000, Rdown);
+                        EnemyManager.getInstance().AddEnemyToGuideScene(EnemyConstant.Enemy_AnorB, (int)(Camera.main.transform.localPosition.x) + 1200, Rdown);
+                        EnemyManager.getInstance().AddEnemyToGuideScene(EnemyConstant.Enemy_AnorC, (int)(Camera.main.transform.localPosition.x) + 1400, Rdown);
+                        mGuidanceBuild = BuildingManager.getInstance().AddBuildToGuideScene(EnemyConstant.Building_Aone, (int)(Camera.main.transform.localPosition.x) + 3100);
                         mGuidanceBuild.DownCol.collider.isTrigger = true;
                     }
                     check = false;
@@ -356,8 +357,8 @@ public class PlayerMove : MonoBehaviour
                     CameraMove.MoveScale = 1;
                     PlayerCache.getInstance().Player.mSpriteAnimationController.ResumeAnimation();
                     mGuidanceBuild = null;
-                    EnemyManager.getInstance().AddEnemyToGuideScene(112, (int)(Camera.main.transform.localPosition.x) + 1200, Rdown);
-                    mGuidanceEnemy = EnemyManager.getInstance().AddEnemyToGuideScene(111, (int)(Camera.main.transform.localPosition.x) + 1700, Rdown);
+                    EnemyManager.getInstance().AddEnemyToGuideScene(EnemyConstant.Enemy_AattC, (int)(Camera.main.transform.localPosition.x) + 1200, Rdown);
+                    mGuidanceEnemy = EnemyManager.getInstance().AddEnemyToGuideScene(EnemyConstant.Enemy_AattB, (int)(Camera.main.transform.localPosition.x) + 1700, Rdown);
                     mGuidance.spriteName = "jc6";
                     check = false;
                     break;
@@ -365,11 +366,11 @@ public class PlayerMove : MonoBehaviour
                     Job = 6;
                     EnemyManager.getInstance().ClearGuideEnemies();
                     BuildingManager.getInstance().ClearGuideBuildings();
-                    BuildingManager.getInstance().AddBuildToGuideScene(121, (int)(Camera.main.transform.localPosition.x) + 1200);
-                    mGuidanceEnemy = EnemyManager.getInstance().AddEnemyToGuideScene(100, (int)(Camera.main.transform.localPosition.x) + 800, Rdown);
-                    EnemyManager.getInstance().AddEnemyToGuideScene(101, (int)(Camera.main.transform.localPosition.x) + 1200, 200);
-                    EnemyManager.getInstance().AddEnemyToGuideScene(102, (int)(Camera.main.transform.localPosition.x) + 1100, Rdown);
-                    EnemyManager.getInstance().AddEnemyToGuideScene(112, (int)(Camera.main.transform.localPosition.x) + 1000, Rdown);
+                    BuildingManager.getInstance().AddBuildToGuideScene(EnemyConstant.Building_Aone, (int)(Camera.main.transform.localPosition.x) + 1200);
+                    mGuidanceEnemy = EnemyManager.getInstance().AddEnemyToGuideScene(EnemyConstant.Enemy_AnorA, (int)(Camera.main.transform.localPosition.x) + 800, Rdown);
+                    EnemyManager.getInstance().AddEnemyToGuideScene(EnemyConstant.Enemy_AnorB, (int)(Camera.main.transform.localPosition.x) + 1200, 200);
+                    EnemyManager.getInstance().AddEnemyToGuideScene(EnemyConstant.Enemy_AnorC, (int)(Camera.main.transform.localPosition.x) + 1100, Rdown);
+                    EnemyManager.getInstance().AddEnemyToGuideScene(EnemyConstant.Enemy_AattC, (int)(Camera.main.transform.localPosition.x) + 1000, Rdown);
                     mGuidance.gameObject.SetActive(false);
                     check = false;
                     break;
@@ -383,8 +384,8 @@ public class PlayerMove : MonoBehaviour
         this.gameObject.SetActive(true);
         CameraMove.MoveScale = 1;
         EnemyManager.getInstance().ClearGuideEnemies();
-        EnemyManager.getInstance().AddEnemyToGuideScene(112, (int)(Camera.main.transform.localPosition.x) + 1000, Rdown);
-        mGuidanceEnemy = EnemyManager.getInstance().AddEnemyToGuideScene(111, (int)(Camera.main.transform.localPosition.x) + 1500, Rdown);
+        EnemyManager.getInstance().AddEnemyToGuideScene(EnemyConstant.Enemy_AattC, (int)(Camera.main.transform.localPosition.x) + 1000, Rdown);
+        mGuidanceEnemy = EnemyManager.getInstance().AddEnemyToGuideScene(EnemyConstant.Enemy_AattB, (int)(Camera.main.transform.localPosition.x) + 1500, Rdown);
     }
 
     public void CheckLastGuidanceJob()
@@ -478,7 +479,7 @@ public class PlayerMove : MonoBehaviour
                 mAnimation.loop = false;
                 break;
         }
-        if (PlayerStatic == 0)
+        if (PlayerStatic == WalkStatic)
         {
             SoundsManager.getInstance().PlayLandOnSound();
         }
@@ -622,7 +623,7 @@ public class PlayerMove : MonoBehaviour
             }
 
         }
-        if (PlayerStatic == 4 && !Share.isGuidance)
+        if (PlayerStatic == DropStatic && !Share.isGuidance)
         {
             OnCheckRoad();
         }

@@ -19,6 +19,6 @@ public class RoadMove : MonoBehaviour {
 		road = gameObject;
 
 		// Moves left 0.1 units per second in local space, with no pause check.
-		road.transform.Translate(Vector3.left * 0.1f * Time.deltaTime);
+		road.transform.Translate(Vector3.left * Constant.RoadSpeed * Time.deltaTime);
 	}
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Assets.scripts.com.sellelio.pk.constant;
 
 /// <summary>
 /// Drives the skill button: the fill bar and an icon per power tier, using the same thresholds as
@@ -42,7 +43,7 @@ public class SkillButtonManager : MonoBehaviour {
 	public void SetPowerValueDisplay(float power) {
 
 		// Full bar at 60 power. For example, 30 power gives a fill of 0.5.
-		PowerSprite.fillAmount = power / 60;
+		PowerSprite.fillAmount = power / Constant.SkillPowerMaxValue;
 
 		// The sprite is set only when it changes, but the effects are re-checked on each call, so
 		// they return if something else turned them off.
@@ -95,26 +96,26 @@ public class SkillButtonManager : MonoBehaviour {
 	/// </summary>
 	public void SetSkillIconType(int type) {
 
-		if(type == 4){
+		if(type == Constant.Skill_OFFUSE_ID){
 			if(SkillSprite.spriteName != SkillOffUse){
 				SkillSprite.spriteName = SkillOffUse;
 			}
 		}
-		if(type == 2)
+		if(type == Constant.Skill_JTC_ID)
 		{
 			if(SkillSprite.spriteName != SkillJTCName) {
 				
 				SkillSprite.spriteName = SkillJTCName;
 			}
 		}
-		else if(type == 1)
+		else if(type == Constant.Skill_HYZ_ID)
 		{
 			if(SkillSprite.spriteName != SkillHYZName) {
 				
 				SkillSprite.spriteName = SkillHYZName;
 			}
 		}
-		else if(type == 0)
+		else if(type == Constant.Skill_OFF_ID)
 		{
 			if(SkillSprite.spriteName != SkillOffName) {
 				

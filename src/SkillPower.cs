@@ -1,4 +1,5 @@
 using UnityEngine;
+using Assets.scripts.com.sellelio.pk.constant;
 using Assets.scripts.com.sellelio.pk.manager;
 using Assets.scripts.com.sellelio.pk.cache;
 using Assets.scripts.com.sellelio.pk.service;
@@ -62,7 +63,7 @@ public class SkillPower : MonoBehaviour {
 		// Share.flat_s to be false.
 		if(PlayerCache.getInstance().Player.InSkillJTC && !Share.flat_s && Time.time >= PlayerCache.getInstance().Player.EndSkillJTCTime){
 			if(Share.flat_s && Share.flat_fe){
-				SkillButtonManager.Instance().SetSkillIconType(2);
+				SkillButtonManager.Instance().SetSkillIconType(Constant.Skill_JTC_ID);
 			}
 			SkillManager.Instance().EndSkillJTC();
 		}
@@ -73,7 +74,7 @@ public class SkillPower : MonoBehaviour {
 	/// long as JZZ is active.
 	/// </summary>
 	void updateSkillPower() {
-		if(PlayerCache.getInstance().Player.SkillPowerValue >= 60f){
+		if(PlayerCache.getInstance().Player.SkillPowerValue >= Constant.SkillPowerMaxValue){
 			if(PlayerCache.getInstance().Player.InSkillJZZ){
 				return;
 			}

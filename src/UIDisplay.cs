@@ -1,4 +1,5 @@
 using UnityEngine;
+using Assets.scripts.com.sellelio.pk.constant;
 using Assets.scripts.com.sellelio.pk.service;
 using Assets.scripts.com.sellelio.pk.manager;
 using Assets.scripts.com.sellelio.pk.core;
@@ -109,7 +110,7 @@ public class UIDisplay : MonoBehaviour
             killnum++;
             if (!GameServer.InSkyScene)
             {
-                if (enemy.Type == 100 || enemy.Type == 101 || enemy.Type == 102)
+                if (enemy.Type == EnemyConstant.Enemy_AnorA || enemy.Type == EnemyConstant.Enemy_AnorB || enemy.Type == EnemyConstant.Enemy_AnorC)
                 {
                     // Only enemy types 100 to 102 charge the gauge, and only outside the sky
                     // scene; each kill adds one hundredth of a full gauge.
@@ -199,7 +200,7 @@ public class UIDisplay : MonoBehaviour
         // Reward is score scaled up by Ability1 in steps of one twentieth, then divided by 80; for
         // example score 8000 with Ability1 10 gives 8000 * 1.5 / 80 = 150, doubled to 300 when
         // double reward is active.
-        Share.mReward = (int)((Share.mScore * (1 + float.Parse(ReadWriteData.RoleInfo["Ability1"]) / 20)) / 80);
+        Share.mReward = (int)((Share.mScore * (1 + float.Parse(ReadWriteData.RoleInfo["Ability1"]) / 20)) / Constant.RewardProportion);
         if (Share.flat_dr)
         {
             Share.mReward *= 2;
@@ -247,7 +248,7 @@ public class UIDisplay : MonoBehaviour
         }
         // Score is 10 points per distance unit plus 50 per kill in this run; distance 100 with 12
         // kills gives 1000 + 600 = 1600.
-        nScore.text = (mDistance * 10 * 1 + int.Parse(nKillNumber.text) * 50 * 1).ToString();
+        nScore.text = (mDistance * Constant.DistanceProportion * Constant.DistanceScale + int.Parse(nKillNumber.text) * Constant.KillProportion * Constant.KillScale).ToString();
         // After 40 units the boost buttons are withdrawn, so boosts can only be used or bought at
         // the start of a run.
         if (mDistance >= 40)
@@ -261,7 +262,7 @@ public class UIDisplay : MonoBehaviour
             SkillManager.Instance().EndSkillJTC();
             if (Share.flat_fe)
             {
-                SkillButtonManager.Instance().SetSkillIconType(2);
+                SkillButtonManager.Instance().SetSkillIconType(Constant.Skill_JTC_ID);
             }
             Share.flat_s = false;
         }
@@ -732,7 +733,7 @@ public class UIDisplay : MonoBehaviour
             mSprint.SetActive(false);
             Share.flat_s = true;
             SkillManager.Instance().UseSkillJTC();
-            SkillButtonManager.Instance().SetSkillIconType(4);
+            SkillButtonManager.Instance().SetSkillIconType(Constant.Skill_OFFUSE_ID);
             // Owned boosts are spent first; with none owned the price is taken from local money,
             // if it is enough, and reported both as bought and as used.
             if (mSprintCount != 0)
@@ -753,7 +754,7 @@ public class UIDisplay : MonoBehaviour
         {
             Share.flat_fe = true;
             // Full energy sets the skill power value to 60.
-            PlayerCache.getInstance().Player.SkillPowerValue = 60;
+            PlayerCache.getInstance().Player.SkillPowerValue = Constant.SkillPowerMaxValue;
             if (mFullEnergyCount != 0)
             {
                 mFullEnergyCount--;

@@ -144,12 +144,12 @@ namespace Assets.scripts.com.sellelio.pk.constant
         /// <summary>
         /// This is four config loops long: 18000 * 4 = 72000.
         /// </summary>
-        public const int LEVEL_12_MAX_LENGTH = 18000 * 4;
+        public const int LEVEL_12_MAX_LENGTH = CONFIG_LOOP_LENGTH * 4;
 
         /// <summary>
         /// This is five config loops long: 18000 * 5 = 90000.
         /// </summary>
-        public const int LEVEL_15_MAX_LENGTH = 18000 * 5;
+        public const int LEVEL_15_MAX_LENGTH = CONFIG_LOOP_LENGTH * 5;
 
         /// <summary>
         /// This is the length of one config loop. Both level maxima above are whole multiples of

@@ -21,7 +21,7 @@ namespace Assets.scripts.com.sellelio.pk.core
             this.name = "Road" + Constant.UNDER_LINE + type + Constant.UNDER_LINE + gameObject.GetInstanceID();
             gameObject.name = name;
             // Type 3 pieces are never passed to RoadManager.addRoad.
-            if (type != 3)
+            if (type != Constant.scene_sky)
             {
                 RoadManager.getInstance().addRoad(this);
             }

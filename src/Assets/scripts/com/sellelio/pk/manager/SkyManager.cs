@@ -1,4 +1,5 @@
 using System.Collections;
+using Assets.scripts.com.sellelio.pk.constant;
 using Assets.scripts.com.sellelio.pk.core;
 
 namespace Assets.scripts.com.sellelio.pk.manager
@@ -86,11 +87,11 @@ namespace Assets.scripts.com.sellelio.pk.manager
         /// </summary>
         public void clearAll()
         {
-            Queue idle = (Queue)idleRoadMap[3];
+            Queue idle = (Queue)idleRoadMap[Constant.scene_sky];
             if (idle == null)
             {
                 idle = new Queue();
-                idleRoadMap.Add(3, idle);
+                idleRoadMap.Add(Constant.scene_sky, idle);
             }
             while (roadQueue.Count > 0)
             {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Assets.scripts.com.sellelio.pk.constant;
 using Assets.scripts.com.sellelio.pk.core;
 using System.Collections.Generic;
 using Assets.scripts.com.sellelio.pk.cache;
@@ -97,7 +98,7 @@ namespace Assets.scripts.com.sellelio.pk.manager
                 // that can be handed out again while still audible, and replaying it cuts it off.
                 // Example: a node with CreateTime 10.2 is recycled by the check at 12.0, not the
                 // one at 11.0.
-                if (Time.time - audioNodeList[i].CreateTime > 1)
+                if (Time.time - audioNodeList[i].CreateTime > SoundsConstant.SOUND_DESTROY_DURATION)
                 {
                     // Goes back under its clip name, which must already be a pool key; names from
                     // audioNodeMusic never reach this list.
@@ -380,13 +381,13 @@ namespace Assets.scripts.com.sellelio.pk.manager
         {
             switch (enemyType)
             {
-                case 100:
+                case EnemyConstant.Enemy_AnorA:
                     PlaySound("dead1");
                     break;
-                case 101:
+                case EnemyConstant.Enemy_AnorB:
                     PlaySound("dead2");
                     break;
-                case 102:
+                case EnemyConstant.Enemy_AnorC:
                     PlaySound("dead3");
                     break;
                 default:

@@ -1,4 +1,5 @@
 using Assets.scripts.com.sellelio.pk.cache;
+using Assets.scripts.com.sellelio.pk.constant;
 using Assets.scripts.com.sellelio.pk.core;
 using Assets.scripts.com.sellelio.pk.manager;
 using Assets.scripts.com.sellelio.pk.service;
@@ -42,7 +43,7 @@ namespace Assets.scripts.com.sellelio.pk.scene
                 // per shatter.
                 if (PlayerCache.getInstance().HunDunStatic == 2)
                 {
-                    SkillManager.Instance().SetEffectsOnPlayer(false, 3);
+                    SkillManager.Instance().SetEffectsOnPlayer(false, Constant.Skill_JZZ_ID);
                     PlayerCache.getInstance().HunDunStatic = 0;
                 }
             }
@@ -50,7 +51,7 @@ namespace Assets.scripts.com.sellelio.pk.scene
         private void handleColEnemy(Enemy enemy)
         {
             // Types 110 to 112 can kill the player; every other type is simply killed on contact.
-            if (enemy.Type >= 110 && enemy.Type <= 112)
+            if (enemy.Type >= EnemyConstant.Enemy_AattA && enemy.Type <= EnemyConstant.Enemy_AattC)
             {
                 // Order matters: skill JTC kills the enemy first, skill JZZ ends instead of dying,
                 // and only without either can the player die.
@@ -143,7 +144,7 @@ namespace Assets.scripts.com.sellelio.pk.scene
             // another.
             switch (enemy.Type)
             {
-                case 110:
+                case EnemyConstant.Enemy_AattA:
                     deathCount = int.Parse(GameServer.OnCheckRole("BeKillByEnemy_AattA")) + 1;
                     ReadWriteData.RoleInfo["BeKillByEnemy_AattA"] = deathCount.ToString();
                     if (GameServer.OnCheckHonour("Honour7") == "0")
@@ -155,7 +156,7 @@ namespace Assets.scripts.com.sellelio.pk.scene
                         GameServer.HonourInner("Honour13");
                     }
                     break;
-                case 111:
+                case EnemyConstant.Enemy_AattB:
                     deathCount = int.Parse(GameServer.OnCheckRole("BeKillByEnemy_AattB")) + 1;
                     ReadWriteData.RoleInfo["BeKillByEnemy_AattB"] = deathCount.ToString();
                     if (GameServer.OnCheckHonour("Honour5") == "0")
@@ -167,7 +168,7 @@ namespace Assets.scripts.com.sellelio.pk.scene
                         GameServer.HonourInner("Honour11");
                     }
                     break;
-                case 112:
+                case EnemyConstant.Enemy_AattC:
                     deathCount = int.Parse(GameServer.OnCheckRole("BeKillByEnemy_AattC")) + 1;
                     ReadWriteData.RoleInfo["BeKillByEnemy_AattC"] = deathCount.ToString();
                     if (GameServer.OnCheckHonour("Honour2") == "0")

@@ -157,7 +157,7 @@ namespace Assets.scripts.com.sellelio.pk.service
         {
             inCustoms = true;
 			if(!isGuide){
-				sceneId = UnityEngine.Random.Range(0, 3);
+				sceneId = UnityEngine.Random.Range(0, sceneNum);
 				RoadManager.getInstance().initFirstRoad();
 			}else{
 				sceneId=0;
@@ -245,7 +245,7 @@ namespace Assets.scripts.com.sellelio.pk.service
             ResourceCache.getInstance().EnemyConfigID = 0;
             ResourceCache.getInstance().BuildOutLength = 0;
             ResourceCache.getInstance().EnemyOutLength = 0;
-            Constant.SkillSpeedScale = 1.0f;
+            Constant.SkillSpeedScale = Constant.NO_SKILL_SPEED_SCALE;
             Camera.main.transform.localPosition = Vector3.zero;
         }
 
@@ -335,7 +335,7 @@ namespace Assets.scripts.com.sellelio.pk.service
         public static void GameSkyStop()
         {
             SkyManager.getInstance().IsPause = false;
-            CameraMove.MoveScale = 1f;
+            CameraMove.MoveScale = Constant.NO_SKILL_SPEED_SCALE;
             ResourceCache.getInstance().GamePanelGameObject.SetActive(true);
             ResourceCache.getInstance().BackgroundNodeGameObject.SetActive(true);
             ResourceCache.getInstance().SkyPanelGameObject.SetActive(false);
@@ -431,7 +431,7 @@ namespace Assets.scripts.com.sellelio.pk.service
         public static void toSkyScene()
         {
             InSkyScene = true;
-			CameraMove.MoveScale = 1.3333334f;
+			CameraMove.MoveScale = Constant.SKY_CAMERA_SPEED_SCALE;
 			
 			if(PlayerCache.getInstance().Player.InSkillJTC){
 				CameraMove.MoveScale = PlayerCache.getInstance().Player.JTCCameraScale;
@@ -473,7 +473,7 @@ namespace Assets.scripts.com.sellelio.pk.service
          */
         public static void toMainScene()
         {
-			CameraMove.MoveScale = 1f;
+			CameraMove.MoveScale = Constant.NO_SKILL_SPEED_SCALE;
 			
 			if(PlayerCache.getInstance().Player.InSkillJTC){
 				CameraMove.MoveScale = PlayerCache.getInstance().Player.JTCCameraScale;
@@ -624,7 +624,7 @@ namespace Assets.scripts.com.sellelio.pk.service
         public static Road createSkyRoad()
         {
             GameObject gameObject = UnityEngine.Object.Instantiate(ResourceCache.getInstance().SkyRoadPreFab) as GameObject;
-            return new Road(3, gameObject);
+            return new Road(Constant.scene_sky, gameObject);
         }
         public static void AddMoney(int money)
         {

@@ -1,6 +1,7 @@
 using System;
 using System.Xml;
 using System.Collections.Generic;
+using Assets.scripts.com.sellelio.pk.constant;
 using Assets.scripts.com.sellelio.pk.core;
 using Assets.scripts.com.sellelio.pk.manager;
 
@@ -105,7 +106,7 @@ namespace Assets.scripts.com.sellelio.pk.service
 					
 					EnemyNode node;
 					List<EnemyNode> enemyNodeList;
-					if(type == 110 || type == 111 || type == 112 || type == 100 || type == 101 || type == 102){
+					if(type == EnemyConstant.Enemy_AattA || type == EnemyConstant.Enemy_AattB || type == EnemyConstant.Enemy_AattC || type == EnemyConstant.Enemy_AnorA || type == EnemyConstant.Enemy_AnorB || type == EnemyConstant.Enemy_AnorC){
 						node = new EnemyNode();
 						node.X = int.Parse(str[0]);
 						node.Y = int.Parse(str[1]);

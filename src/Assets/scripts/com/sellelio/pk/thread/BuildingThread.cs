@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Assets.scripts.com.sellelio.pk.cache;
+using Assets.scripts.com.sellelio.pk.constant;
 using Assets.scripts.com.sellelio.pk.core;
 using Assets.scripts.com.sellelio.pk.manager;
 using Assets.scripts.com.sellelio.pk.service;
@@ -150,7 +151,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
 				if (ResourceCache.getInstance().BuildConfigID == BuildingManager.getInstance().BuildNodeList[ResourceCache.getInstance().GameMapType].Length)
 				{
 					ResourceCache.getInstance().BuildConfigID = BuildingManager.getInstance().BuildLoopStartID[ResourceCache.getInstance().GameMapType];
-					ResourceCache.getInstance().BuildOutLength += 18000;
+					ResourceCache.getInstance().BuildOutLength += Constant.CONFIG_LOOP_LENGTH;
 				}
 				
 				node = BuildingManager.getInstance().BuildNodeList[ResourceCache.getInstance().GameMapType][ResourceCache.getInstance().BuildConfigID];

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Assets.scripts.com.sellelio.pk.cache;
+using Assets.scripts.com.sellelio.pk.constant;
 using Assets.scripts.com.sellelio.pk.core;
 using Assets.scripts.com.sellelio.pk.manager;
 using Assets.scripts.com.sellelio.pk.service;
@@ -60,7 +61,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
 				
 				// Enemies are pooled once they are more than 500 units left of the camera;
 				// buildings use 700.
-				if (enemy.GameObject.transform.localPosition.x < -500f + Camera.main.transform.localPosition.x)
+				if (enemy.GameObject.transform.localPosition.x < EnemyConstant.left_Border + Camera.main.transform.localPosition.x)
 				{
 					//进空闲缓存池
 					Queue idleEnemyList = (Queue) EnemyManager.getInstance().IdleEnemyHashtable[enemy.Type];
@@ -91,7 +92,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
 			EnemyNode node = EnemyManager.getInstance().EnemyNodeList[ResourceCache.getInstance().GameMapType][ResourceCache.getInstance().EnemyConfigID];
 			// Spawns all enemy entries within 2800 units right of the camera, after adding the
 			// loop offset.
-			while (node.X + ResourceCache.getInstance().EnemyOutLength < Camera.main.transform.localPosition.x + 2800f)
+			while (node.X + ResourceCache.getInstance().EnemyOutLength < Camera.main.transform.localPosition.x + EnemyConstant.right_Border)
 			{
 				
 				//进空闲缓存池
@@ -115,7 +116,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
 					enemy = EnemyManager.getInstance().CreateNewEnemy(node);
 				}
 				
-				EnemyManager.getInstance().SetEnemyPosition(enemy, node, 1);
+				EnemyManager.getInstance().SetEnemyPosition(enemy, node, Constant.main_scene);
 				
 				//设置最后一个敌机属性
 				EnemyManager.getInstance().LastEnemy = enemy;
@@ -130,7 +131,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
 				if (ResourceCache.getInstance().EnemyConfigID == EnemyManager.getInstance().EnemyNodeList[ResourceCache.getInstance().GameMapType].Length)
 				{
 					ResourceCache.getInstance().EnemyConfigID = EnemyManager.getInstance().EnemyLoopStartID[ResourceCache.getInstance().GameMapType];
-					ResourceCache.getInstance().EnemyOutLength += 18000;
+					ResourceCache.getInstance().EnemyOutLength += Constant.CONFIG_LOOP_LENGTH;
 				}
 				
 				node = EnemyManager.getInstance().EnemyNodeList[ResourceCache.getInstance().GameMapType][ResourceCache.getInstance().EnemyConfigID];

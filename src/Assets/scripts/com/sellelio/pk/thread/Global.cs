@@ -33,7 +33,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
         {
             if (!GameServer.IsGamePause)
             {
-                Camera.main.transform.localPosition += new Vector3(480 * CameraMove.MoveScale * Time.deltaTime, 0, 0);
+                Camera.main.transform.localPosition += new Vector3(Constant.CameraSpeed * CameraMove.MoveScale * Time.deltaTime, 0, 0);
             }
 
             //按ESC键弹出退出游戏界面
@@ -56,8 +56,8 @@ namespace Assets.scripts.com.sellelio.pk.thread
 
             if (GameServer.InSkyScene && !SkyManager.getInstance().IsPause)
             {
-                ResourceCache.getInstance().SkyEnemyGameObject.transform.localPosition -= new Vector3(480 * CameraMove.MoveScale * Time.deltaTime, 0, 0);
-                ResourceCache.getInstance().SkyRoadGameObject.transform.localPosition -= new Vector3(480 * CameraMove.MoveScale * Time.deltaTime, 0, 0);
+                ResourceCache.getInstance().SkyEnemyGameObject.transform.localPosition -= new Vector3(Constant.CameraSpeed * CameraMove.MoveScale * Time.deltaTime, 0, 0);
+                ResourceCache.getInstance().SkyRoadGameObject.transform.localPosition -= new Vector3(Constant.CameraSpeed * CameraMove.MoveScale * Time.deltaTime, 0, 0);
             }
         }
 

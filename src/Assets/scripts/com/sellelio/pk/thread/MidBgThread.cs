@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Assets.scripts.com.sellelio.pk.cache;
+using Assets.scripts.com.sellelio.pk.constant;
 using Assets.scripts.com.sellelio.pk.core;
 using Assets.scripts.com.sellelio.pk.manager;
 using Assets.scripts.com.sellelio.pk.service;
@@ -33,7 +34,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
                     }
                     float firstMidWidth = GameServer.getMidBgSize(GameServer.sceneId)[0];
                     Vector3 firstMidBgPos = firstMidBg.GameObject.transform.localPosition;
-                    if (baseBgLocalPos.x + firstMidBgPos.x + firstMidWidth < -600f + Camera.main.transform.localPosition.x)
+                    if (baseBgLocalPos.x + firstMidBgPos.x + firstMidWidth < MidBgConstant.left_Border + Camera.main.transform.localPosition.x)
                     {
                         Queue toMidBgQueue = (Queue)MidBgManager.getInstance().IdleMidBgQueue[GameServer.sceneId];
                         if (toMidBgQueue == null)
@@ -65,7 +66,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
                     }
                     MidBg lastMidBg = MidBgManager.getInstance().LastMidBg;
                     float lastMidBgX = baseBgLocalPos.x + lastMidBg.GameObject.transform.localPosition.x;
-                    if (lastMidBgX <= 2500f + Camera.main.transform.localPosition.x)
+                    if (lastMidBgX <= MidBgConstant.right_Border + Camera.main.transform.localPosition.x)
                     {
                         int[] sizeArr = GameServer.getMidBgSize(GameServer.sceneId);
                         Queue toMidBgQueue = (Queue)MidBgManager.getInstance().IdleMidBgQueue[GameServer.sceneId];

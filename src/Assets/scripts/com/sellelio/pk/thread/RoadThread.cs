@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using Assets.scripts.com.sellelio.pk.cache;
+using Assets.scripts.com.sellelio.pk.constant;
 using Assets.scripts.com.sellelio.pk.core;
 using Assets.scripts.com.sellelio.pk.manager;
 using Assets.scripts.com.sellelio.pk.service;
@@ -43,7 +44,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
                         //暂存队列的位置
                         Vector3 firstGameObjectPos = firstRoad.GameObject.transform.localPosition;
                         //判断是否已出屏幕
-                        if (baseLocalPos.x + firstGameObjectPos.x + firstRoadWidth < -400f + Camera.main.transform.localPosition.x)
+                        if (baseLocalPos.x + firstGameObjectPos.x + firstRoadWidth < RoadConstant.left_Border + Camera.main.transform.localPosition.x)
                         {
                             //获得对应的空闲队列
                             Queue toIdleRoadQueue = (Queue)RoadManager.getInstance().IdleRoadMapQueue[firstRoad.Type];
@@ -72,7 +73,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
                         }
                         Road lastRoad = RoadManager.getInstance().LastRoad;
                         float lastRoadGameObjectX = baseLocalPos.x + lastRoad.GameObject.transform.localPosition.x;
-                        if (lastRoadGameObjectX <= 3900f + Camera.main.transform.localPosition.x)
+                        if (lastRoadGameObjectX <= RoadConstant.right_Border + Camera.main.transform.localPosition.x)
                         {
                             float[] roadSize = GameServer.getRoadSize(GameServer.sceneId);
                             //获得对应的空闲队列

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Assets.scripts.com.sellelio.pk.manager;
 using Assets.scripts.com.sellelio.pk.cache;
+using Assets.scripts.com.sellelio.pk.constant;
 using Assets.scripts.com.sellelio.pk.core;
 using Assets.scripts.com.sellelio.pk.service;
 
@@ -47,11 +48,11 @@ namespace Assets.scripts.com.sellelio.pk.thread
 	                        {
 	                            // All sky roads share idle pool key 3, and the placing loop below
 	                            // takes roads from the same key.
-	                            Queue toIdleRoadQueue = (Queue)SkyManager.getInstance().IdleRoadMap[3];
+	                            Queue toIdleRoadQueue = (Queue)SkyManager.getInstance().IdleRoadMap[Constant.scene_sky];
 	                            if (toIdleRoadQueue == null)
 	                            {
 	                                toIdleRoadQueue = new Queue();
-	                                SkyManager.getInstance().IdleRoadMap.Add(3, toIdleRoadQueue);
+	                                SkyManager.getInstance().IdleRoadMap.Add(Constant.scene_sky, toIdleRoadQueue);
 	                            }
 	                            toIdleRoadQueue.Enqueue(firstRoad);
 	                            firstRoad.GameObject.SetActive(false);
@@ -129,7 +130,7 @@ namespace Assets.scripts.com.sellelio.pk.thread
 	                    {
 	                        enemy = EnemyManager.getInstance().CreateNewEnemy(node);
 	                    }
-	                    EnemyManager.getInstance().SetEnemyPosition(enemy, node, 2);
+	                    EnemyManager.getInstance().SetEnemyPosition(enemy, node, Constant.sky_scene);
 	                    SkyManager.getInstance().EnemyQueue.Enqueue(enemy);
 	                    ResourceCache.getInstance().SkyEnemyConfigID++;
 	                    if (ResourceCache.getInstance().SkyEnemyConfigID < enemyNodes.Count)
@@ -156,11 +157,11 @@ namespace Assets.scripts.com.sellelio.pk.thread
 	                // 3000.
 	                while ((((Camera.main.transform.localPosition.x - ResourceCache.getInstance().SkyEnemyGameObject.transform.localPosition.x) + 1200f) >= roadNode.X) && ResourceCache.getInstance().SkyRoadConfigID < roadNodes.Count)
 	                {
-	                    Queue toIdleRoadQueue = (Queue)SkyManager.getInstance().IdleRoadMap[3];
+	                    Queue toIdleRoadQueue = (Queue)SkyManager.getInstance().IdleRoadMap[Constant.scene_sky];
 	                    if (toIdleRoadQueue == null)
 	                    {
 	                        toIdleRoadQueue = new Queue();
-	                        SkyManager.getInstance().IdleRoadMap.Add(3, toIdleRoadQueue);
+	                        SkyManager.getInstance().IdleRoadMap.Add(Constant.scene_sky, toIdleRoadQueue);
 	                    }
 	                    Road road;
 	                    if (toIdleRoadQueue.Count > 0)
