@@ -5,7 +5,7 @@ using UnityEngine;
 /// the lookups.
 /// </summary>
 public class BeginScene : MonoBehaviour {
-	private GameObject mStar;					//开始游戏
+	private GameObject mStart;					//开始游戏
 	private GameObject mHonour;					//荣誉界面
 	private GameObject mUpdate;					//升级界面
     private GameObject mIsGuidance;				//新手引导是否开启
@@ -29,7 +29,7 @@ public class BeginScene : MonoBehaviour {
 	private UISprite SoundSprite;
 	private int mGuidance;						//新手引导是否开启的标识
 	void Start () {
-		mStar = transform.FindChild("Begin").gameObject;
+		mStart = transform.FindChild("Begin").gameObject;
 		mHonour = transform.FindChild("Honour").gameObject;
 		mUpdate = transform.FindChild("Update").gameObject;
 		mInstall = transform.FindChild("Install").gameObject;
@@ -83,7 +83,7 @@ public class BeginScene : MonoBehaviour {
 		mTransparentScene.SetActive(false);
 
 		//点击事件
-		UIEventListener.Get(mStar).onClick += Click;
+		UIEventListener.Get(mStart).onClick += Click;
 		UIEventListener.Get(mHonour).onClick += Click;
 		UIEventListener.Get(mUpdate).onClick += Click;
 		UIEventListener.Get(mExit).onClick += Click;
@@ -191,7 +191,7 @@ public class BeginScene : MonoBehaviour {
 	/// buttons.
 	/// </summary>
 	void OnDestroy() {
-		UIEventListener.Get(mStar).onClick -= Click;
+		UIEventListener.Get(mStart).onClick -= Click;
 		UIEventListener.Get(mHonour).onClick -= Click;
 		UIEventListener.Get(mUpdate).onClick -= Click;
 		UIEventListener.Get(mInstall).onClick -= Click;

@@ -42,9 +42,9 @@ public class Share
     public static int mReward;
 
     //道具: 冲刺, 满能量, 双倍奖励
-    public static bool flat_s;
-    public static bool flat_fe;
-    public static bool flat_dr;
+    public static bool flag_s;
+    public static bool flag_fe;
+    public static bool flag_dr;
 
     //商店四个标签页(能力, 技能, 角色, 道具)每行的图标, 名称和说明
     public static string[,] strSprite = new string[4, 4] {

@@ -60,9 +60,9 @@ public class SkillPower : MonoBehaviour {
 			PlayerCache.getInstance().Player.EndSkillJTCTime +=Time.deltaTime;
 		}
 		// The inner check can never pass here, because this outer test already requires
-		// Share.flat_s to be false.
-		if(PlayerCache.getInstance().Player.InSkillJTC && !Share.flat_s && Time.time >= PlayerCache.getInstance().Player.EndSkillJTCTime){
-			if(Share.flat_s && Share.flat_fe){
+		// Share.flag_s to be false.
+		if(PlayerCache.getInstance().Player.InSkillJTC && !Share.flag_s && Time.time >= PlayerCache.getInstance().Player.EndSkillJTCTime){
+			if(Share.flag_s && Share.flag_fe){
 				SkillButtonManager.Instance().SetSkillIconType(Constant.Skill_JTC_ID);
 			}
 			SkillManager.Instance().EndSkillJTC();
@@ -115,7 +115,7 @@ public class SkillPower : MonoBehaviour {
 		}else if(PlayerCache.getInstance().Player.SkillPowerValue >= 40f && !PlayerCache.getInstance().Player.InSkillJTC){
 			SkillManager.Instance().UseSkillJTC();
 			SoundsManager.getInstance().PlayButtonClickSound();
-		} else if(PlayerCache.getInstance().Player.SkillPowerValue >= 20f && !PlayerCache.getInstance().Player.InSkillJTC && !PlayerCache.getInstance().Player.InSkillHYJ) {
+		} else if(PlayerCache.getInstance().Player.SkillPowerValue >= 20f && !PlayerCache.getInstance().Player.InSkillJTC && !PlayerCache.getInstance().Player.InSkillHYZ) {
 			SkillManager.Instance().UseSkillHYZ();
 			SoundsManager.getInstance().PlayButtonClickSound();
 		} else {

@@ -4,11 +4,11 @@
 /// </summary>
 public class SpriteInformation
 {
-    public static string mSprint;
+    public static string mSprite;
 
-    public static string mSprintName;
+    public static string mSpriteName;
 
-    public static string mSprintExplain;
+    public static string mSpriteExplain;
 
-    public static string mSprintLevel;
+    public static string mSpriteLevel;
 }

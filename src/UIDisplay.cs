@@ -13,7 +13,7 @@ public class UIDisplay : MonoBehaviour
     void Awake()
     {
         Instance = this;
-        Onit();
+        Init();
     }
 
     void Start()
@@ -189,7 +189,7 @@ public class UIDisplay : MonoBehaviour
     /// Runs at game over and on leaving through the pause menu, so reward, kills and prop counts
     /// are saved on both paths.
     /// </summary>
-    private void OnGameDateHandler()
+    private void OnGameDataHandler()
     {
         mDistance = (int)(Camera.main.transform.localPosition.x / 48f);
         // Reads the labels back as the source of truth, so they must still hold plain integers
@@ -201,7 +201,7 @@ public class UIDisplay : MonoBehaviour
         // example score 8000 with Ability1 10 gives 8000 * 1.5 / 80 = 150, doubled to 300 when
         // double reward is active.
         Share.mReward = (int)((Share.mScore * (1 + float.Parse(ReadWriteData.RoleInfo["Ability1"]) / 20)) / Constant.RewardProportion);
-        if (Share.flat_dr)
+        if (Share.flag_dr)
         {
             Share.mReward *= 2;
         }
@@ -257,14 +257,14 @@ public class UIDisplay : MonoBehaviour
         }
         // The sprint boost ends at distance 400; if full energy was also used, the skill icon
         // switches back to type 2.
-        if (mDistance >= 400 && Share.flat_s)
+        if (mDistance >= 400 && Share.flag_s)
         {
             SkillManager.Instance().EndSkillJTC();
-            if (Share.flat_fe)
+            if (Share.flag_fe)
             {
                 SkillButtonManager.Instance().SetSkillIconType(Constant.Skill_JTC_ID);
             }
-            Share.flat_s = false;
+            Share.flag_s = false;
         }
     }
 
@@ -291,7 +291,7 @@ public class UIDisplay : MonoBehaviour
     /// Looks up every child by path, so renaming or moving a node in the prefab breaks the lookup
     /// here.
     /// </summary>
-    private void Onit()
+    private void Init()
     {
         nScore = transform.FindChild("Score/Label").GetComponent<UILabel>();
         nKillNumber = transform.FindChild("KillNumber/Label").GetComponent<UILabel>();
@@ -347,7 +347,7 @@ public class UIDisplay : MonoBehaviour
 
         // Resets state for a new run; it is public so it can be called again later, and returns
         // early if Awake has not yet cached the nodes.
-        Onit_();
+        Init_();
 
         UIEventListener.Get(mSprint).onClick += Click;
         UIEventListener.Get(mFullEnergy).onClick += Click;
@@ -365,7 +365,7 @@ public class UIDisplay : MonoBehaviour
 
         UIEventListener.Get(mCancelButton).onClick += Click;
     }
-    public void Onit_()
+    public void Init_()
     {
         if (mSprint == null)
         {
@@ -373,21 +373,21 @@ public class UIDisplay : MonoBehaviour
         }
         if (Share.isGuidance)
         {
-            Onit_1();
+            Init_1();
         }
         else
         {
-            Onit_2();
+            Init_2();
         }
         mGameOverScene.SetActive(false);
         mTransparentScene.SetActive(false);
         mResurgenceScene.SetActive(false);
         mStopScene.SetActive(false);
-        Share.flat_dr = false;
+        Share.flag_dr = false;
         // Re-enables the skill button on every reset in case the tutorial left it hidden.
         mSkillNode.transform.FindChild("SkillButton").gameObject.SetActive(true);//处理新手教学出现问题。
     }
-    private void Onit_1()
+    private void Init_1()
     {
         mSprint.SetActive(false);
         mFullEnergy.SetActive(false);
@@ -423,7 +423,7 @@ public class UIDisplay : MonoBehaviour
         mUI_Button.transform.GetChild(1).gameObject.SetActive(true);
         mUI_Button.transform.GetChild(2).gameObject.SetActive(false);
     }
-    private void Onit_2()
+    private void Init_2()
     {
         mUI_Button.SetActive(false);
         mSprintCount = int.Parse(GameServer.OnCheckRole("Prop0"));
@@ -632,7 +632,7 @@ public class UIDisplay : MonoBehaviour
         mGameOverScene.SetActive(true);
         // Saving must come before the best grade is shown, since it updates the ranking that
         // RankInfo[0] is read from.
-        OnGameDateHandler();
+        OnGameDataHandler();
         mBestScore.text = ReadWriteData.RankInfo[0].score.ToString();
         mBestKillNumber.text = ReadWriteData.RankInfo[0].killArmyNum.ToString();
         mKillNumber.text = Share.mKillNumber.ToString();
@@ -720,10 +720,10 @@ public class UIDisplay : MonoBehaviour
                 SkillButtonManager.Instance().E_HunYin.SetActive(false);
                 SkillButtonManager.Instance().E_TuCi.SetActive(false);
             }
-            // Round data is cleared before saving, so OnGameDateHandler must not depend on what
+            // Round data is cleared before saving, so OnGameDataHandler must not depend on what
             // the clean-up resets.
             GameServer.GameOverDataClean();
-            OnGameDateHandler();
+            OnGameDataHandler();
             SoundsManager.getInstance().PlayMenuBgSound();
             Share.mUIManager.showUI(0);
             DecYeZiManager.getInstance().ShowMenuStyle();
@@ -731,7 +731,7 @@ public class UIDisplay : MonoBehaviour
         if (obj.name == "Sprint" && mSprintSprite.spriteName == "0001" && (mSprintCount != 0 || Share.mMoney >= 600))
         {
             mSprint.SetActive(false);
-            Share.flat_s = true;
+            Share.flag_s = true;
             SkillManager.Instance().UseSkillJTC();
             SkillButtonManager.Instance().SetSkillIconType(Constant.Skill_OFFUSE_ID);
             // Owned boosts are spent first; with none owned the price is taken from local money,
@@ -752,7 +752,7 @@ public class UIDisplay : MonoBehaviour
         }
         if (obj.name == "FullEnergy" && mFullEnergySprite.spriteName == "0002" && (mFullEnergyCount != 0 || Share.mMoney >= 600))
         {
-            Share.flat_fe = true;
+            Share.flag_fe = true;
             // Full energy sets the skill power value to 60.
             PlayerCache.getInstance().Player.SkillPowerValue = Constant.SkillPowerMaxValue;
             if (mFullEnergyCount != 0)
@@ -772,7 +772,7 @@ public class UIDisplay : MonoBehaviour
         }
         if (obj.name == "DoubleReward" && mDoubleRewardSprite.spriteName == "0003" && (mDoubleRewardCount != 0 || Share.mMoney >= 400))
         {
-            Share.flat_dr = true;
+            Share.flag_dr = true;
             if (mDoubleRewardCount != 0)
             {
                 mDoubleRewardCount--;
@@ -828,7 +828,7 @@ public class UIDisplay : MonoBehaviour
     }
 
     /// <summary>
-    /// Unhooks every handler added in Onit and stops all pending repeating calls such as the score
+    /// Unhooks every handler added in Init and stops all pending repeating calls such as the score
     /// and reward tickers.
     /// </summary>
     void OnDestroy()

@@ -78,11 +78,11 @@ public class UpdateScene:MonoBehaviour
 			UIEventListener.Get(item_btn[i]).onClick+=Click;
 			for (int j=0;j<4;j++) {
 				item_level[i,j]=item[i].transform.FindChild("Level/level"+j).GetComponent<UISprite>();
-				// All stars start empty; Onit_1 fills one per owned level.
+				// All stars start empty; Init_1 fills one per owned level.
 				item_level[i,j].spriteName="xing1";
 			}
 		}
-		Onit_1();
+		Init_1();
 		UIEventListener.Get(mReturnBack).onClick+=Click;
 		UIEventListener.Get(mAbility).onClick+=Click;
 		UIEventListener.Get(mSkill).onClick+=Click;
@@ -95,7 +95,7 @@ public class UpdateScene:MonoBehaviour
 		UIEventListener.Get(mCloseBuyMoneyScene).onClick+=Click;
 		UIEventListener.Get(mTransparentScene).onClick+=Click;
 	}
-	void Onit_1()
+	void Init_1()
 	{
 		// The prop tab hides the fourth row, so every other tab must show it again.
 		item[3].SetActive(true);
@@ -130,7 +130,7 @@ public class UpdateScene:MonoBehaviour
 			}
 		}
 	}
-	void Onit_2()
+	void Init_2()
 	{
 		item[3].SetActive(true);
 		mSelect=2;
@@ -158,7 +158,7 @@ public class UpdateScene:MonoBehaviour
 			}
 		}
 	}
-	void Onit_3()
+	void Init_3()
 	{
 		mSelect=3;
 		item[3].SetActive(true);
@@ -196,7 +196,7 @@ public class UpdateScene:MonoBehaviour
 			}
 		}
 	}
-	void Onit_4()
+	void Init_4()
 	{
 		mSelect=4;
 		mShow.transform.localPosition=new Vector3(95,200f,0);
@@ -280,19 +280,19 @@ public class UpdateScene:MonoBehaviour
 		}
 		if(obj.name=="Ability")
 		{
-			Onit_1();
+			Init_1();
 		}
 		if(obj.name=="Skill")
 		{
-			Onit_2();
+			Init_2();
 		}
 		if(obj.name=="SelectRole")
 		{
-			Onit_3();
+			Init_3();
 		}
 		if(obj.name=="Prop")
 		{
-			Onit_4();
+			Init_4();
 		}
 		// Item rows and their buy buttons send clicks to this same handler, so the row object and
 		// its button are told apart by reference.
@@ -305,7 +305,7 @@ public class UpdateScene:MonoBehaviour
 				{
 					mSpriteSelect.SetActive(true);
 					mSpriteSelect.transform.localPosition =new Vector3(200f,item[i].transform.localPosition.y,0);
-					// DefaultRole is stored one-based; "0" means none, which is why Onit_3 skips
+					// DefaultRole is stored one-based; "0" means none, which is why Init_3 skips
 					// the marker for it and subtracts one for the row.
 					ReadWriteData.RoleInfo["DefaultRole"]=(i+1).ToString ();
 					ReadWriteData.WriteFile ("DefaultRole");

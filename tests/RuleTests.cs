@@ -244,7 +244,7 @@ public class RuleTests
         Assert.True(game.Host.Find("SkillButton/FrontGround").GetComponent<UISprite>().fillAmount < 0.1f);
         game.Do("click DoubleReward");
         Assert.True(game.Visible("Prop/DoubleReward"));
-        Assert.False(Share.flat_dr);
+        Assert.False(Share.flag_dr);
     }
 
     [Fact]

@@ -3,8 +3,8 @@ namespace Assets.scripts.com.sellelio.pk.constant
     class RoadConstant
     {
         //路的前两项坐标
-        public const float STAT_X = -350f;
-        public const float STAT_Y = -100f;
+        public const float START_X = -350f;
+        public const float START_Y = -100f;
 
         //每一节路的长度
         public const float length = 700f;

@@ -27,7 +27,7 @@ namespace Assets.scripts.com.sellelio.pk.core
         private float mInvincibleTime;
         private bool mInvincible;
         private float skillPowerValue;
-        private bool inSkillHYJ;
+        private bool inSkillHYZ;
         private bool inSkillJTC;
         private bool inSkillJZZ;
         private float endSkillJTCTime;
@@ -142,10 +142,10 @@ namespace Assets.scripts.com.sellelio.pk.core
             set { inCommon = value; }
         }
 
-        public bool InSkillHYJ
+        public bool InSkillHYZ
         {
-            get { return inSkillHYJ; }
-            set { inSkillHYJ = value; }
+            get { return inSkillHYZ; }
+            set { inSkillHYZ = value; }
         }
 
         public bool InSkillJTC

@@ -181,7 +181,7 @@ namespace Assets.scripts.com.sellelio.pk.service
             PlayerCache.getInstance().Player = player;
             PlayerCache.getInstance().PlayerRigid = playerGameObject.GetComponent<Rigidbody>();
             PlayerCache.getInstance().Player.mSpriteAnimationController = PlayerCache.getInstance().Player.GameObject.transform.FindChild("player").GetComponent<SpriteAnimationController>();
-            UIDisplay.Instance.Onit_();
+            UIDisplay.Instance.Init_();
             if (OnCheckRole("DefaultRole") == "4")
             {
                 Share.isResurgence = true;
